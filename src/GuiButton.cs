@@ -1,0 +1,71 @@
+using UnityEngine;
+
+public class GuiButton : MonoBehaviour
+{
+	private GUITexture myGui;
+
+	public Rect touchZone;
+
+	public int status;
+
+	public bool left;
+
+	public bool up;
+
+	private bool isActive = true;
+
+	private int lastFingerId = -1;
+
+	public void StartMe()
+	{
+		isActive = true;
+		myGui = (GUITexture)GetComponent(typeof(GUITexture));
+		touchZone = myGui.pixelInset;
+		touchZone.x += base.transform.position.x * (float)Screen.width;
+		touchZone.y += base.transform.position.y * (float)Screen.height;
+	}
+
+	public void ResetButton()
+	{
+		lastFingerId = -1;
+		status = 0;
+	}
+
+	public void UpdateMe(Touch touch)
+	{
+		if (!isActive)
+		{
+			return;
+		}
+		if (touch.phase == TouchPhase.Began && touchZone.Contains(touch.position))
+		{
+			status = 1;
+			lastFingerId = touch.fingerId;
+			Vector2 position = touch.position;
+			left = (position.x - touchZone.x < touchZone.width / 2f);
+			up = (touch.position.y - touchZone.y < touchZone.height / 2f);
+		}
+		else
+		{
+			if (lastFingerId != touch.fingerId)
+			{
+				return;
+			}
+			if (touch.phase == TouchPhase.Moved || touch.phase == TouchPhase.Stationary)
+			{
+				status = 2;
+				return;
+			}
+			status = 5;
+		}
+	}
+
+	public void setActive(bool b)
+	{
+		isActive = b;
+		if (!b)
+		{
+			ResetButton();
+		}
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class IASPerso : MonoBehaviour
+{
+	
+	public IASPerso()
+	{
+		
+	}
+
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+public class OneLabel
+{
+	public string Text=string.Empty;
+	public string Tag=string.Empty;
+}

@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class RadarCollide : MonoBehaviour
+{
+
+	public RadarMain myMission;
+
+	// Use this for initialization
+	void Start()
+	{
+
+	}
+
+	void OnCollisionStay(Collision check)
+	{
+		if (Config.Step != 1 && Config.Step != 5)
+			return;
+
+		if (check.gameObject.layer == 8)
+		{
+			myMission.currentlyCollide();
+		}
+
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class WolfCheck : MonoBehaviour
+{
+    public WolfCheck nextId;
+    public float minDistanceOK = 10;
+
+
+}
