@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Gyrophare : MonoBehaviour
+{
+	public void SetActive(bool on)
+	{
+		gameObject.SetActive(on);
+	}
+}

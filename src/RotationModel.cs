@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class RotationModel : MonoBehaviour
+{
+	public float BaseSpeed = 600f;
+	private float speed;
+
+	public void setSpeed(float s)
+	{
+		speed = s;
+	}
+
+	void Update()
+	{
+		transform.Rotate(0f, (BaseSpeed + speed) * Time.deltaTime, 0f);
+	}
+}

@@ -1,0 +1,33 @@
+// Stand-in for Unity's Rect.
+using System.Globalization;
+
+namespace UnityEngine
+{
+    public struct Rect
+    {
+        public float x, y, width, height;
+
+        public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+
+        public static Rect zero { get { return new Rect(0f, 0f, 0f, 0f); } }
+
+        public float xMin { get { return x; } set { float m = xMax; x = value; width = m - x; } }
+        public float yMin { get { return y; } set { float m = yMax; y = value; height = m - y; } }
+        public float xMax { get { return x + width; } set { width = value - x; } }
+        public float yMax { get { return y + height; } set { height = value - y; } }
+        public Vector2 position { get { return new Vector2(x, y); } set { x = value.x; y = value.y; } }
+        public Vector2 size { get { return new Vector2(width, height); } set { width = value.x; height = value.y; } }
+        public Vector2 center { get { return new Vector2(x + width / 2f, y + height / 2f); } }
+
+        public bool Contains(Vector2 p)
+        {
+            return p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax;
+        }
+        public bool Contains(Vector3 p) { return Contains(new Vector2(p.x, p.y)); }
+
+        public override string ToString()
+        {
+            return string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height);
+        }
+    }
+}

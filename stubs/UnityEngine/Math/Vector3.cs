@@ -1,0 +1,90 @@
+// Stand-in for Unity's Vector3.
+using System;
+using System.Globalization;
+
+namespace UnityEngine
+{
+    public struct Vector3 : IEquatable<Vector3>
+    {
+        public float x, y, z;
+
+        public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
+        public Vector3(float x, float y) { this.x = x; this.y = y; z = 0f; }
+
+        public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
+        public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
+        public static Vector3 up { get { return new Vector3(0f, 1f, 0f); } }
+        public static Vector3 down { get { return new Vector3(0f, -1f, 0f); } }
+        public static Vector3 left { get { return new Vector3(-1f, 0f, 0f); } }
+        public static Vector3 right { get { return new Vector3(1f, 0f, 0f); } }
+        public static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
+        public static Vector3 back { get { return new Vector3(0f, 0f, -1f); } }
+
+        public float sqrMagnitude { get { return x * x + y * y + z * z; } }
+        public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
+        public Vector3 normalized
+        {
+            get { float m = magnitude; return m > 1e-5f ? this / m : zero; }
+        }
+        public void Normalize() { this = normalized; }
+
+        public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
+        public static Vector3 Cross(Vector3 a, Vector3 b)
+        {
+            return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
+        }
+        public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
+        public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
+
+        public static float Angle(Vector3 from, Vector3 to)
+        {
+            float d = (float)Math.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
+            if (d < 1e-15f) return 0f;
+            return (float)Math.Acos(Mathf.Clamp(Dot(from, to) / d, -1f, 1f)) * Mathf.Rad2Deg;
+        }
+
+        public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
+        {
+            t = Mathf.Clamp01(t);
+            return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
+        }
+
+        // Spherical on direction, linear on length, as Unity documents.
+        public static Vector3 Slerp(Vector3 a, Vector3 b, float t)
+        {
+            t = Mathf.Clamp01(t);
+            float la = a.magnitude, lb = b.magnitude;
+            if (la < 1e-6f || lb < 1e-6f) return Lerp(a, b, t);
+            Vector3 na = a / la, nb = b / lb;
+            float dot = Mathf.Clamp(Dot(na, nb), -1f, 1f);
+            float len = la + (lb - la) * t;
+            if (dot > 0.9995f) return Lerp(na, nb, t).normalized * len;
+            float theta = (float)Math.Acos(dot);
+            Vector3 perp = nb - na * dot;
+            if (perp.sqrMagnitude < 1e-10f)
+            {
+                perp = Cross(na, Math.Abs(na.x) < 0.9f ? right : up);
+            }
+            perp = perp.normalized;
+            float ang = theta * t;
+            return (na * (float)Math.Cos(ang) + perp * (float)Math.Sin(ang)) * len;
+        }
+
+        public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
+        public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
+        public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
+        public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
+        public static Vector3 operator *(float d, Vector3 a) { return new Vector3(a.x * d, a.y * d, a.z * d); }
+        public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
+        public static bool operator ==(Vector3 a, Vector3 b) { return (a - b).sqrMagnitude < 9.99999944E-11f; }
+        public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
+
+        public bool Equals(Vector3 o) { return x.Equals(o.x) && y.Equals(o.y) && z.Equals(o.z); }
+        public override bool Equals(object o) { return o is Vector3 && Equals((Vector3)o); }
+        public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2); }
+        public override string ToString()
+        {
+            return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z);
+        }
+    }
+}

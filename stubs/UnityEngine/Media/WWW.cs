@@ -1,0 +1,54 @@
+// Stand-in for Unity's WWW: a real HTTP GET through System.Net.Http.HttpClient, started on construction.
+using System;
+using System.Net.Http;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+	public class WWW : IDisposable
+	{
+		private static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
+
+		private readonly string _url;
+		private readonly CancellationTokenSource _cancel = new CancellationTokenSource();
+		private volatile bool _done;
+		private byte[] _bytes = new byte[0];
+		private string _error;
+
+		public WWW(string url)
+		{
+			_url = url;
+			Task.Run(() => Fetch());
+		}
+
+		private async Task Fetch()
+		{
+			try
+			{
+				using (HttpResponseMessage r = await client.GetAsync(_url, _cancel.Token).ConfigureAwait(false))
+				{
+					_bytes = await r.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
+					if (!r.IsSuccessStatusCode) _error = (int)r.StatusCode + " " + r.ReasonPhrase;
+				}
+			}
+			catch (Exception e)
+			{
+				_error = e is OperationCanceledException && !_cancel.IsCancellationRequested ? "Request timeout" : e.Message;
+			}
+			_done = true;
+		}
+
+		public string url { get { return _url; } }
+		public bool isDone { get { return _done; } }
+		public float progress { get { return _done ? 1f : 0f; } }
+		public string error { get { return _done ? _error : null; } }
+		public byte[] bytes { get { return _done ? _bytes : new byte[0]; } }
+		public string text { get { return _done ? System.Text.Encoding.UTF8.GetString(_bytes) : ""; } }
+
+		public void Dispose()
+		{
+			if (!_done) _cancel.Cancel();
+		}
+	}
+}

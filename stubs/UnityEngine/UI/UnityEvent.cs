@@ -1,0 +1,60 @@
+// Stand-in for Unity's UnityEngine.Events types: UnityAction, UnityEventBase, UnityEvent, UnityEvent<T0>.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+
+    public abstract class UnityEventBase
+    {
+        internal readonly List<Delegate> m_Calls = new List<Delegate>();
+
+        public void RemoveAllListeners()
+        {
+            m_Calls.Clear();
+        }
+
+        protected Delegate[] Snapshot()
+        {
+            return m_Calls.ToArray();
+        }
+    }
+
+    public class UnityEvent : UnityEventBase
+    {
+        public void AddListener(UnityAction call)
+        {
+            if (call != null) m_Calls.Add(call);
+        }
+
+        public void RemoveListener(UnityAction call)
+        {
+            m_Calls.Remove(call);
+        }
+
+        public void Invoke()
+        {
+            foreach (Delegate d in Snapshot()) ((UnityAction)d)();
+        }
+    }
+
+    public class UnityEvent<T0> : UnityEventBase
+    {
+        public void AddListener(UnityAction<T0> call)
+        {
+            if (call != null) m_Calls.Add(call);
+        }
+
+        public void RemoveListener(UnityAction<T0> call)
+        {
+            m_Calls.Remove(call);
+        }
+
+        public void Invoke(T0 arg0)
+        {
+            foreach (Delegate d in Snapshot()) ((UnityAction<T0>)d)(arg0);
+        }
+    }
+}
