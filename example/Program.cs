@@ -1,0 +1,109 @@
+// The host's command loop: loads the Menu scene, plays frames and passes typed input to the game.
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public static class Program
+{
+	static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
+
+	public static void Main(string[] args)
+	{
+		Engine.SetPlatform("desktop");
+		Host.Register();
+		SceneManager.LoadScene("Menu");
+		Engine.Frame();
+		string line;
+		while ((line = Console.ReadLine()) != null)
+		{
+			line = line.Trim();
+			if (line == "" || line.StartsWith("#")) continue;
+			if (line == "quit") break;
+			try { Run(line); }
+			catch (Exception e) { Console.WriteLine("! " + (e.InnerException ?? e).Message); }
+		}
+		Engine.Quit();
+	}
+
+	/// <summary>Runs one typed command against the playing game.</summary>
+	public static void Run(string line)
+	{
+		var w = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+		switch (w[0])
+		{
+			case "frames": Engine.Frames(int.Parse(w[1])); break;
+			case "click": Click(w[1], w.Length > 2 ? string.Join(" ", w.Skip(2)) : null); break;
+			case "set": Set(w[1], string.Join(" ", w.Skip(2))); break;
+			case "gui": Engine.ClickGui(string.Join(" ", w.Skip(1))); Engine.Frame(); break;
+			case "key": Engine.PressKey(w[1]); Engine.Frame(); break;
+			case "axis": Engine.SetAxis(w[1], F(w[2])); break;
+			case "mouse": Engine.SetMouse(w[3], F(w[1]), F(w[2])); Engine.Frame(); break;
+			case "touch": Engine.SetTouch(int.Parse(w[1]), F(w[2]), F(w[3]), w[4]); Engine.Frame(); break;
+			case "tilt": Engine.SetTilt(F(w[1]), F(w[2]), F(w[3])); break;
+			case "platform": Engine.SetPlatform(w[1]); break;
+			case "scene": SceneManager.LoadScene(w[1]); Engine.Frame(); break;
+			case "pause": Engine.Pause(w[1] == "on"); Engine.Frame(); break;
+			case "show": Show(); break;
+			default: Console.WriteLine("? " + line); break;
+		}
+	}
+
+	static float F(string s) { return float.Parse(s, Inv); }
+
+	static Component Find(string typeName)
+	{
+		var type = typeof(Config).Assembly.GetTypes().Concat(typeof(GameObject).Assembly.GetTypes()).First(t => t.Name == typeName);
+		var found = UnityEngine.Object.FindObjectsOfType(type).Cast<Component>().FirstOrDefault(c => !(c is Behaviour) || ((Behaviour)c).isActiveAndEnabled)
+			?? UnityEngine.Object.FindObjectsOfType(type).Cast<Component>().FirstOrDefault();
+		if (found == null) throw new InvalidOperationException("no active " + typeName);
+		return found;
+	}
+
+	static void Click(string target, string arg)
+	{
+		var dot = target.IndexOf('.');
+		var comp = Find(target.Substring(0, dot));
+		var name = target.Substring(dot + 1);
+		var m = comp.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+			.First(x => x.Name == name && x.GetParameters().Length == (arg == null ? 0 : 1));
+		m.Invoke(comp, arg == null ? null : new[] { Parse(arg, m.GetParameters()[0].ParameterType) });
+		Engine.Frame();
+	}
+
+	static void Set(string path, string value)
+	{
+		var parts = path.Split('.');
+		object target = Find(parts[0]);
+		for (int i = 1; i < parts.Length; i++)
+		{
+			var t = target.GetType();
+			var f = t.GetField(parts[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			var p = f == null ? t.GetProperty(parts[i]) : null;
+			if (i == parts.Length - 1)
+			{
+				if (f != null) f.SetValue(target, Parse(value, f.FieldType)); else p.SetValue(target, Parse(value, p.PropertyType));
+			}
+			else target = f != null ? f.GetValue(target) : p.GetValue(target);
+		}
+		Engine.Frame();
+	}
+
+	static object Parse(string s, Type t)
+	{
+		if (t == typeof(string)) return s;
+		if (t.IsEnum) return Enum.Parse(t, s, true);
+		if (t == typeof(bool)) return bool.Parse(s);
+		return Convert.ChangeType(s, t, Inv);
+	}
+
+	static void Show()
+	{
+		Console.WriteLine("scene " + Engine.SceneName);
+		foreach (var l in Engine.ShownUi()) Console.WriteLine("  " + l);
+		foreach (var l in Engine.DrawnLastFrame()) Console.WriteLine("  gui " + l);
+		foreach (var l in Engine.TakeLog()) Console.WriteLine("  log " + l);
+	}
+}
