@@ -33,17 +33,6 @@ namespace UnityEngine
         }
         public int length { get { return k.Length; } }
 
-        public static AnimationCurve Linear(float t0, float v0, float t1, float v1)
-        {
-            float s = t1 == t0 ? 0f : (v1 - v0) / (t1 - t0);
-            return new AnimationCurve(new Keyframe(t0, v0, 0f, s), new Keyframe(t1, v1, s, 0f));
-        }
-
-        public static AnimationCurve EaseInOut(float t0, float v0, float t1, float v1)
-        {
-            return new AnimationCurve(new Keyframe(t0, v0), new Keyframe(t1, v1));
-        }
-
         // Cubic Hermite between neighbour keys (out tangent of the left, in tangent of the right);
         // clamped outside the keys.
         public float Evaluate(float time)

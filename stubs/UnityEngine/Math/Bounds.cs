@@ -1,4 +1,4 @@
-// Stand-in for Unity's Bounds and Ray.
+// Stand-in for Unity's Bounds.
 namespace UnityEngine
 {
     public struct Bounds
@@ -23,14 +23,5 @@ namespace UnityEngine
             Vector3 a = min, b = max, c = o.min, d = o.max;
             return a.x <= d.x && b.x >= c.x && a.y <= d.y && b.y >= c.y && a.z <= d.z && b.z >= c.z;
         }
-    }
-
-    public struct Ray
-    {
-        Vector3 o, dir;
-        public Ray(Vector3 origin, Vector3 direction) { o = origin; dir = direction.normalized; }
-        public Vector3 origin { get { return o; } set { o = value; } }
-        public Vector3 direction { get { return dir; } set { dir = value.normalized; } }
-        public Vector3 GetPoint(float distance) { return o + dir * distance; }
     }
 }

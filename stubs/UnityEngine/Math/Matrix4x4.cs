@@ -55,45 +55,5 @@ namespace UnityEngine
                     m[r, c] = a[r, 0] * b[0, c] + a[r, 1] * b[1, c] + a[r, 2] * b[2, c] + a[r, 3] * b[3, c];
             return m;
         }
-
-        public Vector3 MultiplyPoint3x4(Vector3 p)
-        {
-            return new Vector3(m00 * p.x + m01 * p.y + m02 * p.z + m03,
-                               m10 * p.x + m11 * p.y + m12 * p.z + m13,
-                               m20 * p.x + m21 * p.y + m22 * p.z + m23);
-        }
-
-        public Vector3 MultiplyPoint(Vector3 p)
-        {
-            float w = m30 * p.x + m31 * p.y + m32 * p.z + m33;
-            return MultiplyPoint3x4(p) / (w == 0f ? 1f : w);
-        }
-
-        public Matrix4x4 inverse
-        {
-            get
-            {
-                var a = new double[4, 8];
-                for (int r = 0; r < 4; r++) { for (int c = 0; c < 4; c++) a[r, c] = this[r, c]; a[r, r + 4] = 1; }
-                for (int c = 0; c < 4; c++)
-                {
-                    int p = c;
-                    for (int r = c + 1; r < 4; r++) if (System.Math.Abs(a[r, c]) > System.Math.Abs(a[p, c])) p = r;
-                    if (System.Math.Abs(a[p, c]) < 1e-12) return new Matrix4x4();
-                    for (int k = 0; k < 8; k++) { double t = a[c, k]; a[c, k] = a[p, k]; a[p, k] = t; }
-                    double d = a[c, c];
-                    for (int k = 0; k < 8; k++) a[c, k] /= d;
-                    for (int r = 0; r < 4; r++)
-                    {
-                        if (r == c) continue;
-                        double f = a[r, c];
-                        for (int k = 0; k < 8; k++) a[r, k] -= f * a[c, k];
-                    }
-                }
-                var m = new Matrix4x4();
-                for (int r = 0; r < 4; r++) for (int c = 0; c < 4; c++) m[r, c] = (float)a[r, c + 4];
-                return m;
-            }
-        }
     }
 }

@@ -9,15 +9,10 @@ namespace UnityEngine
 
         public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
 
-        public static Rect zero { get { return new Rect(0f, 0f, 0f, 0f); } }
-
-        public float xMin { get { return x; } set { float m = xMax; x = value; width = m - x; } }
-        public float yMin { get { return y; } set { float m = yMax; y = value; height = m - y; } }
-        public float xMax { get { return x + width; } set { width = value - x; } }
-        public float yMax { get { return y + height; } set { height = value - y; } }
-        public Vector2 position { get { return new Vector2(x, y); } set { x = value.x; y = value.y; } }
-        public Vector2 size { get { return new Vector2(width, height); } set { width = value.x; height = value.y; } }
-        public Vector2 center { get { return new Vector2(x + width / 2f, y + height / 2f); } }
+        public float xMin { get { return x; } }
+        public float yMin { get { return y; } }
+        public float xMax { get { return x + width; } }
+        public float yMax { get { return y + height; } }
 
         public bool Contains(Vector2 p)
         {
