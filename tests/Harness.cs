@@ -23,6 +23,8 @@ public static class Harness
 	public static void Restart(string platform = "desktop")
 	{
 		Engine.SetPlatform(platform);
+		foreach (var f in typeof(Config).GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
+			if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
 		typeof(Config).TypeInitializer.Invoke(null, null);
 		PlayerPrefsReload();
 		Host.Register();

@@ -101,6 +101,7 @@ namespace UnityEngine
 			sceneObjects.Clear(); coroutines.Clear(); invokes.Clear(); pendingLoads.Clear(); destroyQueue.Clear();
 			builders.Clear(); sceneNames.Clear(); Resources.table.Clear();
 			activeScene = null;
+			AndroidCalls.Clear(); GizmoDraws.Clear(); OpenedUrls.Clear(); QuitRequested = false;
 			Time.time = Time.unscaledTime = Time.realtimeSinceStartup = Time.fixedTimeField = Time.levelLoadTime = 0f;
 			Time.timeScale = 1f; Time.frameCount = 0;
 		}
