@@ -43,9 +43,8 @@ public class HelicopterController : MonoBehaviour
 		if (Config.Step != 1)
 			return;
 		float dt = Time.fixedDeltaTime;
-		float yaw = transform.eulerAngles.y + right * TurnSpeed * dt;
-		transform.rotation = Quaternion.Euler(0f, yaw, 0f);
+		transform.Rotate(0f, right * TurnSpeed * dt, 0f, Space.World);
 		Vector3 move = new Vector3(strafe * MoveSpeed, altitude * ClimbSpeed, forward * MoveSpeed);
-		transform.position += transform.rotation * move * dt;
+		transform.position += Quaternion.Euler(0f, transform.eulerAngles.y, 0f) * move * dt;
 	}
 }

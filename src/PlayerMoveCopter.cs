@@ -64,9 +64,9 @@ public class PlayerMoveCopter : MonoBehaviour
 						return;
 				}
 				forceAltitude = force;
-				if (Config.Pad == 2) {
+				if (Config.PadMode == 2) {
 						// A weak altitude input under 0.4 is dropped while the cross axis, turn
-						// with Pad 2 and strafe otherwise, is past 0.4.
+						// with PadMode 2 and strafe otherwise, is past 0.4.
 						if (Mathf.Abs (forceTourner) > 0.4f && Mathf.Abs (force) < 0.4f) {
 								force = 0f;
 						}
@@ -129,7 +129,7 @@ public class PlayerMoveCopter : MonoBehaviour
 				}
 		
 				forceStrafe = force;
-				if (Config.Pad != 2) {
+				if (Config.PadMode != 2) {
 						if (Mathf.Abs (forceAltitude) > 0.5f) {
 								force = 0f;
 						}
@@ -185,7 +185,7 @@ public class PlayerMoveCopter : MonoBehaviour
 						return;
 				}
 				forceTourner = force;
-				if (Config.Pad == 2 && (Mathf.Abs (forceAltitude) > 0.5f && Mathf.Abs (force) < 0.4f)) {
+				if (Config.PadMode == 2 && (Mathf.Abs (forceAltitude) > 0.5f && Mathf.Abs (force) < 0.4f)) {
 						force = 0f;
 				}
 		

@@ -2,6 +2,7 @@ using UnityEngine;
 
 public class RotationModel : MonoBehaviour
 {
+	// degrees a second, to which the speed set is added
 	public float BaseSpeed = 600f;
 	private float speed;
 
