@@ -23,9 +23,7 @@ public static class Harness
 	public static void Restart(string platform = "desktop")
 	{
 		Engine.SetPlatform(platform);
-		foreach (var f in typeof(Config).GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
-			if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-		typeof(Config).TypeInitializer.Invoke(null, null);
+		ResetConfig();
 		PlayerPrefsReload();
 		Host.Register();
 		Engine.TakeLog();
@@ -41,6 +39,23 @@ public static class Harness
 	public static void Seconds(float s) { Engine.Frames(Mathf.CeilToInt(s / Engine.frameTime)); }
 
 	public static T Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
+
+	static readonly System.Reflection.FieldInfo[] configFields = typeof(Config).GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+	static readonly object[] configDefaults = Array.ConvertAll(configFields, f => f.GetValue(null));
+
+	// Puts every Config field back to its value at the game's start (fresh objects and arrays for the ones it makes).
+	static void ResetConfig()
+	{
+		for (int i = 0; i < configFields.Length; i++)
+		{
+			var f = configFields[i];
+			if (f.IsLiteral || f.IsInitOnly) continue;
+			var v = configDefaults[i];
+			if (v is Array) v = ((Array)v).Clone();
+			else if (v != null && !(v is string) && !(v is UnityEngine.Object) && f.FieldType.IsClass && f.FieldType.GetConstructor(Type.EmptyTypes) != null) v = Activator.CreateInstance(v.GetType());
+			f.SetValue(null, v);
+		}
+	}
 
 	static void PlayerPrefsReload()
 	{
