@@ -143,6 +143,7 @@ public class StartUp : MonoBehaviour
 		{
 			GameObject clicButton = Object.Instantiate(Resources.Load("ClicButton")) as GameObject;
 			clicButton.name = "ClicButton";
+			Object.DontDestroyOnLoad(clicButton);
 		}
 		if (!GameObject.Find("GoogleAnalytics"))
 		{
@@ -153,11 +154,13 @@ public class StartUp : MonoBehaviour
 		{
 			GameObject iasController = Object.Instantiate(Resources.Load("IASController")) as GameObject;
 			iasController.name = "IASController";
+			Object.DontDestroyOnLoad(iasController);
 		}
 		if (!GameObject.Find("Admob"))
 		{
 			GameObject admob = Object.Instantiate(Resources.Load("Admob")) as GameObject;
 			admob.name = "Admob";
+			Object.DontDestroyOnLoad(admob);
 			// The interstitial is requested only when the ad object is first created.
 			AdmobController admobController = (AdmobController)admob.GetComponent(typeof(AdmobController));
 			admobController.loadInterstitial();
