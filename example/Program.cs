@@ -13,6 +13,9 @@ public static class Program
 	public static void Main(string[] args)
 	{
 		Engine.SetPlatform("desktop");
+		Config.DEBUG = args.Contains("--debug");
+		int stat = Array.IndexOf(args, "--stat-server");
+		if (stat >= 0) new StatServer(int.Parse(args[stat + 1]), int.Parse(args[stat + 2]), int.Parse(args[stat + 3]));
 		Host.Register();
 		SceneManager.LoadScene("Menu");
 		Engine.Frame();

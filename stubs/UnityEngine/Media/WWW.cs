@@ -1,5 +1,6 @@
 // Stand-in for Unity's WWW: a real HTTP GET through System.Net.Http.HttpClient, started on construction.
 using System;
+using System.Net;
 using System.Net.Http;
 using System.Threading;
 using System.Threading.Tasks;
@@ -8,7 +9,19 @@ namespace UnityEngine
 {
 	public class WWW : IDisposable
 	{
-		private static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
+		private static readonly HttpClient client = new HttpClient(new HttpClientHandler { Proxy = new EnvProxy() }) { Timeout = TimeSpan.FromSeconds(30) };
+
+		// The standard http_proxy (https_proxy) setting, read at each request: HttpClient's own reading is once per process.
+		private sealed class EnvProxy : IWebProxy
+		{
+			public ICredentials Credentials { get; set; }
+			public Uri GetProxy(Uri u)
+			{
+				string p = Environment.GetEnvironmentVariable(u.Scheme + "_proxy") ?? Environment.GetEnvironmentVariable(u.Scheme.ToUpperInvariant() + "_PROXY");
+				return string.IsNullOrEmpty(p) ? u : new Uri(p.Contains("://") ? p : "http://" + p);
+			}
+			public bool IsBypassed(Uri u) { return GetProxy(u) == u; }
+		}
 
 		private readonly string _url;
 		private readonly CancellationTokenSource _cancel = new CancellationTokenSource();
