@@ -35,7 +35,8 @@ namespace UnityEngine.Purchasing
 
 	public class ProductMetadata
 	{
-		public string localizedPriceString = "N/A";
+		// what Unity's own fake store answers for every product
+		public string localizedPriceString = "$0.01";
 	}
 
 	public class Product
