@@ -192,7 +192,7 @@ public class GarageTests
 
 		pm.OnClickSelectTool(1);
 		Engine.Frames(2);
-		pm.SetCurrentDecal(2);
+		pm.ScrollContent.GetChild(2).GetComponent<OneDecal>().OnClickDecal();
 		pm.DecalSize.value = 0.4f;
 		pm.DecalRotation.value = 90f;
 		Drag(640, 360, 640, 360);
