@@ -147,6 +147,8 @@ public class BirdExt : MonoBehaviour
                 break;
             }
         }
+        foreach (BirdExtOne b in GetComponentsInChildren<BirdExtOne>())
+            isOk &= b.isOut;
 
         if (isOk && !isFinished)
         {

@@ -1,7 +1,7 @@
 /*
  * A checkpoint ring that stays idle in color2 until startClignote lights it in color1. Only a lit
- * ring reports layer 8 entries to the CheckMain on the "Mission" object, which then calls
- * stopClignote(true) to hide it. Layer 11 entries instead record the entering AI car in
+ * ring reports layer 8 entries to the CheckMain or RaceCheckpoint on the "Mission" object; CheckMain
+ * then calls stopClignote(true) to hide it. Layer 11 entries instead record the entering AI car in
  * AIPassCheckByTour.
  */
 using UnityEngine;
@@ -42,6 +42,7 @@ public class CheckWarn : MonoBehaviour
 		void Start ()
 		{
 				myCheckmain = (CheckMain)GameObject.Find ("Mission").GetComponent (typeof(CheckMain));
+				myRace = GameObject.Find ("Mission").GetComponent<RaceCheckpoint> ();
 		}
 
 		public void stopClignote (bool desactive)

@@ -35,7 +35,9 @@ public class EndMission : MonoBehaviour {
 		if( Config.Step != 1 )
 			return;
 
-		if( Config.currentRMISSION.Type == Config.MissionType.GoA )
+		if( Config.currentRMISSION == null )
+			GameObject.Find("Mission").SendMessage("MissionOK");
+		else if( Config.currentRMISSION.Type == Config.MissionType.GoA )
 			GameObject.Find("Mission").GetComponent<GoAMain>().MissionOK();
 		else if ( Config.currentRMISSION.Type == Config.MissionType.Checkpoint )
 			GameObject.Find("Mission").GetComponent<CheckMain>().MissionOK();

@@ -80,6 +80,7 @@ public class ParcoursMain : MonoBehaviour
 				Config.winNbStar = 1;
 		}
 		Config.winScore = Config.currentScore.ToString ();
+		Config.myMissionManager.WinMission ();
 	}
 
 	public void getStar ()

@@ -34,6 +34,7 @@ public class ParkingMain : MonoBehaviour
 						Config.winNbStar = 1;
 				}
 				Config.winScore = Config.currentScore.ToString ();
+				Config.myMissionManager.WinMission ();
 		}
 
 		public void getStar ()

@@ -3,11 +3,11 @@ using UnityEngine;
 public class RadarMain : MonoBehaviour {
 
     public float waitCoef = 1;
-	public AIMain myAICar;
+	public AICarController myAICar;
 	Write myWrite;
 	CarPhysics myPlayer;
 
-	RadarFlash myRadar;
+	public RadarFlash myRadar;
 	PlayerMove playerMove;
 	float waitBeforeStart = 5f;
 	public float TimeToArrest = 5f;
@@ -39,6 +39,9 @@ public class RadarMain : MonoBehaviour {
 		Config.currentScore = 0;
 		Config.currentScore2 = 0;
 		myWrite.ecrireTopLeft("Chase and collide the car\nto arrest it",0,true);
+		Config.CarDamage = 0;
+		Config.ShowCarDamage = true;
+		myWrite.JaugeRightCurrent = myWrite.JaugeArrest;
 
 		Invoke("FlashRadar",2*waitCoef);
         Invoke("RetourCam",2*waitCoef+0.5f);
@@ -67,6 +70,7 @@ public class RadarMain : MonoBehaviour {
 
 		timeArrest += Time.deltaTime;
 		Config.currentScore2 = Mathf.Ceil((timeArrest / TimeToArrest) * 100f);
+		Config.CarDamage = Config.currentScore2 / 100f;
 
 		if (Config.currentScore2 >= 100)
 		{
@@ -83,6 +87,8 @@ public class RadarMain : MonoBehaviour {
 			playerMove.Reset(false);
 			myCameraMove.setResetView(false);
 		}
+		if (!isFinnished && Config.Step == 1 && myAICar.IsFinnished)
+			MissionFailed();
 
 	}
 	public void MissionOK()
