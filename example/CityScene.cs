@@ -1,9 +1,180 @@
-// Builds the objects of this part of the game as its scene holds them.
+// Builds the FreeFlight scene (the city) as it holds its objects, and the player's car prefabs "car/Car1".."car/Car10".
+using System;
 using UnityEngine;
+using UnityEngine.UI;
 
 public static class CityScene
 {
 	public static void Build()
 	{
+		CarPrefabs();
+		var start = new GameObject("StartUp").AddComponent<StartUp>();
+		start.initCAR = true;
+		start.FromInGame = true;
+		Driving();
+		// road level is y 41; the lake rises over a car's roof, the ford only to its wheels
+		var lake = Water("Lake", new Vector3(-319f, 30.5f, -900f), new Vector3(60f, 25f, 30f));
+		var tunnel = lake.GetComponentInChildren<WaterExcept>().gameObject.AddComponent<BoxCollider>();
+		tunnel.isTrigger = true;
+		tunnel.center = new Vector3(-21f, 11f, 0f);
+		tunnel.size = new Vector3(8f, 4f, 50f);
+		Water("Ford", new Vector3(-319f, 35f, -950f), new Vector3(14f, 12.2f, 8f));
+		CityMissions.Build();
+	}
+
+	// what the player's car looks up to drive: controls, HUD, camera, dialogs, frame-rate check
+	public static void Driving()
+	{
+		var all = Host.Child(new GameObject("GuiControl", typeof(ManageGUI)), "AllControls");
+		Pad(all, "LeftPad", typeof(GuiPadVertical), "img/padpedal");
+		Pad(all, "RightPad", typeof(GuiPadHorizontale), "img/padleftright");
+		Pad(all, "SteerPad", typeof(GuiSteerWheel), "img/steerwheel");
+		Pad(all, "CenterPad", typeof(GuiPad), null);
+		Pad(all, "BreakButton", typeof(GuiButton), null);
+		Host.Child(all, "MapButton", typeof(GuiButtonRect), typeof(MapGui)).GetComponent<MapGui>().MapTexture = Tex("img/minimap");
+		var tool = Host.Child(all, "ToolBoard", typeof(ToolBoard)).GetComponent<ToolBoard>();
+		Fields(tool, null, "JaugeFuel JaugeFill SpeedTxt DistTxt missionNormal missionActive");
+		Host.Child(all, "ToolSpeed", typeof(ToolSpeed));
+
+		var cam = new GameObject("Main Camera", typeof(CameraMove), typeof(ControlSettings), typeof(Write));
+		cam.tag = "MainCamera";
+		cam.transform.position = new Vector3(-319f, 43.5f, -992f);
+		var write = cam.GetComponent<Write>();
+		Fields(write, null, "JaugeDamage JaugeArrest JaugeFill");
+		write.InstructionCanvas = new GameObject("InstructionCanvas", typeof(RectTransform), typeof(Canvas));
+		Fields(write, write.InstructionCanvas, "audioTypeWriter InstructionText");
+
+		var gm = new GameObject("GuiManager", typeof(ManageDialog));
+		var d = gm.GetComponent<ManageDialog>();
+		Fields(d, gm, "Canvas CanvasDrift");
+		d.Canvas.AddComponent<Canvas>();
+		d.CanvasDrift.AddComponent<Canvas>();
+		d.Canvas.AddComponent<UIActive>().myTool = tool;
+		Fields(d, d.Canvas, "PauseUI WinUI LostUI LoadingMission PauseLowFpsUI MissionsUI");
+
+		var pause = Host.Child(gm, "PauseBox", typeof(PauseGui)).GetComponent<PauseGui>();
+		Fields(pause, d.PauseUI, "textControl imgCtrlButton imgCtrlWheel imgCtrlGyro ctrlButton1 ctrlButton2 ctrlWheel1 ctrlWheel2 ctrlGyro1 ctrlGyro2 "
+			+ "textQuality sliderQuality optLefthand textRespawn btRetryingMission IASi6");
+		pause.optLefthand.onValueChanged.AddListener(b => pause.onClickOptionLefthand());
+		pause.sliderQuality.onValueChanged.AddListener(v => pause.onClick_Quality());
+		Buttons(d.PauseUI, "btResume btGarage btHome");
+
+		var win = Host.Child(gm, "WinBox", typeof(WinGui)).GetComponent<WinGui>();
+		Fields(win, d.WinUI, "audioWin audioStar audioCoins audioRankUpEffect txtType txtEarn imgYourRank animSameRank animNewRank animNewRankEffect "
+			+ "imgNewRank goNextRank goCongrats totalCoins IASi6");
+		Fields(win, win.goNextRank, "imgPreviousRank imgNextRank txtNextRank");
+		win.AddCoinsObj = Engine.Prefab(null, () => new GameObject("AddCoins", typeof(RectTransform), typeof(Image)));
+		Buttons(d.WinUI, "btContinue btRetry");
+
+		var lost = Host.Child(gm, "LostBox", typeof(LostGui), typeof(AudioSource)).GetComponent<LostGui>();
+		Fields(lost, d.LostUI, "textFailedExplication textLostPoint imgYourRank IASi6");
+		Buttons(d.LostUI, "btRetry btHome");
+
+		var load = Host.Child(gm, "LoadingBox", typeof(LoadingMissionGui)).GetComponent<LoadingMissionGui>();
+		Fields(load, d.LoadingMission, "UILoadingMission UIRefuel");
+		Fields(load, load.UILoadingMission, "NameMission Objective Message1 Message2 Reward Rank Loading BtLoading BtGo");
+		Fields(load, load.UIRefuel, "KMtext Speedtext Startext foregroundProgress LoadingFUEL BtLoadingFUEL BtGoFUEL");
+
+		var missions = Host.Child(gm, "MissionsBox", typeof(MissionsGui)).GetComponent<MissionsGui>();
+		Fields(missions, d.MissionsUI, "nextRank rankSelect rankEffect");
+		missions.AllRank = new Image[11];
+		for (int i = 0; i < missions.AllRank.Length; i++)
+			missions.AllRank[i] = Host.Child(d.MissionsUI, "Rank" + i, typeof(RectTransform), typeof(Image)).GetComponent<Image>();
+		Buttons(d.MissionsUI, "btClose");
+
+		Host.Child(d.PauseLowFpsUI, "txtLowFps", typeof(RectTransform), typeof(Text)).GetComponent<Text>().text = "The game runs slowly. Lower the quality?";
+		Buttons(d.PauseLowFpsUI, "btIncreasePerf btNo");
+		foreach (var panel in new[] { d.Canvas, d.PauseUI, d.WinUI, d.LostUI, d.LoadingMission, d.PauseLowFpsUI, d.MissionsUI })
+			panel.SetActive(false);
+		new GameObject("Fps", typeof(Fps), typeof(ManageQuality));
+	}
+
+	public static void CarPrefabs()
+	{
+		for (int i = 1; i <= 10; i++)
+			Engine.Prefab("car/Car" + i, () =>
+			{
+				var car = new GameObject("Car" + i, typeof(Rigidbody), typeof(CarPhysics), typeof(GyroManage), typeof(InputClavier), typeof(InputTactil),
+					typeof(InputGyro), typeof(Ombre), typeof(FlipHelper), typeof(PlayerMove), typeof(PlayerCar));
+				car.GetComponent<Rigidbody>().useGravity = false;
+				Box(car, "Untagged", 0f, 0.7f, new Vector3(1.9f, 1.4f, 4.4f));
+				Box(Host.Child(car, "Roof"), "TopWater", 0f, 1.45f, new Vector3(1.6f, 0.1f, 2f));
+				Box(Host.Child(car, "WheelsL"), "SlipWaterL", -0.85f, 0.1f, new Vector3(0.3f, 0.2f, 4f));
+				Box(Host.Child(car, "WheelsR"), "SlipWaterR", 0.85f, 0.1f, new Vector3(0.3f, 0.2f, 4f));
+				var gyro = car.GetComponent<GyroManage>();
+				gyro.gyro1 = Host.Child(car, "Gyrophare1", typeof(Gyrophare)).GetComponent<Gyrophare>();
+				gyro.gyro2 = Host.Child(car, "Gyrophare2", typeof(Gyrophare)).GetComponent<Gyrophare>();
+				var siren = Host.Child(car, "Siren", typeof(AudioSource), typeof(Siren));
+				siren.GetComponent<AudioSource>().clip = AudioClip.Create("siren", 88200, 1, 44100, false);
+				siren.GetComponent<AudioSource>().loop = true;
+				siren.GetComponent<AudioSource>().playOnAwake = false;
+				gyro.audioSiren = siren.GetComponent<Siren>();
+				car.GetComponent<Ombre>().SlipWater = new[] { Spray(car, "SprayL"), Spray(car, "SprayR") };
+				return car;
+			});
+	}
+
+	static void Box(GameObject go, string tag, float x, float y, Vector3 size)
+	{
+		go.layer = 8;
+		go.tag = tag;
+		var b = go.AddComponent<BoxCollider>();
+		b.center = new Vector3(x, y, 0f);
+		b.size = size;
+	}
+
+	static ParticleSystem Spray(GameObject car, string name)
+	{
+		var ps = Host.Child(car, name, typeof(ParticleSystem)).GetComponent<ParticleSystem>();
+		var e = ps.emission;
+		e.enabled = false;
+		return ps;
+	}
+
+	static GameObject Water(string name, Vector3 pos, Vector3 size)
+	{
+		var w = new GameObject(name, typeof(BoxCollider), typeof(WaterTop));
+		w.transform.position = pos;
+		w.GetComponent<BoxCollider>().size = size;
+		w.GetComponent<BoxCollider>().isTrigger = true;
+		Host.Child(w, "Tunnel", typeof(WaterExcept));
+		return w;
+	}
+
+	static void Pad(GameObject parent, string name, Type pad, string tex)
+	{
+		Host.Child(parent, name, typeof(GUITexture), pad).GetComponent<GUITexture>().texture = tex == null ? null : Tex(tex);
+	}
+
+	static Texture2D Tex(string name) { return new Texture2D(4, 4) { name = name }; }
+
+	// each named field of c gets its art, or a child object of the field's type named after it
+	static void Fields(Component c, GameObject parent, string names)
+	{
+		foreach (var n in names.Split(' '))
+		{
+			var f = c.GetType().GetField(n);
+			var t = f.FieldType;
+			if (t == typeof(Texture2D) || t == typeof(Sprite))
+			{
+				f.SetValue(c, t == typeof(Sprite) ? (object)Sprite.Create(Tex(n), new Rect(0, 0, 4, 4), Vector2.one * 0.5f) : Tex(n));
+				continue;
+			}
+			var go = Host.Child(parent, n, typeof(RectTransform));
+			if (n.StartsWith("anim")) go.AddComponent<Animator>();
+			if (n.StartsWith("bt", StringComparison.OrdinalIgnoreCase)) go.AddComponent<Button>();
+			if (n == "IASi6")
+			{
+				go.AddComponent<GUITexture>();
+				go.SetActive(false);
+			}
+			f.SetValue(c, t == typeof(GameObject) ? go : (object)(go.GetComponent(t) ?? go.AddComponent(t)));
+		}
+	}
+
+	static void Buttons(GameObject parent, string names)
+	{
+		foreach (var n in names.Split(' '))
+			Host.Child(parent, n, typeof(RectTransform), typeof(Button));
 	}
 }

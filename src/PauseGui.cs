@@ -62,6 +62,7 @@ public class PauseGui : MonoBehaviour {
 			textQuality.text = "Quality : High";
 		}
 		
+		btRetryingMission.SetActive(Config.MissionStep != 0);
 		if(Config.MissionStep != 0)
 		{
 			textRespawn.text = "ABORT MISSION";
