@@ -34,4 +34,11 @@ public class AICarController : MonoBehaviour
 		if (myParam2Point.distanceXZ < 5f)
 			current++;
 	}
+
+	// fallen into water
+	void OnTriggerEnter(Collider check)
+	{
+		if (check.GetComponent<WaterTop>())
+			IsCrashed = true;
+	}
 }

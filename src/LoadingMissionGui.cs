@@ -149,7 +149,7 @@ public class LoadingMissionGui : MonoBehaviour {
     public void showLoadingMission(bool yes,int type)
     {
         GetComponentInParent<ManageDialog>().showLoadingMission(yes);
-        AudioListener.pause = yes;
+        AudioListener.pause = yes || Config.muteAll;
         typeLoading = type;
 
         if (yes)
@@ -163,7 +163,7 @@ public class LoadingMissionGui : MonoBehaviour {
                 UILoadingMission.SetActive(true);
                 UIRefuel.SetActive(false);
 
-                int palier = Mathf.FloorToInt(Config.RANK / Config.myMissionManager.PALIER_RANK);
+                int palier = Mathf.FloorToInt((float)Config.RANK / Config.myMissionManager.PALIER_RANK);
                 Rank.sprite = Config.myMissionManager.Ranks[palier + 1];
                 NameMission.text = Config.currentRMISSION.Titre911;
                 Reward.text = Config.currentRMISSION.EarnCoin.ToString("F0");

@@ -2,18 +2,26 @@ using UnityEngine;
 
 public class ManageMission : MonoBehaviour
 {
-	// Ranks[0] is "no rank" (RANK -1), Ranks[1..NB_RANK] one per PALIER_RANK step
+	// Ranks[0] is "no rank" (RANK -1), Ranks[1..NB_RANK] one per PALIER_RANK step: the "rank/N" sprites
 	public Sprite[] Ranks = new Sprite[0];
 	public int PALIER_RANK = 2000;
 	public int NB_RANK = 10;
 	public float COEF_LOST_RANK = 0.5f;
+	// the mission prefabs, by OneRMission.PrefabID
+	public GameObject[] MissionPrefabs = new GameObject[0];
+	// where RESPAWN puts the car in free driving
+	public Transform RespawnPoint;
 
 	private ManageDialog myDialogs;
+	private Vector3 startPosition;
+	private Quaternion startRotation;
 
 	void Awake()
 	{
 		Config.myMissionManager = this;
-		Config.MissionStep = 0;
+		Config.currentRMISSION = null;
+		// a scene of the older game holds its running "Mission"
+		Config.MissionStep = GameObject.Find("Mission") ? 2 : 0;
 		Config.Step = 5;
 	}
 
@@ -24,36 +32,79 @@ public class ManageMission : MonoBehaviour
 		return myDialogs != null ? myDialogs.GetComponentInChildren<T>(true) : null;
 	}
 
+	// the car stops and waits for the first throttle
+	private void StopPlayer()
+	{
+		PlayerMove move = Config.MyPlayer ? Config.MyPlayer.GetComponent<PlayerMove>() : null;
+		if (move)
+			move.Reset(false);
+	}
+
+	// the older game's missions end on Write's mission label (with its failed explication)
+	private void WriteEnd(string msg, int color)
+	{
+		GameObject cam = GameObject.Find("Main Camera");
+		if (cam && cam.GetComponent<Write>())
+			cam.GetComponent<Write>().ecrireMission(msg, color);
+	}
+
 	// the accepted call: loading screen of Config.currentRMISSION
 	public void PreLaunchMission()
 	{
-		LoadingMissionGui gui = Dialog<LoadingMissionGui>();
-		if (gui != null)
-			gui.showLoadingMission(true, 0);
+		Config.Step = 2;
+		StopPlayer();
+		Dialog<LoadingMissionGui>().showLoadingMission(true, 0);
+	}
+
+	// loading screen, Go: the mission starts, Step 5 until the first throttle
+	public void onClickGoMission()
+	{
+		OneRMission m = Config.currentRMISSION;
+		Dialog<LoadingMissionGui>().showLoadingMission(false, 0);
+		startPosition = Config.MyPlayer.transform.position;
+		startRotation = Config.MyPlayer.transform.rotation;
+		GameObject mission = (GameObject)Instantiate(MissionPrefabs[m.PrefabID], m.transform.position, m.transform.rotation);
+		mission.name = "Mission";
+		mission.SetActive(true);
+		Config.currentScore = 0;
+		Config.MissionStep = 2;
+		Config.Step = 5;
 	}
 
 	public void WinMission()
 	{
 		Config.Step = 8;
-		WinGui gui = Dialog<WinGui>();
-		if (gui != null)
-			gui.showWin(true);
+		if (Config.currentRMISSION == null)
+		{
+			WriteEnd("Mission Complete", 0);
+			return;
+		}
+		StopPlayer();
+		Dialog<WinGui>().showWin(true);
 	}
 
 	public void LostMission()
 	{
 		Config.Step = 9;
-		LostGui gui = Dialog<LostGui>();
-		if (gui != null)
-			gui.showLost(true);
+		if (Config.currentRMISSION == null && Config.MissionStep != 0)
+		{
+			WriteEnd("Mission Failed", 1);
+			return;
+		}
+		StopPlayer();
+		Dialog<LostGui>().showLost(true);
 	}
 
 	public void SpawnCarMission(Transform t)
 	{
-		if (Config.MyPlayer == null || t == null)
-			return;
-		Config.MyPlayer.transform.position = t.position;
-		Config.MyPlayer.transform.rotation = t.rotation;
+		if (t != null)
+			PlaceCar(t.position, t.rotation);
+	}
+
+	private void PlaceCar(Vector3 position, Quaternion rotation)
+	{
+		Config.MyPlayer.transform.position = position;
+		Config.MyPlayer.transform.rotation = rotation;
 		Rigidbody rigid = Config.MyPlayer.GetComponent<Rigidbody>();
 		if (rigid != null)
 			rigid.velocity = Vector3.zero;
@@ -64,59 +115,96 @@ public class ManageMission : MonoBehaviour
 	// win screen, retry button
 	public void onClickRetryMission()
 	{
-		WinGui gui = Dialog<WinGui>();
-		if (gui != null)
-			gui.showWin(false);
-		BackToFreeDriving();
+		Dialog<WinGui>().showWin(false);
+		RestartMission();
 	}
 
-	// pause screen, start the running mission again from its loading screen
+	// pause screen, start the running mission again
 	public void onClickRetryingMission()
 	{
-		OneRMission mission = Config.currentRMISSION;
-		BackToFreeDriving();
-		Config.currentRMISSION = mission;
-		if (mission != null)
-			PreLaunchMission();
-	}
-
-	// pause screen, abort the mission or respawn
-	public void onClickAbortMission()
-	{
-		BackToFreeDriving();
+		if (Config.MissionStep != 0)
+			RestartMission();
 	}
 
 	// lost screen, retry button
 	public void onClickLostEndRetry()
 	{
-		LostGui gui = Dialog<LostGui>();
-		if (gui != null)
-			gui.showLost(false);
-		BackToFreeDriving();
+		Dialog<LostGui>().showLost(false);
+		RestartMission();
+	}
+
+	// win and lost screens, continue: back to free driving
+	public void onClickEndMission()
+	{
+		if (Config.Step == 9)
+			Dialog<LostGui>().showLost(false);
+		else
+			Dialog<WinGui>().showWin(false);
+		EndMission();
+	}
+
+	// pause screen, abort the mission, or respawn when free
+	public void onClickAbortMission()
+	{
+		if (Config.MissionStep != 0)
+		{
+			StopPlayer();
+			EndMission();
+		}
+		else
+			SpawnCarMission(RespawnPoint);
 	}
 
 	public void LoadingRefuel()
 	{
-		LoadingMissionGui gui = Dialog<LoadingMissionGui>();
-		if (gui != null)
-			gui.showLoadingMission(true, 1);
+		Config.Step = 6;
+		StopPlayer();
+		Dialog<LoadingMissionGui>().showLoadingMission(true, 1);
+	}
+
+	// refuel screen, Go: back on the road with the tank ToolBoard has filled
+	public void onClickGoRefuel()
+	{
+		Dialog<LoadingMissionGui>().showLoadingMission(false, 1);
+		Config.Step = 5;
 	}
 
 	public void onClickMissionsShow()
 	{
-		MissionsGui gui = Dialog<MissionsGui>();
-		if (gui != null)
-			gui.showMissions(true);
+		Dialog<MissionsGui>().showMissions(true);
 	}
 
-	private void BackToFreeDriving()
+	private void RemoveMission()
 	{
 		GameObject mission = GameObject.Find("Mission");
 		if (mission)
+		{
+			mission.name = "MissionEnded";
 			Destroy(mission);
-		if (Config.MissionStep != 0 && Config.currentRMISSION != null && Config.myPoliceDrift != null)
-			Config.myPoliceDrift.EndMission();
+		}
+		if (Config.ForcePositionCopter != Vector3.zero)
+			PlaceCar(Config.ForcePositionCopter, Config.ForceRotationCopter);
+		Config.ForcePositionCopter = Vector3.zero;
 		Config.MissionStep = 0;
+	}
+
+	// the same mission again from its loading screen and its start
+	private void RestartMission()
+	{
+		RemoveMission();
+		OneRMission m = Config.currentRMISSION;
+		if (m.Type == Config.MissionType.Arrested)
+			m.ArrestCar.SetArrestStatus(Config.ArrestStatusType.Wait);
+		PlaceCar(startPosition, startRotation);
+		PreLaunchMission();
+	}
+
+	private void EndMission()
+	{
+		bool running = Config.MissionStep != 0;
+		RemoveMission();
+		if (running)
+			Config.myPoliceDrift.EndMission();
 		Config.Step = 5;
 	}
 }

@@ -25,6 +25,7 @@ public class ReachSpeed : MonoBehaviour {
     // Use this for initialization
     void Start () {
 
+        Config.myMissionManager.SpawnCarMission(SpawnStart);
         mytime = Config.currentRMISSION.Timeleft;
         isFinnished = false;
         isReach240 = false;

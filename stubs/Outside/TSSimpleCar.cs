@@ -1,4 +1,6 @@
-// Stand-in for the traffic system's car (TSSimpleCar): keeps pause and arrest state; a running car drives from its ArrestAiController's inputs.
+// Stand-in for the traffic system's car (TSSimpleCar): its TSTrafficAI drives it as traffic, and it pauses; set to Run,
+// its ArrestAiController drives it (OnAIUpdateArrest); while the player's car (layer 8) touches it, it fills its arrest
+// mission's gauge (SetCarDamage); with its roof under a water surface (WaterTop), that mission ends by AIFailedWater.
 using UnityEngine;
 
 public class TSSimpleCar : MonoBehaviour
@@ -20,6 +22,8 @@ public class TSSimpleCar : MonoBehaviour
 	private float aiSteer, aiBrake, aiGas;
 	private Rigidbody rigid;
 
+	public bool IsTraffic { get { return !paused && !crashed && arrestStatus != Config.ArrestStatusType.Run; } }
+
 	void Awake()
 	{
 		speedInit = Speed;
@@ -33,19 +37,17 @@ public class TSSimpleCar : MonoBehaviour
 		paused = yes;
 		if (setSpeedInit)
 			Speed = speedInit;
-		if (yes && rigid != null)
-			rigid.velocity = Vector3.zero;
+		rigid.velocity = Vector3.zero;
 	}
 
 	public void SetArrestStatus(Config.ArrestStatusType status)
 	{
 		arrestStatus = status;
-		if (arrestAI != null)
-		{
-			arrestAI.enabled = status == Config.ArrestStatusType.Run;
-			if (status == Config.ArrestStatusType.Run)
-				arrestAI.InitCheckPoint();
-		}
+		crashed = false;
+		rigid.velocity = Vector3.zero;
+		arrestAI.enabled = status == Config.ArrestStatusType.Run;
+		if (arrestAI.enabled)
+			arrestAI.InitCheckPoint();
 	}
 
 	public Config.ArrestStatusType GetArrestStatus()
@@ -53,15 +55,11 @@ public class TSSimpleCar : MonoBehaviour
 		return arrestStatus;
 	}
 
-	// inWater: the car fell into water rather than being stopped by the police
 	public void ForceFinnishCrashed(bool inWater)
 	{
 		crashed = true;
-		aiGas = 0f;
-		if (arrestAI != null)
-			arrestAI.enabled = false;
-		if (rigid != null)
-			rigid.velocity = Vector3.zero;
+		arrestAI.enabled = false;
+		rigid.velocity = Vector3.zero;
 	}
 
 	public void OnAIUpdateArrest(float steer, float brake, float gas)
@@ -75,18 +73,19 @@ public class TSSimpleCar : MonoBehaviour
 	{
 		if (paused || crashed || arrestStatus != Config.ArrestStatusType.Run)
 			return;
-		float dt = Time.fixedDeltaTime;
-		transform.Rotate(0f, Mathf.Clamp(aiSteer, -1f, 1f) * ArrestTurnSpeed * dt, 0f);
-		Vector3 v = aiBrake > 0f ? Vector3.zero : transform.forward * (aiGas * ArrestTopSpeed);
-		if (rigid != null)
-			rigid.velocity = v;
-		else
-			transform.position += v * dt;
+		transform.Rotate(0f, Mathf.Clamp(aiSteer, -1f, 1f) * ArrestTurnSpeed * Time.fixedDeltaTime, 0f);
+		rigid.velocity = aiBrake > 0f ? Vector3.zero : transform.forward * (aiGas * ArrestTopSpeed);
 	}
 
 	void OnCollisionStay(Collision check)
 	{
-		if (arrestStatus == Config.ArrestStatusType.Run && myArrestMission != null && check.gameObject.layer == 8)
+		if (myArrestMission != null && check.gameObject.layer == 8)
 			myArrestMission.SetCarDamage();
+	}
+
+	void OnTriggerEnter(Collider check)
+	{
+		if (myArrestMission != null && check.GetComponent<WaterTop>() && check.bounds.max.y > GetComponent<Collider>().bounds.max.y)
+			myArrestMission.AIFailedWater();
 	}
 }
