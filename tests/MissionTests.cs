@@ -15,8 +15,6 @@ public class MissionTests
 	static OneRMission Accept(int order)
 	{
 		Harness.Start("FreeFlight");
-		Config.COINS = 0;
-		Config.RANK = -1;
 		Config.NOADS = true;
 		PlayerPrefs.SetInt("currentmission", order);
 		Police.TimeBeforeMission = 0.1f;
