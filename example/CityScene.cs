@@ -31,7 +31,9 @@ public static class CityScene
 		Pad(all, "SteerPad", typeof(GuiSteerWheel), "img/steerwheel");
 		Pad(all, "CenterPad", typeof(GuiPad), null);
 		Pad(all, "BreakButton", typeof(GuiButton), null);
-		Host.Child(all, "MapButton", typeof(GuiButtonRect), typeof(MapGui)).GetComponent<MapGui>().MapTexture = Tex("img/minimap");
+		var map = Host.Child(all, "MapButton", typeof(GuiButtonRect), typeof(MapGui)).GetComponent<MapGui>();
+		map.MapTexture = Tex("img/minimap");
+		map.PlayerMark = Tex("img/playermark");
 		var tool = Host.Child(all, "ToolBoard", typeof(ToolBoard)).GetComponent<ToolBoard>();
 		Fields(tool, null, "JaugeFuel JaugeFill SpeedTxt DistTxt missionNormal missionActive");
 		Host.Child(all, "ToolSpeed", typeof(ToolSpeed));

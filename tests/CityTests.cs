@@ -26,21 +26,8 @@ public class CityTests
 		Config.MissionStep = 0;
 		Config.failedExplication = string.Empty;
 		Harness.Load("Menu");
-		Scaffold();
 		Harness.Load("FreeFlight");
 		return Config.MyPlayer;
-	}
-
-	// TEMPORARY until "missions" builds the Missions object in CityMissions.Build
-	static void Scaffold()
-	{
-		Engine.RegisterScene("FreeFlight", () =>
-		{
-			CityScene.Build();
-			if (GameObject.Find("Missions")) return;
-			var m = new GameObject("Missions").AddComponent<ManageMission>();
-			m.Ranks = Enumerable.Range(0, 11).Select(i => Resources.Load<Sprite>("rank/" + i)).ToArray();
-		});
 	}
 
 	static T Find<T>() where T : Object { return Harness.Find<T>(); }
@@ -109,7 +96,7 @@ public class CityTests
 		Assert.False(car.myGyro.isActive || car.myGyro.gyro1.gameObject.activeSelf || siren.isPlaying);
 		Mouse("down", 1200f, 650f);
 		Mouse("up", 1200f, 650f);
-		Assert.True(Drawn("img/minimap"));
+		Assert.True(Drawn("img/minimap") && Drawn("tex=img/playermark"));
 		Mouse("down", 640f, 400f);
 		Mouse("up", 640f, 400f);
 		Assert.False(Drawn("img/minimap"));
