@@ -8,26 +8,22 @@ public class CityTests
 {
 	static PlayerCar City(string platform = "desktop")
 	{
+		// the engine's reset keeps held input: release what an earlier test held
 		Engine.SetAxis("Vertical", 0f);
 		Engine.SetAxis("Horizontal", 0f);
 		Engine.SetTilt(0f, 0f, -1f);
 		Engine.SetMouse("up", 0f, 0f);
 		for (int i = 1; i <= 5; i++) try { Engine.SetTouch(i, 0f, 0f, "ended"); } catch (System.ArgumentException) { }
-		var dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "policecar-tests", System.Guid.NewGuid().ToString("N"));
-		System.Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
-		return Relaunch(platform);
-	}
-
-	// the menu then the city, as after a new launch (Harness.Restart leaves Config as it was)
-	static PlayerCar Relaunch(string platform = "desktop")
-	{
-		Harness.Restart(platform);
-		Config.isInitailzed = false;
-		Config.MissionStep = 0;
-		Config.failedExplication = string.Empty;
-		Harness.Load("Menu");
+		Harness.Start("Menu", platform);
 		Harness.Load("FreeFlight");
 		return Config.MyPlayer;
+	}
+
+	static void Relaunch()
+	{
+		Harness.Restart();
+		Harness.Load("Menu");
+		Harness.Load("FreeFlight");
 	}
 
 	static T Find<T>() where T : Object { return Harness.Find<T>(); }
