@@ -143,7 +143,7 @@ public static class CityMissions
 		return Prefab(typeof(GoAMain), go =>
 		{
 			go.AddComponent<EndMission>();
-			Trigger(go, 10f, 10f);
+			Trigger(go, 40f, 40f);
 			var m = go.GetComponent<GoAMain>();
 			m.Beacon = Host.Child(go, "Beacon").transform;
 			m.audioAlarm = Audio(go, "Alarm");
