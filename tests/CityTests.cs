@@ -234,6 +234,12 @@ public class CityTests
 		Assert.True(Find<LoadingMissionGui>().UIRefuel.activeInHierarchy);
 		Harness.Seconds(4f);
 		Assert.True(Find<LoadingMissionGui>().BtGoFUEL.activeInHierarchy);
+		Engine.SetAxis("Vertical", 0f);
+		Config.myMissionManager.onClickGoRefuel();
+		Engine.Frame();
+		Assert.False(Find<ManageDialog>().LoadingMission.activeInHierarchy);
+		Assert.Equal(5, Config.Step);
+		Assert.Equal(1f, tool.FillFuelCL);
 	}
 
 	[Fact]
@@ -259,6 +265,12 @@ public class CityTests
 		Assert.Equal(1f, Time.timeScale);
 		Assert.True(Config.AllControl.activeInHierarchy);
 		Assert.False(Find<ManageDialog>().PauseUI.activeInHierarchy);
+		Engine.ClickGui("PauseBT");
+		Engine.Frame();
+		Find<PauseGui>().onClick_Retry();
+		Engine.Frame();
+		Assert.Equal(new Vector3(-319f, 41f, -985f), car.transform.position);
+		Assert.Equal(1f, Time.timeScale);
 		Engine.ClickGui("PauseBT");
 		Engine.Frame();
 		Find<PauseGui>().onClick_Home();
