@@ -214,6 +214,24 @@ public class MissionTests
 		Assert.Equal(200f, Config.MyPlayer.carPhysics.GetRealMaxspeed());
 		Go(1f);
 		LostFor("You didn't reach 250 km/h", 2.5f);
+
+		// retried, then aborted from the pause screen: free driving
+		Lost.OnClickRetryMission();
+		Go();
+		Pause().onClick_Retry();
+		Engine.Frame();
+		Assert.Null(GameObject.Find("Mission"));
+		Assert.Equal(0, Config.MissionStep);
+		Assert.Equal(5, Config.Step);
+		Assert.True(Harness.Find<PoliceCity>().myMissionUI.FreeFlight.activeSelf);
+	}
+
+	static PauseGui Pause()
+	{
+		Engine.ClickGui("PauseBT");
+		Engine.Frame();
+		Assert.Equal(3, Config.Step);
+		return Harness.Find<PauseGui>();
 	}
 
 	[Fact]
@@ -225,8 +243,13 @@ public class MissionTests
 		Assert.True(vip.IsFinnished);
 		Assert.Equal("+700", Win.txtEarn.text);
 
+		// retried, started again from the pause screen, then outrun
 		Win.OnClickRetryMission();
-		vip = Go().GetComponent<FollowCar>().aiCar;
+		Go();
+		Harness.Seconds(1f);
+		Pause().onClick_RetryingMission();
+		Assert.Equal(2, Config.Step);
+		Go();
 		LostFor("You have been outrun...", 6f);
 	}
 
