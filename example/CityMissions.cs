@@ -23,7 +23,7 @@ public static class CityMissions
 		var mm = new GameObject("Missions", typeof(ManageMission)).GetComponent<ManageMission>();
 		mm.Ranks = new Sprite[11];
 		for (int i = 0; i < mm.Ranks.Length; i++)
-			mm.Ranks[i] = Resources.Load<Sprite>("rank/" + i);
+			mm.Ranks[i] = Resources.Load<Sprite>("rank/" + i) ?? Host.Spr("rank/" + i);
 		mm.RespawnPoint = At(mm.gameObject, "Respawn", -319f, 41f, -985f);
 		mm.MissionPrefabs = new[] { GoA(), Arrest(), Checkpoint(), ReachSpeed(), Escort() };
 
@@ -251,7 +251,7 @@ public static class CityMissions
 	static AudioSource Audio(GameObject parent, string name)
 	{
 		var a = Host.Child(parent, name, typeof(AudioSource)).GetComponent<AudioSource>();
-		a.clip = Assets.Clip(name);
+		a.clip = AudioClip.Create(name, 44100, 1, 44100, false);
 		a.playOnAwake = false;
 		return a;
 	}
