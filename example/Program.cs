@@ -12,7 +12,7 @@ public static class Program
 
 	public static void Main(string[] args)
 	{
-		Engine.SetPlatform("desktop");
+		Engine.SetPlatform(args.Contains("--android") ? "android" : "desktop");
 		Config.DEBUG = args.Contains("--debug");
 		int stat = Array.IndexOf(args, "--stat-server");
 		if (stat >= 0) new StatServer(int.Parse(args[stat + 1]), int.Parse(args[stat + 2]), int.Parse(args[stat + 3]));
@@ -99,6 +99,7 @@ public static class Program
 		if (t == typeof(string)) return s;
 		if (t.IsEnum) return Enum.Parse(t, s, true);
 		if (t == typeof(bool)) return bool.Parse(s);
+		if (t == typeof(Color)) { var c = s.Split(',').Select(F).ToArray(); return new Color(c[0], c[1], c[2], c.Length > 3 ? c[3] : 1f); }
 		return Convert.ChangeType(s, t, Inv);
 	}
 
