@@ -86,6 +86,9 @@ public class RadarMain : MonoBehaviour {
 			waitBeforeStart -= Time.deltaTime;
 			playerMove.Reset(false);
 			myCameraMove.setResetView(false);
+			// the car is held braked: it waits for a throttle once the wait is over
+			if (Config.Step == stepRun.missionPause)
+				Config.Step = stepRun.missionStop;
 		}
 		if (!isFinnished && Config.Step == 1 && myAICar.IsFinnished)
 			MissionFailed();
