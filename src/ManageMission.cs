@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 public class ManageMission : MonoBehaviour
 {
@@ -74,24 +75,24 @@ public class ManageMission : MonoBehaviour
 	public void WinMission()
 	{
 		Config.Step = 8;
+		StopPlayer();
 		if (Config.currentRMISSION == null)
 		{
 			WriteEnd("Mission Complete", 0);
 			return;
 		}
-		StopPlayer();
 		Dialog<WinGui>().showWin(true);
 	}
 
 	public void LostMission()
 	{
 		Config.Step = 9;
+		StopPlayer();
 		if (Config.currentRMISSION == null && Config.MissionStep != 0)
 		{
 			WriteEnd("Mission Failed", 1);
 			return;
 		}
-		StopPlayer();
 		Dialog<LostGui>().showLost(true);
 	}
 
@@ -191,8 +192,14 @@ public class ManageMission : MonoBehaviour
 	// the same mission again from its loading screen and its start
 	private void RestartMission()
 	{
-		RemoveMission();
 		OneRMission m = Config.currentRMISSION;
+		if (m == null)
+		{
+			// a scene of the older game plays its mission again from the scene's start
+			SceneManager.LoadScene(SceneManager.GetActiveScene().name);
+			return;
+		}
+		RemoveMission();
 		if (m.Type == Config.MissionType.Arrested)
 			m.ArrestCar.SetArrestStatus(Config.ArrestStatusType.Wait);
 		PlaceCar(startPosition, startRotation);
@@ -203,7 +210,7 @@ public class ManageMission : MonoBehaviour
 	{
 		bool running = Config.MissionStep != 0;
 		RemoveMission();
-		if (running)
+		if (running && Config.myPoliceDrift)
 			Config.myPoliceDrift.EndMission();
 		Config.Step = 5;
 	}

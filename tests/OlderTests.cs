@@ -143,6 +143,12 @@ public class OlderTests
 		Engine.Frame();
 		Assert.Equal(9, Config.Step);
 		Assert.True(Drawn("Mission Failed\nYou lost the race"));
+		Assert.Equal(0f, Config.MyPlayer.carPhysics.Speed);
+		// the pause screen's retry plays the race again from the scene's start
+		Harness.Find<PauseGui>().onClick_RetryingMission();
+		Engine.Frames(2);
+		Assert.Equal(5, Config.Step);
+		Assert.Equal(2, Config.MissionStep);
 	}
 
 	[Fact]
