@@ -70,7 +70,7 @@ public static class CityScene
 
 		var lost = Host.Child(gm, "LostBox", typeof(LostGui), typeof(AudioSource)).GetComponent<LostGui>();
 		Fields(lost, d.LostUI, "textFailedExplication textLostPoint imgYourRank IASi6");
-		Buttons(d.LostUI, "btRetry btHome");
+		Buttons(d.LostUI, "btContinue btRetry btHome");
 
 		var load = Host.Child(gm, "LoadingBox", typeof(LoadingMissionGui)).GetComponent<LoadingMissionGui>();
 		Fields(load, d.LoadingMission, "UILoadingMission UIRefuel");
