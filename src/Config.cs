@@ -37,7 +37,6 @@ public static class Config
 	public static bool checkLowFps;
 	public static int constLowFps = 20;
 	public static int PadMode = 1;
-	public static int Pad;
 	public static bool DirectStartGame;
 	public static bool MODE_DRIFT;
 
