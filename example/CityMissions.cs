@@ -11,11 +11,12 @@ public static class CityMissions
 	{
 		if (Resources.Load("Fade") == null)
 		{
-			Engine.Prefab("Fade", () => new GameObject("Fade", typeof(Animation)));
+			Engine.Prefab("Fade", () => new GameObject("Fade", typeof(Animation), typeof(AutoDestroy)));
 			Engine.Prefab("LoadingAds", () => new GameObject("LoadingAds", typeof(Animation)));
 			Engine.Prefab("Achievement", () =>
 			{
 				var a = Canvas(null, "Achievement");
+				a.AddComponent<AutoDestroy>().isAchievement = true;
 				Host.Child(a, "txtAchievement", typeof(RectTransform), typeof(Text)).GetComponent<Text>().text = "ACHIEVEMENT UNLOCKED";
 				return a;
 			});

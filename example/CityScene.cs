@@ -65,7 +65,7 @@ public static class CityScene
 		Fields(win, d.WinUI, "audioWin audioStar audioCoins audioRankUpEffect txtType txtEarn imgYourRank animSameRank animNewRank animNewRankEffect "
 			+ "imgNewRank goNextRank goCongrats totalCoins IASi6");
 		Fields(win, win.goNextRank, "imgPreviousRank imgNextRank txtNextRank");
-		win.AddCoinsObj = Engine.Prefab(null, () => new GameObject("AddCoins", typeof(RectTransform), typeof(Image)));
+		win.AddCoinsObj = Engine.Prefab(null, () => new GameObject("AddCoins", typeof(RectTransform), typeof(Image), typeof(AutoDestroy)));
 		Buttons(d.WinUI, "btContinue btRetry");
 
 		var lost = Host.Child(gm, "LostBox", typeof(LostGui), typeof(AudioSource)).GetComponent<LostGui>();

@@ -14,18 +14,10 @@ public class CarPhysics : MonoBehaviour
 	private float steer;
 	private bool inertie;
 	private Rigidbody rigid;
-	private Vector3 startPos;
-	private Quaternion startRot;
 
 	void Awake()
 	{
 		rigid = GetComponent<Rigidbody>();
-	}
-
-	void Start()
-	{
-		startPos = transform.position;
-		startRot = transform.rotation;
 	}
 
 	public void InputMotor(float m)
@@ -62,17 +54,8 @@ public class CarPhysics : MonoBehaviour
 	{
 		motor = 0f;
 		Speed = 0f;
-		if (Config.MissionStep != 0)
-		{
-			Config.failedExplication = "Your car fell into the <color=orange>water</color>";
-			Config.myMissionManager.LostMission();
-			return;
-		}
-		// free driving: back where the car appeared, braked until the next throttle
-		transform.position = startPos;
-		transform.rotation = startRot;
-		Config.Step = 5;
-		GetComponent<PlayerMove>().Reset(false);
+		Config.failedExplication = "Your car fell into the <color=orange>water</color>";
+		Config.myMissionManager.LostMission();
 	}
 
 	void FixedUpdate()

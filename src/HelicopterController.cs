@@ -5,6 +5,8 @@ public class HelicopterController : MonoBehaviour
 	public float TurnSpeed = 60f;
 	public float ClimbSpeed = 8f;
 	public float MoveSpeed = 20f;
+	// going down stops this close to a collider below
+	public float GroundDistance = 0.5f;
 
 	private float altitude;
 	private float strafe;
@@ -45,6 +47,8 @@ public class HelicopterController : MonoBehaviour
 		float dt = Time.fixedDeltaTime;
 		transform.Rotate(0f, right * TurnSpeed * dt, 0f, Space.World);
 		Vector3 move = new Vector3(strafe * MoveSpeed, altitude * ClimbSpeed, forward * MoveSpeed);
+		if (move.y < 0f && Physics.Raycast(transform.position, -Vector3.up, GroundDistance))
+			move.y = 0f;
 		transform.position += Quaternion.Euler(0f, transform.eulerAngles.y, 0f) * move * dt;
 	}
 }

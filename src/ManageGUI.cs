@@ -42,7 +42,7 @@ public class ManageGUI : MonoBehaviour
 	
 	void Awake ()
 	{
-		Config.AllControl = GameObject.Find("AllControls");
+		Config.AllControl = gameObject;
 		
 		Break0 = (Texture2D)Resources.Load("img/break0");
 		Break1 = (Texture2D)Resources.Load("img/break1");

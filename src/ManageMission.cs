@@ -78,7 +78,7 @@ public class ManageMission : MonoBehaviour
 		StopPlayer();
 		if (Config.currentRMISSION == null)
 		{
-			WriteEnd("Mission Complete", 0);
+			WriteEnd("Mission Complete\nStars : " + Config.winNbStar + " / 3 - Score : " + Config.winScore, 0);
 			return;
 		}
 		Dialog<WinGui>().showWin(true);
@@ -127,14 +127,17 @@ public class ManageMission : MonoBehaviour
 			RestartMission();
 	}
 
-	// lost screen, retry button
+	// lost screen, retry button; after a loss in free driving, back on the road
 	public void onClickLostEndRetry()
 	{
 		Dialog<LostGui>().showLost(false);
-		RestartMission();
+		if (Config.MissionStep != 0)
+			RestartMission();
+		else
+			EndMission();
 	}
 
-	// win and lost screens, continue: back to free driving
+	// win and lost screens, continue: back to free driving, at the respawn point after a loss in free driving
 	public void onClickEndMission()
 	{
 		if (Config.Step == 9)
@@ -210,7 +213,9 @@ public class ManageMission : MonoBehaviour
 	{
 		bool running = Config.MissionStep != 0;
 		RemoveMission();
-		if (running && Config.myPoliceDrift)
+		if (!running)
+			SpawnCarMission(RespawnPoint);
+		else if (Config.myPoliceDrift)
 			Config.myPoliceDrift.EndMission();
 		Config.Step = 5;
 	}

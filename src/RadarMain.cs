@@ -94,6 +94,11 @@ public class RadarMain : MonoBehaviour {
 			MissionFailed();
 
 	}
+	void OnDestroy()
+	{
+		Config.ShowCarDamage = false;
+	}
+
 	public void MissionOK()
 	{
 		isFinnished = true;

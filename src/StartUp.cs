@@ -133,7 +133,7 @@ public class StartUp : MonoBehaviour
 			}
 			LoadPub();
 			Config.guiskin = (GUISkin)Resources.Load("MainGui");
-			Config.AllControl = GameObject.Find("AllControls");
+			Config.AllControl = GameObject.Find("AllControl");
 			CosSinFast.InitTab();
 			Config.isInitailzed = true;
 		}

@@ -252,7 +252,7 @@ public class CityTests
 		Engine.Frame();
 		Assert.Equal(3, Config.Step);
 		Assert.Equal(0f, Time.timeScale);
-		Assert.False(Config.AllControl.activeInHierarchy);
+		Assert.Null(GameObject.Find("AllControls"));
 		Assert.Contains(Engine.ShownUi(), l => l.Contains("\"RESPAWN\""));
 		Assert.False(Find<PauseGui>().btRetryingMission.activeInHierarchy);
 		Assert.Equal(car.transform.position.z, PlayerPrefs.GetFloat("lastposZ"), 2);
@@ -263,7 +263,7 @@ public class CityTests
 		Engine.Frame();
 		Assert.Equal(1, Config.Step);
 		Assert.Equal(1f, Time.timeScale);
-		Assert.True(Config.AllControl.activeInHierarchy);
+		Assert.NotNull(GameObject.Find("AllControls"));
 		Assert.False(Find<ManageDialog>().PauseUI.activeInHierarchy);
 		Engine.ClickGui("PauseBT");
 		Engine.Frame();
@@ -332,6 +332,7 @@ public class CityTests
 		for (int i = 0; i < 20; i++) Engine.Frame(0.1f);
 		Assert.Equal(33, Config.Step);
 		Assert.True(Find<ManageDialog>().PauseLowFpsUI.activeInHierarchy);
+		Assert.DoesNotContain(Engine.DrawnLastFrame(), l => l.Contains("PauseBT"));
 		Assert.Equal(0f, Time.timeScale);
 		Assert.Equal(1, PlayerPrefs.GetInt("checklowfps"));
 		Find<Fps>().onClick_FpsIncreasePerf();
@@ -360,7 +361,7 @@ public class CityTests
 	}
 
 	[Fact]
-	public void ShallowWaterSpraysDeepWaterPutsTheCarBackOrLosesTheMission()
+	public void ShallowWaterSpraysDeepWaterLosesAndContinueRespawnsTheCar()
 	{
 		var car = City();
 		var sprays = car.GetComponent<Ombre>().SlipWater;
@@ -368,7 +369,14 @@ public class CityTests
 		Harness.Seconds(3f);
 		Assert.True(sprays.All(s => s.emission.enabled));
 		Throttle(0f);
-		Harness.Seconds(2f);
+		Harness.Seconds(3f);
+		// free driving: the lost screen, with no rank points to lose
+		var lost = Find<LostGui>();
+		Assert.Equal(9, Config.Step);
+		Assert.Contains("water", lost.textFailedExplication.text);
+		Assert.Equal("", lost.textLostPoint.text);
+		Find<ManageMission>().onClickLostEndRetry();
+		Engine.Frame();
 		Assert.Equal(new Vector3(-319f, 41f, -985f), car.transform.position);
 		Assert.Equal(5, Config.Step);
 		Assert.DoesNotContain(sprays, s => s.emission.enabled);
@@ -378,7 +386,7 @@ public class CityTests
 		Harness.Seconds(0.2f);
 		Assert.Equal(-900f, car.transform.position.z, 0);
 		car.transform.position = new Vector3(-319f, 41f, -985f);
-		Engine.Frame();
+		Engine.Frames(2);
 		Config.MissionStep = 1;
 		car.transform.position = new Vector3(-319f, 41f, -900f);
 		Engine.Frame();

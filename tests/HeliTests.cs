@@ -146,6 +146,12 @@ public class HeliTests
 		Near(c.GYRO_CURVE.Evaluate(0.5f) * turn, Turned(() => sticks.Turn(0.5f)));
 		sticks.Turn(0f);
 		Near(c.GYRO_CURVE.Evaluate(0.5f) * move, Moved(() => sticks.Forward(0.5f)).magnitude);
+
+		// going down stops at the ground
+		sticks.Forward(0f);
+		sticks.Altitude(-1f);
+		Harness.Seconds(3f);
+		Assert.InRange(Heli.position.y, 0f, 0.5f);
 	}
 
 	[Fact]

@@ -274,6 +274,9 @@ public class MissionTests
 		Win.OnClickRetryMission();
 		Harness.Seconds(3.1f);
 		Assert.NotNull(GameObject.Find("Achievement(Clone)"));
+		Harness.Seconds(2f);
+		Assert.Null(GameObject.Find("Achievement(Clone)"));
+		Assert.False(Harness.Find<ManageDialog>().activeAchievement);
 
 		Config.RANK = 19800;
 		Go();

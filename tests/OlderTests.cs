@@ -62,7 +62,7 @@ public class OlderTests
 		Harness.Seconds(1f);
 		Assert.Equal(8, Config.Step);
 		Assert.Equal(3, Config.winNbStar);
-		Assert.True(Drawn("\"Mission Complete\""));
+		Assert.True(Drawn("\"Mission Complete\nStars : 3 / 3 - Score : 2\""));
 	}
 
 	[Theory]
@@ -81,7 +81,7 @@ public class OlderTests
 		Harness.Seconds(1f);
 		Assert.True(At("Friend").z > 12f);
 		Assert.Equal(stars, Config.winNbStar);
-		Assert.True(Drawn("\"Mission Complete\""));
+		Assert.True(Drawn("\"Mission Complete\nStars : "));
 	}
 
 	[Fact]
@@ -109,7 +109,7 @@ public class OlderTests
 		Assert.Equal(100f, Config.currentScore2);
 		Assert.True(criminal.GetComponent<AICarController>().IsFinnished);
 		Assert.Equal(8, Config.Step);
-		Assert.True(Drawn("\"Mission Complete\""));
+		Assert.True(Drawn("\"Mission Complete\nStars : "));
 	}
 
 	[Fact]
@@ -130,7 +130,7 @@ public class OlderTests
 		Assert.Equal(8, Config.Step);
 		Assert.Equal(3, Config.winNbStar);
 		Engine.Frame();
-		Assert.True(Drawn("\"Mission Complete\""));
+		Assert.True(Drawn("\"Mission Complete\nStars : "));
 	}
 
 	[Fact]
@@ -162,7 +162,7 @@ public class OlderTests
 		Assert.True(Drawn("\"Good !! The Wolfs have left the property\""));
 		Harness.Seconds(3.5f);
 		Assert.Equal(3, Config.winNbStar);
-		Assert.True(Drawn("\"Mission Complete\""));
+		Assert.True(Drawn("\"Mission Complete\nStars : "));
 	}
 
 	[Fact]
@@ -191,6 +191,6 @@ public class OlderTests
 		var birds = Object.FindObjectsOfType<BirdExtOne>();
 		Assert.True(birds.All(b => b.isOut && b.transform.position.y > 0f));
 		Harness.Seconds(3.5f);
-		Assert.True(Drawn("\"Mission Complete\""));
+		Assert.True(Drawn("\"Mission Complete\nStars : "));
 	}
 }

@@ -104,7 +104,7 @@ namespace UnityEngine
 			Input.held.Clear(); Input.axes.Clear(); Input.touchList.Clear(); Input.mouseTouch = -1;
 			for (int i = 0; i < 3; i++) Input.mouseHeld[i] = false;
 			Input.EndFrame();
-			AndroidCalls.Clear(); GizmoDraws.Clear(); OpenedUrls.Clear(); QuitRequested = false;
+			AndroidCalls.Clear(); AndroidReturns.Clear(); GizmoDraws.Clear(); OpenedUrls.Clear(); QuitRequested = false;
 			Time.time = Time.unscaledTime = Time.realtimeSinceStartup = Time.fixedTimeField = Time.levelLoadTime = 0f;
 			Time.timeScale = 1f; Time.frameCount = 0;
 		}

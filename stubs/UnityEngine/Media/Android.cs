@@ -24,6 +24,9 @@ namespace UnityEngine
 			c.Method = method;
 			c.Args = args ?? new object[0];
 			Engine.AndroidCalls.Add(c);
+			// the ad plug-in holds an interstitial from loadInterstitial until showInterstitial
+			if (method == "loadInterstitial") Engine.AndroidReturns["isInterstitialLoaded"] = true;
+			if (method == "showInterstitial") Engine.AndroidReturns.Remove("isInterstitialLoaded");
 			object r;
 			Engine.AndroidReturns.TryGetValue(method, out r);
 			return r;
