@@ -1,5 +1,5 @@
 // Builds the police missions of the FreeFlight scene as the scene holds them: "Missions" (ManageMission), the
-// PoliceCity object with one call of each kind, the 911 canvas, the traffic on its "ArrestAllContainers" waypoint
+// PoliceCity object with one call of each kind, the 911 canvas (ACCEPT and REFUSE joined to PoliceCity), the traffic on its "ArrestAllContainers" waypoint
 // loop, and the mission prefabs (GoA, Arrest, Checkpoint, ReachSpeed, Escort), each with its UI.
 using System;
 using UnityEngine;
@@ -61,7 +61,7 @@ public static class CityMissions
 		pc.myFTS = fts;
 		pc.myArrestBeacon = new GameObject("ArrestBeacon", typeof(ArrestBeacon), typeof(MeshRenderer)).GetComponent<ArrestBeacon>();
 		pc.myArrestBeacon.gameObject.SetActive(false);
-		pc.myMissionUI = Canvas911();
+		pc.myMissionUI = Canvas911(pc);
 		Call(pc, 1, Config.MissionType.GoA, 0, 500, 0f, -150f, -985f, "ROBBERY IN PROGRESS", "Reach the bank",
 			"The bank is being robbed.\nGet there before the robbers flee!");
 		Call(pc, 2, Config.MissionType.Arrested, 1, 0, 90f, -319f, -985f, "SUSPECT ON THE ROAD", "Arrest the marked car", "");
@@ -88,7 +88,7 @@ public static class CityMissions
 		m.Message911 = msg;
 	}
 
-	static CanvasMission Canvas911()
+	static CanvasMission Canvas911(PoliceCity pc)
 	{
 		var c = Canvas(null, "CanvasMission").AddComponent<CanvasMission>();
 		c.FreeFlight = Host.Child(c.gameObject, "FreeFlight", typeof(RectTransform));
@@ -97,8 +97,8 @@ public static class CityMissions
 		Fill(c, c.Instruction, "call911Title call911Explication call911AnalyseData call911CashPrice Progress btAccept btRefuse audioTypeWriter");
 		Fill(c, c.Progress, "ProgresseBar");
 		Fill(c, c.btAccept, "txtAccept");
-		c.btAccept.AddComponent<Button>();
-		c.btRefuse.AddComponent<Button>();
+		c.btAccept.AddComponent<Button>().onClick.AddListener(pc.OnClickAcceptMission);
+		c.btRefuse.AddComponent<Button>().onClick.AddListener(pc.OnClickRefuseMission);
 		Host.Child(c.btRefuse, "txtRefuse", typeof(RectTransform), typeof(Text)).GetComponent<Text>().text = "REFUSE";
 		return c;
 	}

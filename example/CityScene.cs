@@ -1,6 +1,7 @@
 // Builds the FreeFlight scene (the city) as it holds its objects, and the player's car prefabs "car/Car1".."car/Car10".
 using System;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 public static class CityScene
@@ -22,7 +23,8 @@ public static class CityScene
 		CityMissions.Build();
 	}
 
-	// what the player's car looks up to drive: controls, HUD, camera, dialogs, frame-rate check
+	// what the player's car looks up to drive: controls, HUD, camera, dialogs (their buttons joined to what they call),
+	// frame-rate check
 	public static void Driving()
 	{
 		var all = Host.Child(new GameObject("GuiControl", typeof(ManageGUI)), "AllControls");
@@ -56,39 +58,55 @@ public static class CityScene
 
 		var pause = Host.Child(gm, "PauseBox", typeof(PauseGui)).GetComponent<PauseGui>();
 		Fields(pause, d.PauseUI, "textControl imgCtrlButton imgCtrlWheel imgCtrlGyro ctrlButton1 ctrlButton2 ctrlWheel1 ctrlWheel2 ctrlGyro1 ctrlGyro2 "
-			+ "textQuality sliderQuality optLefthand textRespawn btRetryingMission IASi6");
+			+ "textQuality sliderQuality optLefthand btRetryingMission IASi6");
 		pause.optLefthand.onValueChanged.AddListener(b => pause.onClickOptionLefthand());
 		pause.sliderQuality.onValueChanged.AddListener(v => pause.onClick_Quality());
-		Buttons(d.PauseUI, "btResume btGarage btHome");
+		On(pause.imgCtrlButton.gameObject, pause.onClick_ControlButton);
+		On(pause.imgCtrlWheel.gameObject, pause.onClick_ControlWheel);
+		On(pause.imgCtrlGyro.gameObject, pause.onClick_ControlGyro);
+		On(pause.btRetryingMission, pause.onClick_RetryingMission);
+		Fields(pause, Bt(d.PauseUI, "btRespawn", pause.onClick_Retry), "textRespawn");
+		Bt(d.PauseUI, "btResume", pause.onClick_Resume);
+		Bt(d.PauseUI, "btGarage", pause.onClick_Garage);
+		Bt(d.PauseUI, "btHome", pause.onClick_Home);
 
 		var win = Host.Child(gm, "WinBox", typeof(WinGui)).GetComponent<WinGui>();
 		Fields(win, d.WinUI, "audioWin audioStar audioCoins audioRankUpEffect txtType txtEarn imgYourRank animSameRank animNewRank animNewRankEffect "
 			+ "imgNewRank goNextRank goCongrats totalCoins IASi6");
 		Fields(win, win.goNextRank, "imgPreviousRank imgNextRank txtNextRank");
 		win.AddCoinsObj = Engine.Prefab(null, () => new GameObject("AddCoins", typeof(RectTransform), typeof(Image)));
-		Buttons(d.WinUI, "btContinue btRetry");
+		Bt(d.WinUI, "btContinue", () => Config.myMissionManager.onClickEndMission());
+		Bt(d.WinUI, "btRetry", win.OnClickRetryMission);
 
 		var lost = Host.Child(gm, "LostBox", typeof(LostGui), typeof(AudioSource)).GetComponent<LostGui>();
 		Fields(lost, d.LostUI, "textFailedExplication textLostPoint imgYourRank IASi6");
-		Buttons(d.LostUI, "btContinue btRetry btHome");
+		Bt(d.LostUI, "btContinue", () => Config.myMissionManager.onClickEndMission());
+		Bt(d.LostUI, "btRetry", lost.OnClickRetryMission);
+		Bt(d.LostUI, "btHome", lost.onClick_Home);
 
 		var load = Host.Child(gm, "LoadingBox", typeof(LoadingMissionGui)).GetComponent<LoadingMissionGui>();
 		Fields(load, d.LoadingMission, "UILoadingMission UIRefuel");
 		Fields(load, load.UILoadingMission, "NameMission Objective Message1 Message2 Reward Rank Loading BtLoading BtGo");
 		Fields(load, load.UIRefuel, "KMtext Speedtext Startext foregroundProgress LoadingFUEL BtLoadingFUEL BtGoFUEL");
+		On(load.BtGo, () => Config.myMissionManager.onClickGoMission());
+		On(load.BtGoFUEL, () => Config.myMissionManager.onClickGoRefuel());
+		// the waiting buttons take no tap
+		load.BtLoading.GetComponent<Button>().interactable = false;
+		load.BtLoadingFUEL.GetComponent<Button>().interactable = false;
 
 		var missions = Host.Child(gm, "MissionsBox", typeof(MissionsGui)).GetComponent<MissionsGui>();
 		Fields(missions, d.MissionsUI, "nextRank rankSelect rankEffect");
 		missions.AllRank = new Image[11];
 		for (int i = 0; i < missions.AllRank.Length; i++)
 			missions.AllRank[i] = Host.Child(d.MissionsUI, "Rank" + i, typeof(RectTransform), typeof(Image)).GetComponent<Image>();
-		Buttons(d.MissionsUI, "btClose");
+		Bt(d.MissionsUI, "btClose", () => missions.showMissions(false));
 
+		var fps = new GameObject("Fps", typeof(Fps), typeof(ManageQuality)).GetComponent<Fps>();
 		Host.Child(d.PauseLowFpsUI, "txtLowFps", typeof(RectTransform), typeof(Text)).GetComponent<Text>().text = "The game runs slowly. Lower the quality?";
-		Buttons(d.PauseLowFpsUI, "btIncreasePerf btNo");
+		Bt(d.PauseLowFpsUI, "btIncreasePerf", fps.onClick_FpsIncreasePerf);
+		Bt(d.PauseLowFpsUI, "btNo", fps.onClick_FpsNo);
 		foreach (var panel in new[] { d.Canvas, d.PauseUI, d.WinUI, d.LostUI, d.LoadingMission, d.PauseLowFpsUI, d.MissionsUI })
 			panel.SetActive(false);
-		new GameObject("Fps", typeof(Fps), typeof(ManageQuality));
 	}
 
 	public static void CarPrefabs()
@@ -100,9 +118,10 @@ public static class CityScene
 					typeof(InputGyro), typeof(Ombre), typeof(FlipHelper), typeof(PlayerMove), typeof(PlayerCar));
 				car.GetComponent<Rigidbody>().useGravity = false;
 				Box(car, "Untagged", 0f, 0.7f, new Vector3(1.9f, 1.4f, 4.4f));
-				Box(Host.Child(car, "Roof"), "TopWater", 0f, 1.45f, new Vector3(1.6f, 0.1f, 2f));
-				Box(Host.Child(car, "WheelsL"), "SlipWaterL", -0.85f, 0.1f, new Vector3(0.3f, 0.2f, 4f));
-				Box(Host.Child(car, "WheelsR"), "SlipWaterR", 0.85f, 0.1f, new Vector3(0.3f, 0.2f, 4f));
+				// the water's sensors: triggers, so that a bump is one contact of the body
+				Box(Host.Child(car, "Roof"), "TopWater", 0f, 1.45f, new Vector3(1.6f, 0.1f, 2f)).isTrigger = true;
+				Box(Host.Child(car, "WheelsL"), "SlipWaterL", -0.85f, 0.1f, new Vector3(0.3f, 0.2f, 4f)).isTrigger = true;
+				Box(Host.Child(car, "WheelsR"), "SlipWaterR", 0.85f, 0.1f, new Vector3(0.3f, 0.2f, 4f)).isTrigger = true;
 				var gyro = car.GetComponent<GyroManage>();
 				gyro.gyro1 = Host.Child(car, "Gyrophare1", typeof(Gyrophare)).GetComponent<Gyrophare>();
 				gyro.gyro2 = Host.Child(car, "Gyrophare2", typeof(Gyrophare)).GetComponent<Gyrophare>();
@@ -116,13 +135,14 @@ public static class CityScene
 			});
 	}
 
-	static void Box(GameObject go, string tag, float x, float y, Vector3 size)
+	static BoxCollider Box(GameObject go, string tag, float x, float y, Vector3 size)
 	{
 		go.layer = 8;
 		go.tag = tag;
 		var b = go.AddComponent<BoxCollider>();
 		b.center = new Vector3(x, y, 0f);
 		b.size = size;
+		return b;
 	}
 
 	static ParticleSystem Spray(GameObject car, string name)
@@ -174,9 +194,15 @@ public static class CityScene
 		}
 	}
 
-	static void Buttons(GameObject parent, string names)
+	// a button under parent, joined to what it calls
+	static GameObject Bt(GameObject parent, string name, UnityAction onClick)
 	{
-		foreach (var n in names.Split(' '))
-			Host.Child(parent, n, typeof(RectTransform), typeof(Button));
+		return On(Host.Child(parent, name, typeof(RectTransform)), onClick);
+	}
+
+	static GameObject On(GameObject go, UnityAction onClick)
+	{
+		(go.GetComponent<Button>() ?? go.AddComponent<Button>()).onClick.AddListener(onClick);
+		return go;
 	}
 }

@@ -1,9 +1,11 @@
 // Builds the Garage scene as its scene file holds it: the orbiting camera with CamGarage, its canvases
-// (car, tire, smoke, buy, paint, ads, menu), the painter, the smoke particles and the helpers.
+// (car, tire, smoke, buy, paint, ads, menu) with each button joined to what it calls, the painter, the smoke
+// particles and the helpers.
 using System;
 using System.Collections.Generic;
 using ProgressBar;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.Purchasing;
 using UnityEngine.UI;
@@ -43,8 +45,8 @@ public static class GarageScene
 		// Car view: browse, bars, page dots, lock, play or unlock
 		var car = Panel("CAR", true);
 		cam.CanvasCAR = car;
-		Bt(car, "Previous");
-		Bt(car, "Next");
+		Bt(car, "Previous", cam.PreviousCar);
+		Bt(car, "Next", cam.NextCar);
 		cam.progressAcc = Bar(car, "Acceleration");
 		cam.progressSpeed = Bar(car, "Speed");
 		cam.progressHand = Bar(car, "Handling");
@@ -61,20 +63,20 @@ public static class GarageScene
 		cam.gameobjectLock = UI(car, "Lock", typeof(Image));
 		cam.gameobjectLockTime = UI(car, "LockTime", typeof(Image));
 		cam.txtTimeUnlock = Txt(cam.gameobjectLockTime, "Time", "");
-		cam.btPLAY = Bt(car, "Play");
-		cam.btUNLOCK = Bt(car, "Unlock");
+		cam.btPLAY = Bt(car, "Play", () => cam.clickBack(1));
+		cam.btUNLOCK = Bt(car, "Unlock", cam.clickUnlockCar);
 		cam.txtStarU = Txt(cam.btUNLOCK, "Price", "");
 
 		// Menu: back, coins and the view buttons
 		var menu = Panel("Menu", true);
 		cam.CanvasMenu = menu;
-		Bt(menu, "Back");
+		Bt(menu, "Back", () => cam.clickBack(0));
 		cam.CoinsUI = Txt(menu, "Coins", "");
-		cam.viewMoveCarBT = Bt(menu, "BtCar").GetComponent<Button>();
-		cam.viewMoveTireBT = Bt(menu, "BtTire").GetComponent<Button>();
-		cam.viewMoveSmokeBT = Bt(menu, "BtSmoke").GetComponent<Button>();
-		cam.viewMoveBuyBT = Bt(menu, "BtBuy").GetComponent<Button>();
-		cam.viewMovePaintBT = Bt(menu, "BtPaint").GetComponent<Button>();
+		cam.viewMoveCarBT = Bt(menu, "BtCar", cam.CustumCarBT).GetComponent<Button>();
+		cam.viewMoveTireBT = Bt(menu, "BtTire", cam.CustumTireBT).GetComponent<Button>();
+		cam.viewMoveSmokeBT = Bt(menu, "BtSmoke", cam.CustumSmokeBT).GetComponent<Button>();
+		cam.viewMoveBuyBT = Bt(menu, "BtBuy", cam.CustumBuyBT).GetComponent<Button>();
+		cam.viewMovePaintBT = Bt(menu, "BtPaint", cam.CustumPaintBT).GetComponent<Button>();
 
 		// Tires
 		var tire = Panel("TIRE", false, typeof(TireMenu));
@@ -84,7 +86,8 @@ public static class GarageScene
 		tm.allTires = new TireOne[TirePrice.Length];
 		for (int i = 0; i < TirePrice.Length; i++)
 		{
-			var t = Bt(tire, "Tire" + i, typeof(TireOne)).GetComponent<TireOne>();
+			int n = i;
+			var t = Bt(tire, "Tire" + i, () => tm.OnClickTire(n), typeof(TireOne)).GetComponent<TireOne>();
 			t.transform.position = new Vector3(100f, 600f - 50f * i, 0f);
 			t.ID = i;
 			t.CoinNeeded = TirePrice[i];
@@ -92,8 +95,8 @@ public static class GarageScene
 			t.txtPrice = Txt(t.goPrice, "Text", "");
 			tm.allTires[i] = t;
 		}
-		tm.UnlockBT = Bt(tire, "Unlock");
-		tm.BuyBT = Bt(tire, "Buy");
+		tm.UnlockBT = Bt(tire, "Unlock", tm.OnClickUnlockBT);
+		tm.BuyBT = Bt(tire, "Buy", cam.CustumBuyBT);
 
 		// Smoke colours
 		var smoke = Panel("SMOKE", false, typeof(SmokeMenu));
@@ -103,7 +106,8 @@ public static class GarageScene
 		sm.allColors = new SmokeColorOne[SmokePrice.Length];
 		for (int i = 0; i < SmokePrice.Length; i++)
 		{
-			var c = Bt(smoke, "Color" + i, typeof(SmokeColorOne)).GetComponent<SmokeColorOne>();
+			int n = i;
+			var c = Bt(smoke, "Color" + i, () => sm.OnClickColor(n), typeof(SmokeColorOne)).GetComponent<SmokeColorOne>();
 			c.transform.position = new Vector3(100f, 600f - 60f * i, 0f);
 			c.GetComponent<Image>().color = SmokeColor[i];
 			c.ID = i;
@@ -113,18 +117,18 @@ public static class GarageScene
 			c.txtPrice = Txt(c.goPrice, "Text", "");
 			sm.allColors[i] = c;
 		}
-		sm.UnlockBT = Bt(smoke, "Unlock");
-		sm.BuyBT = Bt(smoke, "Buy");
+		sm.UnlockBT = Bt(smoke, "Unlock", sm.OnClickUnlockBT);
+		sm.BuyBT = Bt(smoke, "Buy", cam.CustumBuyBT);
 
 		// Buy coins: the store's products and the rate button
 		var buy = Panel("BUY", false, typeof(BuyMenu), typeof(IAPManager));
 		cam.CanvasBUY = buy;
-		buy.GetComponent<BuyMenu>().RatePanel = Bt(buy, "Rate").GetComponent<Button>();
+		buy.GetComponent<BuyMenu>().RatePanel = Bt(buy, "Rate", cam.OnClickRate).GetComponent<Button>();
 		var iap = buy.GetComponent<IAPManager>();
 		iap.allCProducts = new List<CustomProduct>();
 		int[] coins = { 10000, 50000, 150000 };
-		for (int i = 0; i < coins.Length; i++)
-			iap.allCProducts.Add(new CustomProduct { ID = "coins" + coins[i], Type = ProductType.Consumable, GiveCoins = coins[i], txtPrice = Txt(Bt(buy, "Coins" + coins[i]), "Price", "") });
+		foreach (int n in coins)
+			iap.allCProducts.Add(new CustomProduct { ID = "coins" + n, Type = ProductType.Consumable, GiveCoins = n, txtPrice = Txt(Bt(buy, "Coins" + n, () => iap.OnClickBuy("coins" + n)), "Price", "") });
 
 		cam.CanvasADS = Panel("ADS", false);
 		UI(cam.CanvasADS, "Interstitial", typeof(Image));
@@ -144,12 +148,12 @@ public static class GarageScene
 		pm.myTexturePainter = painter;
 		pm.allRectDecal = new List<RectTransform>();
 		pm.ColorPicker = UI(paint, "ColorPicker", typeof(Image));
-		pm.flecheLeft = Bt(paint, "ToolLeft");
-		pm.flecheRight = Bt(paint, "ToolRight");
+		pm.flecheLeft = Bt(paint, "ToolLeft", () => pm.OnClickSelectTool(-1));
+		pm.flecheRight = Bt(paint, "ToolRight", () => pm.OnClickSelectTool(1));
 		pm.txtSelectTool = Txt(paint, "Tool", "");
-		Bt(paint, "Undo");
-		Bt(paint, "Reset");
-		Bt(paint, "Save");
+		Bt(paint, "Undo", pm.OnUndo);
+		Bt(paint, "Reset", pm.ResetTexture);
+		Bt(paint, "Save", pm.SaveTexture);
 
 		pm.toolPaint = UI(paint, "ToolPaint");
 		pm.BrushColor = UI(pm.toolPaint, "BrushColor", typeof(Image)).GetComponent<Image>();
@@ -166,13 +170,17 @@ public static class GarageScene
 		for (int i = 0; i < pm.allDecals.Length; i++) pm.allDecals[i] = Decal(i);
 		pm.DecalPrefab = Engine.Prefab(null, () =>
 		{
-			var d = UI(null, "Decal", typeof(Image), typeof(Button), typeof(OneDecal));
+			var d = UI(null, "Decal", typeof(Image), typeof(Button), typeof(OneDecal), typeof(DecalButton));
 			d.GetComponent<OneDecal>().imgDecal = UI(d, "Img", typeof(Image)).GetComponent<Image>();
 			return d;
 		});
 
 		pm.toolRender = UI(paint, "ToolEffect");
-		for (int i = 0; i < Assets.NbRenderer; i++) Bt(pm.toolRender, "Effect" + i);
+		for (int i = 0; i < Assets.NbRenderer; i++)
+		{
+			int n = i;
+			Bt(pm.toolRender, "Effect" + i, () => pm.OnCickRenderMaterial(n));
+		}
 		pm.toolRepaint = UI(paint, "ToolRepaint");
 		pm.RepaintColor = UI(pm.toolRepaint, "RepaintColor", typeof(Image)).GetComponent<Image>();
 		return pm;
@@ -211,11 +219,13 @@ public static class GarageScene
 		return go;
 	}
 
-	static GameObject Bt(GameObject parent, string name, params Type[] components)
+	static GameObject Bt(GameObject parent, string name, UnityAction onClick, params Type[] components)
 	{
 		var types = new List<Type> { typeof(Image), typeof(Button) };
 		types.AddRange(components);
-		return UI(parent, name, types.ToArray());
+		var b = UI(parent, name, types.ToArray());
+		b.GetComponent<Button>().onClick.AddListener(onClick);
+		return b;
 	}
 
 	static Text Txt(GameObject parent, string name, string text)
@@ -255,4 +265,10 @@ public static class GarageScene
 		t.position = new Vector3(x, y, z);
 		return t;
 	}
+}
+
+// The decal prefab's button: each copy's tap goes to its own OneDecal, as a prefab's saved listener does.
+public class DecalButton : MonoBehaviour
+{
+	void Awake() { GetComponent<Button>().onClick.AddListener(GetComponent<OneDecal>().OnClickDecal); }
 }

@@ -18,7 +18,8 @@ public static class HeliScene
 	}
 
 	// The landed helicopter on the ground, with both stick controllers, its physics, blades and shadow;
-	// camera with the input curves, map button, and the parts of the heli missions.
+	// camera with the input curves, map button, and the parts of the heli missions: rope and magnet under its belly,
+	// the ball it carries and the wreck on the ground, both loads that fall once let go.
 	static void Build(int type)
 	{
 		Config.currentMISSION = new OneMission { Type = type };
@@ -50,19 +51,19 @@ public static class HeliScene
 			typeof(DemolitionHeli), typeof(NoEscapeRocket), typeof(NoEscapeMagnet));
 		var move = player.GetComponent<PlayerMoveCopter2>();
 		move.myRescueHeli = mission.GetComponent<RescueHeli>();
-		move.myRescueHeli.Rope = Part(player, "Rope", new Vector3(0, -3, 0));
+		move.myRescueHeli.Rope = Part(player, "Rope", new Vector3(0, -0.25f, 0));
 		move.myCanadairMain = mission.GetComponent<CanadairMain>();
 		move.myCanadairMain.Water = Part(player, "Water", new Vector3(0, -2, 0));
 		move.myWreckMain = mission.GetComponent<WreckMain>();
-		move.myWreckMain.Wreck = Part(null, "Wreck", new Vector3(0, 0, 6)).transform;
+		move.myWreckMain.Wreck = Part(null, "Wreck", new Vector3(0, 0.5f, 6), typeof(Rigidbody), typeof(BoxCollider), typeof(HeliLoad)).transform;
 		move.myDemolitionMain = mission.GetComponent<DemolitionHeli>();
-		move.myDemolitionMain.Ball = Part(player, "Ball", new Vector3(0, -4, 0), typeof(Rigidbody)).GetComponent<Rigidbody>();
+		move.myDemolitionMain.Ball = Part(player, "Ball", new Vector3(0, 0.2f, -2), typeof(Rigidbody), typeof(SphereCollider), typeof(HeliLoad)).GetComponent<Rigidbody>();
 		move.myDemolitionMain.Ball.isKinematic = true;
 		move.myEscapeRocket = mission.GetComponent<NoEscapeRocket>();
 		move.myEscapeRocket.Rocket = Engine.Prefab(null, () => new GameObject("Rocket", typeof(Rigidbody)));
 		move.myEscapeRocket.Rocket.GetComponent<Rigidbody>().useGravity = false;
 		move.myEscapeMagnet = mission.GetComponent<NoEscapeMagnet>();
-		move.myEscapeMagnet.Magnet = Part(player, "Magnet", new Vector3(0, -3, 0));
+		move.myEscapeMagnet.Magnet = Part(player, "Magnet", new Vector3(0, -0.25f, 0));
 		move.myDockerBoat = Part(null, "DockerBoat", new Vector3(-6, 0, 0), typeof(DockerBoat)).GetComponent<DockerBoat>();
 		move.myDockerBoat.Container = Part(move.myDockerBoat.gameObject, "Container", Vector3.up).transform;
 		foreach (var off in new[] { "Rope", "Water", "Magnet" }) player.transform.Find(off).gameObject.SetActive(false);
@@ -80,5 +81,22 @@ public static class HeliScene
 		var keys = new Keyframe[k.Length / 2];
 		for (int i = 0; i < keys.Length; i++) keys[i] = new Keyframe(k[2 * i], k[2 * i + 1]);
 		return new AnimationCurve(keys);
+	}
+}
+
+// A load of the heli missions. The engine stand-in moves bodies without a contact response, so this does what
+// Unity's physics would: a load hooked under the helicopter rides with it, a free one falls and rests on the ground.
+public class HeliLoad : MonoBehaviour
+{
+	void FixedUpdate() { GetComponent<Rigidbody>().isKinematic = transform.parent != null; }
+
+	void OnCollisionEnter(Collision c) { OnCollisionStay(c); }
+
+	void OnCollisionStay(Collision c)
+	{
+		var body = GetComponent<Rigidbody>();
+		if (body.isKinematic || body.velocity.y > 0f) return;
+		body.velocity = Vector3.zero;
+		transform.position += Vector3.up * (c.collider.bounds.max.y - GetComponent<Collider>().bounds.min.y);
 	}
 }

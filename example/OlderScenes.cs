@@ -46,7 +46,7 @@ public static class OlderScenes
 	static void Parking(GameObject m)
 	{
 		m.AddComponent<ParkingMain>();
-		At(Car(m, "Friend", 0, 12, 0, 8f, 0, 40, 40, 60).gameObject, "Beacon", 0, 0, 0);
+		Host.Child(Car(m, "Friend", 0, 12, 0, 8f, 0, 40, 40, 60).gameObject, "Beacon");
 		End(m, 40, 60);
 		Stars<ParkingStar>(m, 0, 25, 0, 40, 25, 50);
 	}
@@ -56,7 +56,7 @@ public static class OlderScenes
 		var r = m.AddComponent<RadarMain>();
 		r.myAICar = Car(m, "Criminal", 0, 10, 0, 12f, 0, 150, 100, 250);
 		r.myAICar.gameObject.AddComponent<RadarCollide>().myMission = r;
-		At(r.myAICar.gameObject, "Beacon", 0, 0, 0);
+		Host.Child(r.myAICar.gameObject, "Beacon");
 		r.myRadar = At(m, "Radar", 6, 2, 8, typeof(RadarFlash), typeof(AudioSource)).GetComponent<RadarFlash>();
 		r.myRadar.Flash = At(r.myRadar.gameObject, "Flash", 6, 3, 8);
 		r.myRadar.Flash.SetActive(false);
@@ -83,7 +83,7 @@ public static class OlderScenes
 		}
 		race.firstCheck = rings[0];
 		var lap = xz.Concat(xz).ToArray();
-		race.AIcars = new[] { Car(m, "AI1", -4, -6, 11, 30f, lap), Car(m, "AI2", 4, -6, 11, 24f, lap) };
+		race.AIcars = new[] { Car(m, "AI1", -4, -6, 11, 6f, lap), Car(m, "AI2", 4, -6, 11, 5f, lap) };
 	}
 
 	// five animals, frightened or led along the checks out of the field

@@ -178,7 +178,8 @@ public class HeliTests
 		press(34, "False,False,True,True,True,False,True");
 		press(37, "False,False,True,False,True,False,True");
 		press(39, "False,False,True,False,False,False,True");
-		Assert.True(ball.position.y < -5f);
+		// the ball let go on the ground rests on it
+		Assert.InRange(ball.position.y, 0.45f, 0.5f);
 		Assert.True(GameObject.Find("Rocket(Clone)").transform.position.z > 50f);
 	}
 }

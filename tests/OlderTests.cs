@@ -138,7 +138,7 @@ public class OlderTests
 	{
 		Harness.Start("Race");
 		Go();
-		for (int i = 0; i < 900 && Config.Step == 1; i++)
+		for (int i = 0; i < 1800 && Config.Step == 1; i++)
 			Engine.Frame();
 		Engine.Frame();
 		Assert.Equal(9, Config.Step);

@@ -34,7 +34,7 @@ namespace UnityEngine
             get
             {
                 string p = Environment.GetEnvironmentVariable("UNITY_DATA_PATH");
-                return string.IsNullOrEmpty(p) ? Directory.GetCurrentDirectory() : p;
+                return string.IsNullOrEmpty(p) ? Path.Combine(Directory.GetCurrentDirectory(), "Assets") : p;
             }
         }
 
