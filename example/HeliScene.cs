@@ -18,7 +18,8 @@ public static class HeliScene
 	}
 
 	// The landed helicopter on the ground, with both stick controllers, its physics, blades and shadow;
-	// camera with the input curves, map button, and the parts of the heli missions.
+	// camera with the input curves, map button, and the parts of the heli missions: rope and magnet under its belly,
+	// the ball it carries and the wreck on the ground.
 	static void Build(int type)
 	{
 		Config.currentMISSION = new OneMission { Type = type };
@@ -50,19 +51,19 @@ public static class HeliScene
 			typeof(DemolitionHeli), typeof(NoEscapeRocket), typeof(NoEscapeMagnet));
 		var move = player.GetComponent<PlayerMoveCopter2>();
 		move.myRescueHeli = mission.GetComponent<RescueHeli>();
-		move.myRescueHeli.Rope = Part(player, "Rope", new Vector3(0, -3, 0));
+		move.myRescueHeli.Rope = Part(player, "Rope", new Vector3(0, -0.25f, 0));
 		move.myCanadairMain = mission.GetComponent<CanadairMain>();
 		move.myCanadairMain.Water = Part(player, "Water", new Vector3(0, -2, 0));
 		move.myWreckMain = mission.GetComponent<WreckMain>();
-		move.myWreckMain.Wreck = Part(null, "Wreck", new Vector3(0, 0, 6)).transform;
+		move.myWreckMain.Wreck = Part(null, "Wreck", new Vector3(0, 0.5f, 6), typeof(Rigidbody), typeof(BoxCollider)).transform;
 		move.myDemolitionMain = mission.GetComponent<DemolitionHeli>();
-		move.myDemolitionMain.Ball = Part(player, "Ball", new Vector3(0, -4, 0), typeof(Rigidbody)).GetComponent<Rigidbody>();
+		move.myDemolitionMain.Ball = Part(player, "Ball", new Vector3(0, 0.2f, -2), typeof(Rigidbody), typeof(SphereCollider)).GetComponent<Rigidbody>();
 		move.myDemolitionMain.Ball.isKinematic = true;
 		move.myEscapeRocket = mission.GetComponent<NoEscapeRocket>();
 		move.myEscapeRocket.Rocket = Engine.Prefab(null, () => new GameObject("Rocket", typeof(Rigidbody)));
 		move.myEscapeRocket.Rocket.GetComponent<Rigidbody>().useGravity = false;
 		move.myEscapeMagnet = mission.GetComponent<NoEscapeMagnet>();
-		move.myEscapeMagnet.Magnet = Part(player, "Magnet", new Vector3(0, -3, 0));
+		move.myEscapeMagnet.Magnet = Part(player, "Magnet", new Vector3(0, -0.25f, 0));
 		move.myDockerBoat = Part(null, "DockerBoat", new Vector3(-6, 0, 0), typeof(DockerBoat)).GetComponent<DockerBoat>();
 		move.myDockerBoat.Container = Part(move.myDockerBoat.gameObject, "Container", Vector3.up).transform;
 		foreach (var off in new[] { "Rope", "Water", "Magnet" }) player.transform.Find(off).gameObject.SetActive(false);
@@ -82,3 +83,4 @@ public static class HeliScene
 		return new AnimationCurve(keys);
 	}
 }
+

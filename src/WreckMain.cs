@@ -22,5 +22,8 @@ public class WreckMain : MonoBehaviour
 			Wreck.SetParent(heli.transform);
 			holding = true;
 		}
+		// hooked, it rides with the helicopter; let go, it falls
+		if (Wreck.GetComponent<Rigidbody>())
+			Wreck.GetComponent<Rigidbody>().isKinematic = holding;
 	}
 }

@@ -184,7 +184,8 @@ public class HeliTests
 		press(34, "False,False,True,True,True,False,True");
 		press(37, "False,False,True,False,True,False,True");
 		press(39, "False,False,True,False,False,False,True");
-		Assert.True(ball.position.y < -5f);
+		// the ball and the wreck let go fall
+		Assert.False(ball.GetComponent<Rigidbody>().isKinematic || wreck.GetComponent<Rigidbody>().isKinematic);
 		Assert.True(GameObject.Find("Rocket(Clone)").transform.position.z > 50f);
 	}
 }

@@ -148,7 +148,8 @@ namespace UnityEngine
 		{
 			if (v == null || v is string || v.GetType().IsPrimitive || v.GetType().IsEnum) return v;
 			if (v is Object) { object m; return map.TryGetValue(v, out m) ? m : v; }
-			if (v is Delegate) return v;
+			// a listener on an object inside the copy goes to that object's copy, as Unity's saved listeners do
+			if (v is Delegate) { var d = (Delegate)v; object t; return d.Target != null && map.TryGetValue(d.Target, out t) ? Delegate.CreateDelegate(d.GetType(), t, d.Method) : v; }
 			if (v is Array)
 			{
 				var a = (Array)((Array)v).Clone();

@@ -1,4 +1,5 @@
-// Stand-in for Unity's Rigidbody, colliders, Collision, RaycastHit and Physics (plain AABB overlap, no collision response).
+// Stand-in for Unity's Rigidbody, colliders, Collision, RaycastHit and Physics (plain AABB overlap; the only collision response: a falling body
+// rests on a solid collider that has no Rigidbody).
 using System;
 using System.Collections.Generic;
 
@@ -242,6 +243,15 @@ namespace UnityEngine
 				Engine.Send(body.gameObject, message, arg);
 		}
 
+		// a body falling under gravity onto a collider without a Rigidbody stops on top of it
+		private static void Rest(Collider c, Collider ground)
+		{
+			Rigidbody b = c.attachedRigidbody;
+			if (b == null || b.isKinematic || !b.useGravity || ground.attachedRigidbody != null || b.velocity.y > 0f) return;
+			b.velocity = Vector3.zero;
+			b.transform.position += Vector3.up * (ground.bounds.max.y - c.bounds.min.y);
+		}
+
 		private static void Both(Pair p, string phase)
 		{
 			string m = (p.Trigger ? "OnTrigger" : "OnCollision") + phase;
@@ -290,6 +300,8 @@ namespace UnityEngine
 				if (!now.TryGetValue(kv.Key, out p) || p.Trigger != kv.Value.Trigger) exited.Add(kv.Value);
 			}
 			touching = now;
+			foreach (Pair p in now.Values)
+				if (!p.Trigger) { Rest(p.A, p.B); Rest(p.B, p.A); }
 
 			foreach (Pair p in exited) Both(p, "Exit");
 			foreach (Pair p in entered) Both(p, "Enter");
