@@ -4,14 +4,10 @@ public class Ombre : MonoBehaviour
 {
 	// water spray: index 0 left, 1 right
 	public ParticleSystem[] SlipWater;
-	private bool[] slipActive = new bool[2];
 
 	public void UpdateSlipWater(int side, bool isActive)
 	{
-		if (side < 0 || side >= slipActive.Length)
-			return;
-		slipActive[side] = isActive;
-		if (SlipWater != null && side < SlipWater.Length && SlipWater[side] != null)
+		if (SlipWater != null && side >= 0 && side < SlipWater.Length && SlipWater[side] != null)
 			SlipWater[side].EnableEmission(isActive);
 	}
 }

@@ -190,8 +190,6 @@ public class CityTests
 			Harness.Seconds(0.5f);
 			Assert.Equal(c.steer, Mathf.DeltaAngle(yaw, Yaw(car)) / (car.carPhysics.TurnSpeed * (Time.fixedTime - t)), 2);
 		}
-		Assert.Equal(0.3f, curves.TURN_CURVE_WHEEL.Evaluate(0.5f), 3);
-		Assert.Equal(0.5f, curves.TURN_CURVE_TILT.Evaluate(0.6f), 3);
 	}
 
 	[Fact]

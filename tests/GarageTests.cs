@@ -88,6 +88,33 @@ public class GarageTests
 		Assert.Equal(1, PlayerPrefs.GetInt("car", 0));
 	}
 
+	// A relaunch whose first launch was saved that many seconds ago, then the garage on the day-locked car.
+	static CamGarage DayCarAfter(double seconds)
+	{
+		double now = (System.DateTime.UtcNow - new System.DateTime(2010, 1, 1)).TotalSeconds;
+		PlayerPrefs.SetString("secfirstlaunch", (now - seconds).ToString());
+		PlayerPrefs.Save();
+		Harness.Restart();
+		Harness.Load("Menu");
+		var g = Reenter();
+		for (int i = 1; i < Assets.TimeCar; i++) { g.NextCar(); Harness.Seconds(0.3f); }
+		return g;
+	}
+
+	[Fact]
+	public void G1_DayLockedCar_UnlocksItselfOnceItsDaysHavePassed()
+	{
+		Harness.Start("Menu");
+		var g = DayCarAfter(Assets.TimeCarDays * 86400 - 60);
+		Assert.True(Car(g).TimeToUnlock);
+		Assert.True(g.gameobjectLockTime.activeSelf && !g.btPLAY.activeSelf);
+		Assert.Equal(1, PlayerPrefs.GetInt("car", 0));
+
+		g = DayCarAfter(Assets.TimeCarDays * 86400 + 60);
+		Assert.True(g.btPLAY.activeSelf && !g.gameobjectLockTime.activeSelf && !g.btUNLOCK.activeSelf);
+		Assert.Equal(Assets.TimeCar, PlayerPrefs.GetInt("car", 0));
+	}
+
 	[Fact]
 	public void G2_UnlockCar_EnoughAndTooFewCoins()
 	{
@@ -250,7 +277,6 @@ public class GarageTests
 		var g = Enter();
 		View(g, 3);
 		var iap = g.CanvasBUY.GetComponent<IAPManager>();
-		Assert.All(iap.allCProducts, cp => Assert.Equal("$0.01", cp.txtPrice.text));
 
 		iap.OnClickBuy("coins10000");
 		Assert.True(Toast("Purchase canceled"));

@@ -3,13 +3,13 @@ using System.Collections.Generic;
 
 namespace UnityEngine.Purchasing
 {
-	public enum ProductType { Consumable, NonConsumable, Subscription }
+	public enum ProductType { Consumable }
 
-	public enum PurchaseProcessingResult { Complete, Pending }
+	public enum PurchaseProcessingResult { Complete }
 
 	public enum PurchaseFailureReason { PaymentDeclined }
 
-	public enum InitializationFailureReason { PurchasingUnavailable }
+	public enum InitializationFailureReason { }
 
 	public interface IExtensionProvider { }
 

@@ -9,12 +9,11 @@ namespace UnityEngine
 {
 	public static partial class Engine
 	{
-		internal class InvokeEntry { public MonoBehaviour owner; public string method; public float time, repeat; }
+		internal class InvokeEntry { public MonoBehaviour owner; public string method; public float time; }
 		internal static int building, buildingAsset;
 		internal static readonly List<GameObject> sceneObjects = new List<GameObject>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		internal static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
-		internal static readonly List<string> sceneNames = new List<string>();
 		internal static string activeScene;
 		static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>(StringComparer.OrdinalIgnoreCase);
 		static readonly List<AsyncOperation> pendingLoads = new List<AsyncOperation>();
@@ -26,7 +25,6 @@ namespace UnityEngine
 
 		public static void RegisterScene(string name, Action build)
 		{
-			if (!builders.ContainsKey(name)) sceneNames.Add(name);
 			builders[name] = build;
 		}
 		public static void AddResource(string path, Object asset) { Resources.table[path] = asset; }
@@ -53,7 +51,6 @@ namespace UnityEngine
 		}
 
 		public static string SceneName { get { return activeScene; } }
-		internal static int SceneIndex(string name) { return sceneNames.FindIndex(n => string.Equals(n, name, StringComparison.OrdinalIgnoreCase)); }
 
 		public static void Frames(int n) { for (int i = 0; i < n; i++) Frame(frameTime); }
 		public static void Frame() { Frame(frameTime); }
@@ -72,7 +69,6 @@ namespace UnityEngine
 				Time.inFixedStep = true;
 				try { Pass("FixedUpdate"); Physics.Simulate(); }
 				finally { Time.inFixedStep = false; }
-				CoroutinePass("fixed");
 			}
 			Pass("Update");
 			InvokePass();
@@ -87,7 +83,6 @@ namespace UnityEngine
 		}
 
 		public static void Pause(bool paused) { Broadcast("OnApplicationPause", paused); }
-		public static void Focus(bool focus) { Broadcast("OnApplicationFocus", focus); }
 		public static void Quit() { Broadcast("OnApplicationQuit", null); PlayerPrefs.Save(); }
 		static void Broadcast(string message, object arg)
 		{
@@ -99,13 +94,13 @@ namespace UnityEngine
 		{
 			foreach (var go in sceneObjects.ToList()) if (!go.destroyed) { go.destroyed = true; foreach (var c in go.components) c.destroyed = true; }
 			sceneObjects.Clear(); coroutines.Clear(); invokes.Clear(); pendingLoads.Clear(); destroyQueue.Clear();
-			builders.Clear(); sceneNames.Clear(); Resources.table.Clear();
+			builders.Clear(); Resources.table.Clear();
 			activeScene = null;
-			Input.held.Clear(); Input.axes.Clear(); Input.touchList.Clear(); Input.mouseTouch = -1;
+			Input.axes.Clear(); Input.touchList.Clear(); Input.mouseTouch = -1;
 			for (int i = 0; i < 3; i++) Input.mouseHeld[i] = false;
 			Input.EndFrame();
 			AndroidCalls.Clear(); GizmoDraws.Clear(); OpenedUrls.Clear(); QuitRequested = false;
-			Time.time = Time.unscaledTime = Time.realtimeSinceStartup = Time.fixedTimeField = Time.levelLoadTime = 0f;
+			Time.time = Time.unscaledTime = Time.realtimeSinceStartup = Time.fixedTimeField = 0f;
 			Time.timeScale = 1f; Time.frameCount = 0;
 		}
 
@@ -149,9 +144,8 @@ namespace UnityEngine
 			foreach (var i in due)
 			{
 				if (!invokes.Contains(i)) continue;
-				if (!i.owner) { invokes.Remove(i); continue; }
-				if (i.repeat > 0f) i.time += i.repeat; else invokes.Remove(i);
-				Call(i.owner, i.method, null);
+				invokes.Remove(i);
+				if (i.owner) Call(i.owner, i.method, null);
 			}
 		}
 
@@ -165,10 +159,10 @@ namespace UnityEngine
 			coroutines.RemoveAll(c => c.done);
 		}
 
-		internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat)
+		internal static void AddInvoke(MonoBehaviour owner, string method, float time)
 		{
 			if (FindMethod(owner.GetType(), method) == null) { Debug.LogError("Trying to Invoke method: " + owner.GetType().Name + "." + method + " couldn't be called."); return; }
-			invokes.Add(new InvokeEntry { owner = owner, method = method, time = Time.time + time, repeat = repeat });
+			invokes.Add(new InvokeEntry { owner = owner, method = method, time = Time.time + time });
 		}
 
 		internal static MethodInfo FindMethod(Type type, string name)
@@ -308,7 +302,6 @@ namespace UnityEngine
 			foreach (var go in sceneObjects.ToList()) if (!go.destroyed && go.transform.parent == null && !go.keepOnLoad) DestroyNow(go);
 			destroyQueue.RemoveAll(d => !d.Key);
 			activeScene = name;
-			Time.levelLoadTime = Time.time;
 			Build(builders[name]);
 		}
 	}

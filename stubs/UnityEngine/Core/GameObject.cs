@@ -14,7 +14,6 @@ namespace UnityEngine
 		public int layer;
 		public string tag = "Untagged";
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, Type.EmptyTypes) { }
 		public GameObject(string name, params Type[] components)
 		{
@@ -37,7 +36,6 @@ namespace UnityEngine
 		{
 			get { return activeSelfField && !destroyed && (_transform.parent == null || _transform.parent.gameObject.activeInHierarchy); }
 		}
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 
 		public void SetActive(bool value)
 		{
@@ -48,8 +46,6 @@ namespace UnityEngine
 			if (was == now || isAsset || Engine.building > 0) return;
 			if (now) Engine.Awaken(this); else Engine.Deactivated(this);
 		}
-
-		public bool CompareTag(string t) { return tag == t; }
 
 		public Component AddComponent(Type t)
 		{
@@ -63,9 +59,7 @@ namespace UnityEngine
 
 		public Component GetComponent(Type t) { foreach (var c in components) if (t.IsInstanceOfType(c) && !c.destroyed) return c; return null; }
 		public T GetComponent<T>() { foreach (var c in components) if (c is T && !c.destroyed) return (T)(object)c; return default(T); }
-		public Component GetComponent(string typeName) { foreach (var c in components) if (c.GetType().Name == typeName && !c.destroyed) return c; return null; }
 		public T[] GetComponents<T>() { return components.Where(c => c is T && !c.destroyed).Cast<T>().ToArray(); }
-		public Component[] GetComponents(Type t) { return components.Where(c => t.IsInstanceOfType(c) && !c.destroyed).ToArray(); }
 
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive)
@@ -80,34 +74,19 @@ namespace UnityEngine
 			list.AddRange(go.GetComponents<T>());
 			foreach (var ch in go.transform.children) Collect(ch.gameObject, inactive, list);
 		}
-		public Component[] GetComponentsInChildren(Type t, bool includeInactive = false) { return GetComponentsInChildren<Component>(includeInactive).Where(t.IsInstanceOfType).ToArray(); }
 		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
 		public T GetComponentInChildren<T>(bool includeInactive) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
-		public Component GetComponentInChildren(Type t, bool includeInactive = false) { return GetComponentsInChildren(t, includeInactive).FirstOrDefault(); }
 		public T GetComponentInParent<T>()
 		{
 			for (var t = transform; t != null; t = t.parent)
 				if (t.gameObject.activeInHierarchy) { var c = t.gameObject.GetComponent<T>(); if (c != null) return c; }
 			return default(T);
 		}
-		public T[] GetComponentsInParent<T>(bool includeInactive = false)
-		{
-			var list = new List<T>();
-			for (var t = transform; t != null; t = t.parent) if (includeInactive || t.gameObject.activeInHierarchy) list.AddRange(t.gameObject.GetComponents<T>());
-			return list.ToArray();
-		}
 
-		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options)
+		public void SendMessage(string methodName)
 		{
-			if (!Engine.Send(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
+			if (!Engine.Send(this, methodName, null))
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			foreach (var go in GetComponentsInChildren<Transform>().Select(t => t.gameObject).ToList()) Engine.Send(go, methodName, value);
 		}
 
 		public static GameObject Find(string name)
@@ -126,10 +105,5 @@ namespace UnityEngine
 			foreach (var go in AllInScene()) if (go.name == name && go.activeInHierarchy) return go;
 			return null;
 		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-		public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
-		public static GameObject[] FindGameObjectsWithTag(string tag) { return AllInScene().Where(g => g.tag == tag && g.activeInHierarchy).ToArray(); }
-
-		public static GameObject CreatePrimitive(PrimitiveType type) { return new GameObject(type.ToString()); }
 	}
 }

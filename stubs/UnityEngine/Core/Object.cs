@@ -7,10 +7,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public enum HideFlags { None = 0, HideInHierarchy = 1, DontSave = 52, HideAndDontSave = 61 }
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 	public enum Space { World, Self }
-	public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 
 	public class Object
 	{
@@ -18,7 +15,6 @@ namespace UnityEngine
 		int id = nextId++;
 		internal bool destroyed;
 		string _name = "";
-		public HideFlags hideFlags;
 
 		public virtual string name { get { return _name; } set { _name = value ?? ""; } }
 		public int GetInstanceID() { return id; }
@@ -38,7 +34,6 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t) { if (obj) Engine.ScheduleDestroy(obj, t); }
-		public static void DestroyImmediate(Object obj) { if (obj) Engine.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object obj)
 		{
 			var go = obj as GameObject ?? (obj is Component ? ((Component)obj).gameObject : null);
@@ -46,7 +41,6 @@ namespace UnityEngine
 		}
 
 		public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
-		public static Object FindObjectOfType(Type t) { return FindObjectsOfType(t).FirstOrDefault(); }
 		public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
 		public static Object[] FindObjectsOfType(Type t)
 		{
@@ -62,9 +56,7 @@ namespace UnityEngine
 
 		public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, false, null, null); }
 		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone(original, parent, false, null, null); }
-		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Clone(original, parent, worldPositionStays, null, null); }
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Clone(original, null, false, position, rotation); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Clone(original, parent, false, position, rotation); }
 		public static Object Instantiate(Object original) { return Clone(original, null, false, null, null); }
 		public static Object Instantiate(Object original, Transform parent) { return Clone(original, parent, false, null, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, null, false, position, rotation); }

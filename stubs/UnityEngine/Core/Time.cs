@@ -5,30 +5,17 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		internal static float frameDelta, fixedTimeField, levelLoadTime;
+		internal static float frameDelta, fixedTimeField;
 		internal static bool inFixedStep;
-		public static float time, unscaledTime, realtimeSinceStartup, fixedDeltaTime = 0.02f, timeScale = 1f, maximumDeltaTime = 0.3333333f;
+		public static float time, unscaledTime, realtimeSinceStartup, fixedDeltaTime = 0.02f, timeScale = 1f;
 		public static int frameCount;
 		public static float deltaTime { get { return inFixedStep ? fixedDeltaTime : frameDelta * timeScale; } }
-		public static float smoothDeltaTime { get { return deltaTime; } }
 		public static float unscaledDeltaTime { get { return frameDelta; } }
 		public static float fixedTime { get { return fixedTimeField; } }
-		public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
 	}
 
 	public class YieldInstruction { }
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
-	public sealed class WaitForSeconds : YieldInstruction
-	{
-		internal float seconds;
-		public WaitForSeconds(float seconds) { this.seconds = seconds; }
-	}
-	public class WaitForSecondsRealtime
-	{
-		internal float seconds;
-		public WaitForSecondsRealtime(float time) { seconds = time; }
-	}
 
 	public class AsyncOperation : YieldInstruction
 	{
@@ -37,17 +24,14 @@ namespace UnityEngine
 		public bool isDone { get; internal set; }
 		public float progress { get; internal set; }
 		public bool allowSceneActivation = true;
-		public int priority;
 	}
 
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal readonly MonoBehaviour owner;
 		internal readonly IEnumerator routine;
-		internal string methodName;
 		internal bool done;
 		internal object waitOn;
-		internal float resumeTime;
 		internal int resumeFrame;
 
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine) { this.owner = owner; this.routine = routine; }
@@ -61,18 +45,13 @@ namespace UnityEngine
 			if (!more) { done = true; return; }
 			waitOn = routine.Current;
 			resumeFrame = Time.frameCount + 1;
-			if (waitOn is WaitForSeconds) resumeTime = Time.time + ((WaitForSeconds)waitOn).seconds;
-			else if (waitOn is WaitForSecondsRealtime) resumeTime = Time.unscaledTime + ((WaitForSecondsRealtime)waitOn).seconds;
-			else if (waitOn is IEnumerator) waitOn = owner.StartCoroutine((IEnumerator)waitOn);
+			if (waitOn is IEnumerator) waitOn = owner.StartCoroutine((IEnumerator)waitOn);
 		}
 
 		internal bool Ready(string phase)
 		{
 			if (waitOn is WaitForEndOfFrame) return phase == "end";
-			if (waitOn is WaitForFixedUpdate) return phase == "fixed";
 			if (phase != "update") return false;
-			if (waitOn is WaitForSeconds) return Time.time >= resumeTime;
-			if (waitOn is WaitForSecondsRealtime) return Time.unscaledTime >= resumeTime;
 			if (waitOn is Coroutine) return ((Coroutine)waitOn).done;
 			if (waitOn != null)
 			{
@@ -89,8 +68,6 @@ namespace UnityEngine
 	{
 		internal static readonly System.Collections.Generic.Dictionary<string, Object> table = new System.Collections.Generic.Dictionary<string, Object>(System.StringComparer.OrdinalIgnoreCase);
 		public static Object Load(string path) { Object o; return table.TryGetValue(path, out o) && o ? o : null; }
-		public static Object Load(string path, System.Type type) { var o = Load(path); return o != null && type.IsInstanceOfType(o) ? o : null; }
 		public static T Load<T>(string path) where T : Object { return Load(path) as T; }
-		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true, progress = 1f }; }
 	}
 }

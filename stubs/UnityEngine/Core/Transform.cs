@@ -36,12 +36,6 @@ namespace UnityEngine
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 		public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
-		public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t._parent) if (t == p) return true; return false; }
-		public int GetSiblingIndex() { return _parent == null ? 0 : _parent.children.IndexOf(this); }
-		public void SetSiblingIndex(int i) { if (_parent == null) return; _parent.children.Remove(this); _parent.children.Insert(Mathf.Clamp(i, 0, _parent.children.Count), this); }
-		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-		public void SetAsFirstSibling() { SetSiblingIndex(0); }
-		public void DetachChildren() { foreach (var c in new List<Transform>(children)) c.SetParent(null, true); }
 
 		public Transform Find(string path)
 		{
@@ -55,7 +49,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform FindChild(string path) { return Find(path); }
 
 		public Vector3 position
 		{
@@ -73,14 +66,12 @@ namespace UnityEngine
 		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Matrix4x4 localToWorldMatrix { get { return Matrix4x4.TRS(position, rotation, lossyScale); } }
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
 			var v = localRotation * Vector3.Scale(localScale, p) + localPosition;
 			return _parent == null ? v : _parent.TransformPoint(v);
 		}
-		public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
 		public Vector3 InverseTransformPoint(Vector3 p)
 		{
 			var v = _parent == null ? p : _parent.InverseTransformPoint(p);
@@ -88,14 +79,9 @@ namespace UnityEngine
 			return new Vector3(Div(v.x, localScale.x), Div(v.y, localScale.y), Div(v.z, localScale.z));
 		}
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 TransformDirection(float x, float y, float z) { return rotation * new Vector3(x, y, z); }
 		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
-		public void Translate(Vector3 v) { Translate(v, Space.Self); }
 		public void Translate(Vector3 v, Space space) { position += space == Space.Self ? TransformDirection(v) : v; }
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
-		public void Translate(float x, float y, float z, Space space) { Translate(new Vector3(x, y, z), space); }
-		public void Rotate(Vector3 euler) { Rotate(euler, Space.Self); }
 		public void Rotate(Vector3 euler, Space space)
 		{
 			var q = Quaternion.Euler(euler);
@@ -103,20 +89,6 @@ namespace UnityEngine
 		}
 		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
 		public void Rotate(float x, float y, float z, Space space) { Rotate(new Vector3(x, y, z), space); }
-		public void Rotate(Vector3 axis, float angle) { Rotate(axis, angle, Space.Self); }
-		public void Rotate(Vector3 axis, float angle, Space space)
-		{
-			if (space == Space.Self) localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
-			else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-		}
-		public void RotateAround(Vector3 point, Vector3 axis, float angle)
-		{
-			var q = Quaternion.AngleAxis(angle, axis);
-			position = point + q * (position - point);
-			rotation = q * rotation;
-		}
-		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
-		public void LookAt(Transform target, Vector3 worldUp) { LookAt(target.position, worldUp); }
 		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
 		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
 		{
@@ -127,9 +99,8 @@ namespace UnityEngine
 
 	public class RectTransform : Transform
 	{
-		public Vector2 anchorMin = new Vector2(0.5f, 0.5f), anchorMax = new Vector2(0.5f, 0.5f), pivot = new Vector2(0.5f, 0.5f);
+		public Vector2 pivot = new Vector2(0.5f, 0.5f);
 		public Vector2 sizeDelta = new Vector2(100f, 100f);
-		public Vector2 anchoredPosition { get { return new Vector2(localPosition.x, localPosition.y); } set { localPosition = new Vector3(value.x, value.y, localPosition.z); } }
 		public Rect rect { get { return new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y); } }
 	}
 }

@@ -31,7 +31,6 @@ namespace UnityEngine
                 Array.Sort(k, (a, b) => a.time.CompareTo(b.time));
             }
         }
-        public int length { get { return k.Length; } }
 
         // Cubic Hermite between neighbour keys (out tangent of the left, in tangent of the right);
         // clamped outside the keys.

@@ -16,12 +16,9 @@ namespace UnityEngine
         public static Color green { get { return new Color(0f, 1f, 0f, 1f); } }
         public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
 
-        public static Color operator *(Color c, float d) { return new Color(c.r * d, c.g * d, c.b * d, c.a * d); }
         public static Color operator *(Color x, Color y) { return new Color(x.r * y.r, x.g * y.g, x.b * y.b, x.a * y.a); }
         public static bool operator ==(Color x, Color y) { return x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a; }
         public static bool operator !=(Color x, Color y) { return !(x == y); }
-        public static implicit operator Vector4(Color c) { return new Vector4(c.r, c.g, c.b, c.a); }
-        public static implicit operator Color(Vector4 v) { return new Color(v.x, v.y, v.z, v.w); }
 
         public override bool Equals(object o) { return o is Color && this == (Color)o; }
         public override int GetHashCode() { return r.GetHashCode() ^ (g.GetHashCode() << 2) ^ (b.GetHashCode() >> 2) ^ (a.GetHashCode() >> 1); }

@@ -4,7 +4,6 @@ namespace UnityEngine
     public struct LayerMask
     {
         int mask;
-        public int value { get { return mask; } set { mask = value; } }
         public static implicit operator int(LayerMask m) { return m.mask; }
         public static implicit operator LayerMask(int i) { var m = new LayerMask(); m.mask = i; return m; }
     }

@@ -8,7 +8,6 @@ namespace UnityEngine
         public const float PI = (float)Math.PI;
         public const float Deg2Rad = PI / 180f;
         public const float Rad2Deg = 180f / PI;
-        public const float Infinity = float.PositiveInfinity;
         public const float Epsilon = float.Epsilon;
 
         public static float Abs(float f) { return Math.Abs(f); }
@@ -18,7 +17,6 @@ namespace UnityEngine
         public static float Max(float a, float b) { return a > b ? a : b; }
         public static int Max(int a, int b) { return a > b ? a : b; }
         public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
-        public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
         public static float Sin(float f) { return (float)Math.Sin(f); }
         public static float Cos(float f) { return (float)Math.Cos(f); }
         public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }

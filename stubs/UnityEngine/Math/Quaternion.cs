@@ -114,23 +114,6 @@ namespace UnityEngine
             return Norm(new Quaternion(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t));
         }
 
-        public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
-        {
-            t = Mathf.Clamp01(t);
-            float d = Dot(a, b);
-            if (d < 0f) { b = new Quaternion(-b.x, -b.y, -b.z, -b.w); d = -d; }
-            if (d > 0.9995f) return Lerp(a, b, t);
-            float th = (float)Math.Acos(d), s = (float)Math.Sin(th);
-            float ka = (float)Math.Sin((1f - t) * th) / s, kb = (float)Math.Sin(t * th) / s;
-            return Norm(new Quaternion(a.x * ka + b.x * kb, a.y * ka + b.y * kb, a.z * ka + b.z * kb, a.w * ka + b.w * kb));
-        }
-
-        public static float Angle(Quaternion a, Quaternion b)
-        {
-            float d = Math.Min(Math.Abs(Dot(a, b)), 1f);
-            return d > 1f - 1e-6f ? 0f : (float)Math.Acos(d) * 2f * Mathf.Rad2Deg;
-        }
-
         public static Quaternion operator *(Quaternion a, Quaternion b)
         {
             return new Quaternion(
@@ -146,9 +129,6 @@ namespace UnityEngine
             Vector3 t = 2f * Vector3.Cross(u, v);
             return v + q.w * t + Vector3.Cross(u, t);
         }
-
-        public static bool operator ==(Quaternion a, Quaternion b) { return Dot(a, b) > 1f - 1e-6f; }
-        public static bool operator !=(Quaternion a, Quaternion b) { return !(a == b); }
 
         public bool Equals(Quaternion o) { return x.Equals(o.x) && y.Equals(o.y) && z.Equals(o.z) && w.Equals(o.w); }
         public override bool Equals(object o) { return o is Quaternion && Equals((Quaternion)o); }

@@ -1,20 +1,16 @@
-// Stand-in for Unity's AndroidJavaObject and AndroidJavaClass (each call is recorded in Engine.AndroidCalls).
-using System;
-
+// Stand-in for Unity's AndroidJavaObject (each call is recorded in Engine.AndroidCalls).
 namespace UnityEngine
 {
-	public class AndroidJavaObject : IDisposable
+	public class AndroidJavaObject
 	{
 		private readonly string _className;
 		private readonly object[] _args;
 
-		public AndroidJavaObject(string className, params object[] args) : this(className, args, true) { }
-
-		internal AndroidJavaObject(string className, object[] args, bool construct)
+		public AndroidJavaObject(string className, params object[] args)
 		{
 			_className = className;
 			_args = args ?? new object[0];
-			if (construct) Record("<init>", _args);
+			Record("<init>", _args);
 		}
 
 		private object Record(string method, object[] args)
@@ -36,15 +32,5 @@ namespace UnityEngine
 
 		public void Call(string methodName, params object[] args) { Record(methodName, args); }
 		public T Call<T>(string methodName, params object[] args) { return As<T>(Record(methodName, args)); }
-		public void CallStatic(string methodName, params object[] args) { Record(methodName, args); }
-		public T CallStatic<T>(string methodName, params object[] args) { return As<T>(Record(methodName, args)); }
-		public T Get<T>(string fieldName) { return As<T>(Record(fieldName, null)); }
-
-		public void Dispose() { }
-	}
-
-	public class AndroidJavaClass : AndroidJavaObject
-	{
-		public AndroidJavaClass(string className) : base(className, null, false) { }
 	}
 }

@@ -28,7 +28,6 @@ namespace UnityEngine
 		public float volume = 1f;
 		public float pitch = 1f;
 		public bool loop;
-		public bool mute;
 		public bool playOnAwake = true;
 		public float spatialBlend;
 
@@ -96,17 +95,5 @@ namespace UnityEngine
 			_pausedTime = Elapsed;
 			_paused = true;
 		}
-
-		public void UnPause()
-		{
-			if (!_paused) return;
-			_paused = false;
-			_startTime = _pausedTime;
-			_startClock = Time.unscaledTime;
-		}
-
-		public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
-
-		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 	}
 }

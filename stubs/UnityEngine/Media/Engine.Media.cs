@@ -7,7 +7,7 @@ namespace UnityEngine
 	{
 		public sealed class GizmoDraw
 		{
-			public string Kind;   // Line, Sphere, WireSphere, Cube, WireCube
+			public string Kind;   // Line, Sphere, WireCube
 			public Vector3 From;  // start of a line, or centre
 			public Vector3 To;    // end of a line, or size of a cube
 			public float Radius;

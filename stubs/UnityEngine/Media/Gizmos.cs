@@ -17,10 +17,7 @@ namespace UnityEngine
 		}
 
 		public static void DrawLine(Vector3 from, Vector3 to) { Record("Line", from, to, 0f); }
-		public static void DrawRay(Vector3 from, Vector3 direction) { Record("Line", from, from + direction, 0f); }
 		public static void DrawSphere(Vector3 center, float radius) { Record("Sphere", center, center, radius); }
-		public static void DrawWireSphere(Vector3 center, float radius) { Record("WireSphere", center, center, radius); }
-		public static void DrawCube(Vector3 center, Vector3 size) { Record("Cube", center, size, 0f); }
 		public static void DrawWireCube(Vector3 center, Vector3 size) { Record("WireCube", center, size, 0f); }
 	}
 }

@@ -7,16 +7,12 @@ namespace UnityEngine
 	[Flags]
 	public enum RigidbodyConstraints
 	{
-		None = 0,
 		FreezePositionX = 2,
 		FreezePositionY = 4,
 		FreezePositionZ = 8,
 		FreezeRotationX = 16,
 		FreezeRotationY = 32,
-		FreezeRotationZ = 64,
-		FreezePosition = 14,
-		FreezeRotation = 112,
-		FreezeAll = 126
+		FreezeRotationZ = 64
 	}
 
 	public class Rigidbody : Component
@@ -25,18 +21,13 @@ namespace UnityEngine
 		public Vector3 angularVelocity;
 		public bool isKinematic;
 		public bool useGravity = true;
-		public float mass = 1f;
 		public float drag;
 		public float angularDrag = 0.05f;
 		public RigidbodyConstraints constraints;
-		public Vector3 centerOfMass;
 
 		private bool _hasMovePos, _hasMoveRot;
 		private Vector3 _movePos;
 		private Quaternion _moveRot;
-
-		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
 
 		public void MovePosition(Vector3 position) { _movePos = position; _hasMovePos = true; }
 		public void MoveRotation(Quaternion rot) { _moveRot = rot; _hasMoveRot = true; }
@@ -120,34 +111,25 @@ namespace UnityEngine
 
 	public class Collision
 	{
-		internal Collision(Collider other, Vector3 relativeVelocity)
+		internal Collision(Collider other)
 		{
 			collider = other;
-			this.relativeVelocity = relativeVelocity;
 		}
 
 		public Collider collider { get; private set; }
-		public Vector3 relativeVelocity { get; private set; }
 		public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
-		public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
 	}
 
 	public struct RaycastHit
 	{
-		public Vector3 point { get; set; }
-		public Vector3 normal { get; set; }
 		public float distance { get; set; }
 		public Collider collider { get; internal set; }
 		public Transform transform { get { return collider != null ? collider.transform : null; } }
-		public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
 	}
 
 	public static class Physics
 	{
-		public const int IgnoreRaycastLayer = 4;
 		public const int DefaultRaycastLayers = -5;
-		public const int AllLayers = -1;
 
 		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 
@@ -169,23 +151,21 @@ namespace UnityEngine
 			{
 				if (!c.enabled || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
 				float t;
-				Vector3 n;
-				if (!RayBox(origin, dir, c.bounds, out t, out n) || t > best) continue;
+				if (!RayBox(origin, dir, c.bounds, out t) || t > best) continue;
 				best = t;
 				found = true;
-				hitInfo = new RaycastHit { point = origin + dir * t, normal = n, distance = t, collider = c };
+				hitInfo = new RaycastHit { distance = t, collider = c };
 			}
 			return found;
 		}
 
 		// Slab test; a ray starting inside a box does not hit it, as in Unity.
-		private static bool RayBox(Vector3 o, Vector3 d, Bounds b, out float hitT, out Vector3 normal)
+		private static bool RayBox(Vector3 o, Vector3 d, Bounds b, out float hitT)
 		{
 			float[] O = { o.x, o.y, o.z }, D = { d.x, d.y, d.z }, lo = { b.min.x, b.min.y, b.min.z }, hi = { b.max.x, b.max.y, b.max.z };
 			float tNear = float.NegativeInfinity, tFar = float.PositiveInfinity;
 			int axis = -1;
 			hitT = 0f;
-			normal = Vector3.zero;
 			for (int i = 0; i < 3; i++)
 			{
 				if (Math.Abs(D[i]) < 1e-9f)
@@ -201,9 +181,6 @@ namespace UnityEngine
 			}
 			if (axis < 0 || tNear < 0f) return false;
 			hitT = tNear;
-			float[] n = new float[3];
-			n[axis] = D[axis] > 0f ? -1f : 1f;
-			normal = new Vector3(n[0], n[1], n[2]);
 			return true;
 		}
 
@@ -228,13 +205,7 @@ namespace UnityEngine
 
 		private static void Tell(Collider self, Collider other, string message, bool trigger)
 		{
-			object arg = other;
-			if (!trigger)
-			{
-				Rigidbody ra = self.attachedRigidbody, rb = other.attachedRigidbody;
-				Vector3 va = ra != null ? ra.velocity : Vector3.zero, vb = rb != null ? rb.velocity : Vector3.zero;
-				arg = new Collision(other, va - vb);
-			}
+			object arg = trigger ? (object)other : new Collision(other);
 			GameObject go = self.gameObject;
 			Engine.Send(go, message, arg);
 			Rigidbody body = self.attachedRigidbody;

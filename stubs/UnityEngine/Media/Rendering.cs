@@ -1,4 +1,4 @@
-// Stand-in for Unity's Renderer, MeshRenderer, SkinnedMeshRenderer, Material, Shader, Texture, Cubemap and Sprite.
+// Stand-in for Unity's Renderer, MeshRenderer, Material, Shader, Texture, Cubemap and Sprite.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -60,8 +60,6 @@ namespace UnityEngine
 
 	public class MeshRenderer : Renderer { }
 
-	public class SkinnedMeshRenderer : Renderer { }
-
 	public class Shader : Object
 	{
 		private static readonly Dictionary<string, Shader> known = new Dictionary<string, Shader>();
@@ -88,7 +86,6 @@ namespace UnityEngine
 		private readonly Dictionary<string, Vector4> vectors = new Dictionary<string, Vector4>();
 		private readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
 		private readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
-		private readonly Dictionary<string, Vector2> scales = new Dictionary<string, Vector2>();
 
 		public Material(Shader shader)
 		{
@@ -105,7 +102,6 @@ namespace UnityEngine
 			vectors = new Dictionary<string, Vector4>(source.vectors);
 			textures = new Dictionary<string, Texture>(source.textures);
 			offsets = new Dictionary<string, Vector2>(source.offsets);
-			scales = new Dictionary<string, Vector2>(source.scales);
 		}
 
 		public Shader shader { get { return _shader; } set { _shader = value; } }
@@ -113,7 +109,6 @@ namespace UnityEngine
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 		public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
-		public Vector2 mainTextureScale { get { return GetTextureScale("_MainTex"); } set { SetTextureScale("_MainTex", value); } }
 
 		public void SetColor(string name, Color value) { colors[name] = value; }
 		public Color GetColor(string name) { Color c; return colors.TryGetValue(name, out c) ? c : default(Color); }
@@ -125,8 +120,6 @@ namespace UnityEngine
 		public Texture GetTexture(string name) { Texture t; return textures.TryGetValue(name, out t) ? t : null; }
 		public void SetTextureOffset(string name, Vector2 value) { offsets[name] = value; }
 		public Vector2 GetTextureOffset(string name) { Vector2 v; return offsets.TryGetValue(name, out v) ? v : Vector2.zero; }
-		public void SetTextureScale(string name, Vector2 value) { scales[name] = value; }
-		public Vector2 GetTextureScale(string name) { Vector2 v; return scales.TryGetValue(name, out v) ? v : Vector2.one; }
 	}
 
 	public class Texture : Object

@@ -26,7 +26,6 @@ namespace UnityEngine
 
 		public int alphamapWidth { get { return _res; } }
 		public int alphamapHeight { get { return _res; } }
-		public int alphamapLayers { get { return Maps.GetLength(2); } }
 
 		private float[,,] Maps
 		{
@@ -79,7 +78,5 @@ namespace UnityEngine
 		public TerrainData terrainData;
 
 		public static Terrain activeTerrain { get { return FindObjectOfType<Terrain>(); } }
-
-		public Vector3 GetPosition() { return transform.position; }
 	}
 }

@@ -7,7 +7,6 @@ namespace UnityEngine
 {
 	public enum TextureFormat
 	{
-		Alpha8 = 1,
 		ARGB32 = 5,
 		RGB24 = 3,
 		RGBA32 = 4,
@@ -32,7 +31,6 @@ namespace UnityEngine
 
 		public override int width { get { return w; } set { throw new NotSupportedException("not implemented"); } }
 		public override int height { get { return h; } set { throw new NotSupportedException("not implemented"); } }
-		public TextureFormat format { get { return _format; } }
 
 		private byte[] Pixels
 		{

@@ -2,12 +2,11 @@
 using System;
 using System.Net;
 using System.Net.Http;
-using System.Threading;
 using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	public class WWW : IDisposable
+	public class WWW
 	{
 		private static readonly HttpClient client = new HttpClient(new HttpClientHandler { Proxy = new EnvProxy() }) { Timeout = TimeSpan.FromSeconds(30) };
 
@@ -24,7 +23,6 @@ namespace UnityEngine
 		}
 
 		private readonly string _url;
-		private readonly CancellationTokenSource _cancel = new CancellationTokenSource();
 		private volatile bool _done;
 		private byte[] _bytes = new byte[0];
 		private string _error;
@@ -39,7 +37,7 @@ namespace UnityEngine
 		{
 			try
 			{
-				using (HttpResponseMessage r = await client.GetAsync(_url, _cancel.Token).ConfigureAwait(false))
+				using (HttpResponseMessage r = await client.GetAsync(_url).ConfigureAwait(false))
 				{
 					_bytes = await r.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
 					if (!r.IsSuccessStatusCode) _error = (int)r.StatusCode + " " + r.ReasonPhrase;
@@ -47,21 +45,13 @@ namespace UnityEngine
 			}
 			catch (Exception e)
 			{
-				_error = e is OperationCanceledException && !_cancel.IsCancellationRequested ? "Request timeout" : e.Message;
+				_error = e is OperationCanceledException ? "Request timeout" : e.Message;
 			}
 			_done = true;
 		}
 
-		public string url { get { return _url; } }
 		public bool isDone { get { return _done; } }
-		public float progress { get { return _done ? 1f : 0f; } }
 		public string error { get { return _done ? _error : null; } }
-		public byte[] bytes { get { return _done ? _bytes : new byte[0]; } }
 		public string text { get { return _done ? System.Text.Encoding.UTF8.GetString(_bytes) : ""; } }
-
-		public void Dispose()
-		{
-			if (!_done) _cancel.Cancel();
-		}
 	}
 }

@@ -9,7 +9,6 @@ namespace UnityEngine
         WindowsPlayer = 2,
         WindowsEditor = 7,
         Android = 11,
-        LinuxPlayer = 13,
     }
 
     public static class Application

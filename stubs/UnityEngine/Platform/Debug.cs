@@ -17,13 +17,9 @@ namespace UnityEngine
         static string Text(object message) { return message == null ? "Null" : message.ToString(); }
 
         public static void Log(object message) { Write(Text(message)); }
-        public static void LogWarning(object message) { Write("Warning: " + Text(message)); }
         public static void LogError(object message) { Write("Error: " + Text(message)); }
         public static void LogException(Exception exception) { Write("Exception: " + exception); }
 
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-        public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
     }
 }

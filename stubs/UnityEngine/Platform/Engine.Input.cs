@@ -10,14 +10,12 @@ namespace UnityEngine
         public static bool QuitRequested;
 
         // Key (KeyCode name like "Escape", or Unity key name like "up") or button ("Brake"),
-        // down for the next frame and released (GetKeyUp) the frame after.
+        // down for the next frame.
         public static void PressKey(string name)
         {
             KeyCode k;
             string n = Enum.TryParse(name, true, out k) ? Input.KeyName(k) : name.ToLowerInvariant();
-            Input.held.Add(n);
             Input.down.Add(n);
-            Input.taps.Add(n);
         }
 
         public static void SetAxis(string name, float value) { Input.axes[name] = value; }
@@ -38,7 +36,7 @@ namespace UnityEngine
             int i = Input.touchList.FindIndex(t => t.fingerId == fingerId);
             if (phase == "began")
             {
-                var t = new Touch { fingerId = fingerId, position = p, deltaPosition = Vector2.zero, phase = TouchPhase.Began, tapCount = 1 };
+                var t = new Touch { fingerId = fingerId, position = p, deltaPosition = Vector2.zero, phase = TouchPhase.Began };
                 if (i >= 0) Input.touchList[i] = t; else Input.touchList.Add(t);
                 if (Input.mouseTouch < 0) { Input.mouseTouch = fingerId; SetMouse("down", x, y); }
                 return;

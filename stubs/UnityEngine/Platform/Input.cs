@@ -6,10 +6,7 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None = 0,
-        Return = 13,
         Escape = 27,
-        Space = 32,
         UpArrow = 273,
         DownArrow = 274,
         RightArrow = 275,
@@ -24,14 +21,12 @@ namespace UnityEngine
         public Vector2 position { get; set; }
         public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
-        public int tapCount { get; set; }
     }
 
     public static class Input
     {
         // Keys and virtual buttons share one table of lower-case names ("escape", "up", "brake").
-        internal static readonly HashSet<string> held = new HashSet<string>(), down = new HashSet<string>(),
-            up = new HashSet<string>(), taps = new HashSet<string>();
+        internal static readonly HashSet<string> down = new HashSet<string>();
         internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>(StringComparer.OrdinalIgnoreCase);
         internal static readonly bool[] mouseHeld = new bool[3], mouseDown = new bool[3], mouseUp = new bool[3];
         internal static readonly List<Touch> touchList = new List<Touch>();
@@ -53,15 +48,8 @@ namespace UnityEngine
 
         static string N(string name) { return (name ?? "").ToLowerInvariant(); }
 
-        public static bool GetKey(KeyCode key) { return held.Contains(KeyName(key)); }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(KeyName(key)); }
-        public static bool GetKeyUp(KeyCode key) { return up.Contains(KeyName(key)); }
-        public static bool GetKey(string name) { return held.Contains(N(name)); }
-        public static bool GetKeyDown(string name) { return down.Contains(N(name)); }
-        public static bool GetKeyUp(string name) { return up.Contains(N(name)); }
-        public static bool GetButton(string buttonName) { return held.Contains(N(buttonName)); }
         public static bool GetButtonDown(string buttonName) { return down.Contains(N(buttonName)); }
-        public static bool GetButtonUp(string buttonName) { return up.Contains(N(buttonName)); }
 
         public static float GetAxis(string axisName)
         {
@@ -81,9 +69,6 @@ namespace UnityEngine
         internal static void EndFrame()
         {
             down.Clear();
-            up.Clear();
-            foreach (string k in taps) { held.Remove(k); up.Add(k); }
-            taps.Clear();
             for (int i = 0; i < 3; i++) mouseDown[i] = mouseUp[i] = false;
             touchList.RemoveAll(t => t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled);
             for (int i = 0; i < touchList.Count; i++)

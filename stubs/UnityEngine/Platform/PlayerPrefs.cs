@@ -43,8 +43,6 @@ namespace UnityEngine
             return T.TryGetValue(key, out v) && v is string ? (string)v : defaultValue;
         }
 
-        public static bool HasKey(string key) { return T.ContainsKey(key); }
-        public static void DeleteKey(string key) { T.Remove(key); }
         public static void DeleteAll() { T.Clear(); }
 
         // One entry a line: type (i, f, s) TAB key TAB value, with \ tab and line breaks escaped.

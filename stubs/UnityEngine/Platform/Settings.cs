@@ -16,6 +16,5 @@ namespace UnityEngine
     public static class AudioListener
     {
         public static bool pause { get; set; }
-        public static float volume { get; set; } = 1f;
     }
 }

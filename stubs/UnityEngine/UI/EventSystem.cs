@@ -24,11 +24,6 @@ namespace UnityEngine.EventSystems
             get { return m_CurrentSelected; }
         }
 
-        public void SetSelectedGameObject(GameObject selected)
-        {
-            m_CurrentSelected = selected;
-        }
-
         protected virtual void OnEnable()
         {
             s_Current = this;

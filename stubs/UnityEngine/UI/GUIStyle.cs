@@ -19,14 +19,6 @@ namespace UnityEngine
 
         public RectOffset() { }
 
-        public RectOffset(int left, int right, int top, int bottom)
-        {
-            this.left = left;
-            this.right = right;
-            this.top = top;
-            this.bottom = bottom;
-        }
-
         public int horizontal { get { return left + right; } }
         public int vertical { get { return top + bottom; } }
     }
@@ -34,8 +26,6 @@ namespace UnityEngine
     public class GUIContent
     {
         public string text = string.Empty;
-
-        public GUIContent() { }
 
         public GUIContent(string text)
         {
@@ -53,15 +43,6 @@ namespace UnityEngine
         public RectOffset padding = new RectOffset();
 
         public GUIStyle() { }
-
-        public GUIStyle(GUIStyle other)
-        {
-            if (other == null) return;
-            name = other.name;
-            fontSize = other.fontSize;
-            normal = new GUIStyleState { background = other.normal.background, textColor = other.normal.textColor };
-            padding = new RectOffset(other.padding.left, other.padding.right, other.padding.top, other.padding.bottom);
-        }
 
         public Vector2 CalcSize(GUIContent content)
         {

@@ -14,11 +14,6 @@ namespace UnityEngine.UI
             get { return m_Interactable; }
             set { m_Interactable = value; }
         }
-
-        public virtual bool IsInteractable()
-        {
-            return m_Interactable;
-        }
     }
 
     public class Button : Selectable

@@ -3,13 +3,7 @@ using System;
 
 namespace UnityEngine.EventSystems
 {
-    public abstract class UIBehaviour : MonoBehaviour
-    {
-        public virtual bool IsActive()
-        {
-            return isActiveAndEnabled;
-        }
-    }
+    public abstract class UIBehaviour : MonoBehaviour { }
 }
 
 namespace UnityEngine.UI

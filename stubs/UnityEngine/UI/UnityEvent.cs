@@ -11,11 +11,6 @@ namespace UnityEngine.Events
     {
         internal readonly List<Delegate> m_Calls = new List<Delegate>();
 
-        public void RemoveAllListeners()
-        {
-            m_Calls.Clear();
-        }
-
         protected Delegate[] Snapshot()
         {
             return m_Calls.ToArray();
@@ -29,11 +24,6 @@ namespace UnityEngine.Events
             if (call != null) m_Calls.Add(call);
         }
 
-        public void RemoveListener(UnityAction call)
-        {
-            m_Calls.Remove(call);
-        }
-
         public void Invoke()
         {
             foreach (Delegate d in Snapshot()) ((UnityAction)d)();
@@ -45,11 +35,6 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction<T0> call)
         {
             if (call != null) m_Calls.Add(call);
-        }
-
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            m_Calls.Remove(call);
         }
 
         public void Invoke(T0 arg0)
