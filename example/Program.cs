@@ -84,7 +84,7 @@ public static class Program
 		bool numbered = w.Length > 1 && int.TryParse(w[w.Length - 1], out nth);
 		var name = string.Join(" ", numbered ? w.Take(w.Length - 1) : w);
 		var hits = UnityEngine.Object.FindObjectsOfType<Selectable>()
-			.Where(s => (s is Button || s is Toggle) && s.isActiveAndEnabled && s.IsInteractable())
+			.Where(s => (s is Button || s is Toggle) && s.isActiveAndEnabled && s.interactable)
 			.Where(s => PathOf(s) == name || PathOf(s).EndsWith("/" + name)).ToList();
 		if (hits.Count == 0 || (numbered ? nth < 1 || nth > hits.Count : hits.Count > 1))
 			throw new InvalidOperationException(hits.Count == 0 ? "no shown, interactable button " + name : hits.Count + " shown as " + name + ": add which one, 1 to " + hits.Count);
