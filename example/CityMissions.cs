@@ -12,7 +12,7 @@ public static class CityMissions
 		if (Resources.Load("Fade") == null)
 		{
 			Engine.Prefab("Fade", () => new GameObject("Fade", typeof(Animation), typeof(AutoDestroy)));
-			Engine.Prefab("LoadingAds", () => new GameObject("LoadingAds", typeof(Animation)));
+			Engine.Prefab("LoadingAds", () => new GameObject("LoadingAds", typeof(Animation), typeof(AutoDestroy)));
 			Engine.Prefab("Achievement", () =>
 			{
 				var a = Canvas(null, "Achievement");

@@ -13,6 +13,7 @@ public static class CityScene
 		start.initCAR = true;
 		start.FromInGame = true;
 		Driving();
+		Ground(41f);
 		// road level is y 41; the lake rises over a car's roof, the ford only to its wheels
 		var lake = Water("Lake", new Vector3(-319f, 30.5f, -900f), new Vector3(60f, 25f, 30f));
 		var tunnel = lake.GetComponentInChildren<WaterExcept>().gameObject.AddComponent<BoxCollider>();
@@ -116,7 +117,6 @@ public static class CityScene
 			{
 				var car = new GameObject("Car" + i, typeof(Rigidbody), typeof(CarPhysics), typeof(GyroManage), typeof(InputClavier), typeof(InputTactil),
 					typeof(InputGyro), typeof(Ombre), typeof(FlipHelper), typeof(PlayerMove), typeof(PlayerCar));
-				car.GetComponent<Rigidbody>().useGravity = false;
 				Box(car, "Untagged", 0f, 0.7f, new Vector3(1.9f, 1.4f, 4.4f));
 				// the water's sensors: triggers, so that a bump is one contact of the body
 				Box(Host.Child(car, "Roof"), "TopWater", 0f, 1.45f, new Vector3(1.6f, 0.1f, 2f)).isTrigger = true;
@@ -133,6 +133,14 @@ public static class CityScene
 				car.GetComponent<Ombre>().SlipWater = new[] { Spray(car, "SprayL"), Spray(car, "SprayR") };
 				return car;
 			});
+	}
+
+	// the road: the car falls onto it, a righted car too
+	public static void Ground(float y)
+	{
+		var ground = new GameObject("Ground", typeof(BoxCollider));
+		ground.GetComponent<BoxCollider>().size = new Vector3(10000f, 1f, 10000f);
+		ground.transform.position = new Vector3(0f, y - 0.5f, 0f);
 	}
 
 	static BoxCollider Box(GameObject go, string tag, float x, float y, Vector3 size)

@@ -65,7 +65,7 @@ public static class HeliScene
 		move.myEscapeMagnet = mission.GetComponent<NoEscapeMagnet>();
 		move.myEscapeMagnet.Magnet = Part(player, "Magnet", new Vector3(0, -0.25f, 0));
 		move.myDockerBoat = Part(null, "DockerBoat", new Vector3(-6, 0, 0), typeof(DockerBoat)).GetComponent<DockerBoat>();
-		move.myDockerBoat.Container = Part(move.myDockerBoat.gameObject, "Container", Vector3.up).transform;
+		move.myDockerBoat.Container = Part(move.myDockerBoat.gameObject, "Container", Vector3.up, typeof(Rigidbody), typeof(BoxCollider)).transform;
 		foreach (var off in new[] { "Rope", "Water", "Magnet" }) player.transform.Find(off).gameObject.SetActive(false);
 	}
 

@@ -24,6 +24,7 @@ public static class OlderScenes
 		CityScene.CarPrefabs();
 		new GameObject("StartUp", typeof(StartUp));
 		CityScene.Driving();
+		CityScene.Ground(0f);
 		UnityEngine.Object.Instantiate(Resources.Load("car/Car1")).name = "Player";
 		new GameObject("Missions", typeof(ManageMission)).GetComponent<ManageMission>().Ranks = Enumerable.Range(0, 11).Select(i => Resources.Load<Sprite>("rank/" + i)).ToArray();
 		build(new GameObject("Mission", typeof(AudioSource)));

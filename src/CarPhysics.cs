@@ -54,7 +54,17 @@ public class CarPhysics : MonoBehaviour
 	{
 		motor = 0f;
 		Speed = 0f;
-		Config.failedExplication = "Your car fell into the <color=orange>water</color>";
+		string msg = "Your car fell into the <color=orange>water</color>";
+		// out of the lake before the lost screen saves the car's place
+		Config.myMissionManager.SpawnCarMission(Config.myMissionManager.RespawnPoint);
+		// a running mission fails its own way
+		GameObject mission = GameObject.Find("Mission");
+		if (Config.MissionStep != 0 && mission)
+		{
+			mission.SendMessage("missionFailed", msg);
+			return;
+		}
+		Config.failedExplication = msg;
 		Config.myMissionManager.LostMission();
 	}
 

@@ -22,5 +22,8 @@ public class DockerBoat : MonoBehaviour
 			Container.SetParent(heli.transform);
 			holding = true;
 		}
+		// carried, it rides with the helicopter; set down, it falls
+		if (Container.GetComponent<Rigidbody>())
+			Container.GetComponent<Rigidbody>().isKinematic = holding;
 	}
 }

@@ -41,12 +41,18 @@ public class ManageMission : MonoBehaviour
 			move.Reset(false);
 	}
 
+	// the older game's labels: Write, on the camera
+	private Write CameraWrite()
+	{
+		GameObject cam = GameObject.Find("Main Camera");
+		return cam ? cam.GetComponent<Write>() : null;
+	}
+
 	// the older game's missions end on Write's mission label (with its failed explication)
 	private void WriteEnd(string msg, int color)
 	{
-		GameObject cam = GameObject.Find("Main Camera");
-		if (cam && cam.GetComponent<Write>())
-			cam.GetComponent<Write>().ecrireMission(msg, color);
+		if (CameraWrite())
+			CameraWrite().ecrireMission(msg, color);
 	}
 
 	// the accepted call: loading screen of Config.currentRMISSION
@@ -154,6 +160,8 @@ public class ManageMission : MonoBehaviour
 		{
 			StopPlayer();
 			EndMission();
+			if (CameraWrite())
+				CameraWrite().Clear();
 		}
 		else
 			SpawnCarMission(RespawnPoint);

@@ -355,11 +355,14 @@ public class CityTests
 		Harness.Seconds(0.2f);
 		Assert.True(car.transform.up.y > 0.99f);
 		Assert.Equal(30f, Yaw(car), 1);
-		Assert.Equal(y + 2f, car.transform.position.y, 2);
+		// lifted, it falls back onto the road
+		Assert.True(car.transform.position.y > y + 1f);
+		Harness.Seconds(1.2f);
+		Assert.Equal(y, car.transform.position.y, 2);
 	}
 
 	[Fact]
-	public void ShallowWaterSpraysDeepWaterLosesAndContinueRespawnsTheCar()
+	public void ShallowWaterSpraysDeepWaterLosesOutOfTheLakeAndContinueLeavesTheCarOnTheRoad()
 	{
 		var car = City();
 		var sprays = car.GetComponent<Ombre>().SlipWater;
@@ -373,7 +376,9 @@ public class CityTests
 		Assert.Equal(9, Config.Step);
 		Assert.Contains("water", lost.textFailedExplication.text);
 		Assert.Equal("", lost.textLostPoint.text);
-		Find<ManageMission>().onClickLostEndRetry();
+		// the place saved is the road's respawn point, not the lake
+		Assert.Equal(-985f, PlayerPrefs.GetFloat("lastposZ"));
+		Find<ManageMission>().onClickEndMission();
 		Engine.Frame();
 		Assert.Equal(new Vector3(-319f, 41f, -985f), car.transform.position);
 		Assert.Equal(5, Config.Step);
@@ -383,13 +388,6 @@ public class CityTests
 		car.transform.position = new Vector3(-340f, 41f, -900f);
 		Harness.Seconds(0.2f);
 		Assert.Equal(-900f, car.transform.position.z, 0);
-		car.transform.position = new Vector3(-319f, 41f, -985f);
-		Engine.Frames(2);
-		Config.MissionStep = 1;
-		car.transform.position = new Vector3(-319f, 41f, -900f);
-		Engine.Frame();
-		Engine.Frame();
-		Assert.Contains("water", Config.failedExplication);
-		Assert.Equal(9, Config.Step);
+		Assert.Equal(5, Config.Step);
 	}
 }

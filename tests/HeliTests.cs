@@ -177,6 +177,7 @@ public class HeliTests
 		press(35, "True,True,False,False,False,True,False");
 		press(37, "True,True,False,True,False,True,False");
 		press(39, "True,True,False,True,True,True,False");
+		Assert.True(container.GetComponent<Rigidbody>().isKinematic);
 		press(30, "True,True,False,True,True,False,False");
 		press(40, "True,True,False,True,True,False,True");
 		press(41, "True,True,True,True,True,False,True");
@@ -184,8 +185,8 @@ public class HeliTests
 		press(34, "False,False,True,True,True,False,True");
 		press(37, "False,False,True,False,True,False,True");
 		press(39, "False,False,True,False,False,False,True");
-		// the ball and the wreck let go fall
-		Assert.False(ball.GetComponent<Rigidbody>().isKinematic || wreck.GetComponent<Rigidbody>().isKinematic);
+		// the ball, the wreck and the container let go fall
+		Assert.False(ball.GetComponent<Rigidbody>().isKinematic || wreck.GetComponent<Rigidbody>().isKinematic || container.GetComponent<Rigidbody>().isKinematic);
 		Assert.True(GameObject.Find("Rocket(Clone)").transform.position.z > 50f);
 	}
 }

@@ -112,6 +112,7 @@ public class MissionTests
 	{
 		OneRMission bank = Accept(0);
 		Assert.Equal(Config.MissionType.GoA, bank.Type);
+		Car.position += Vector3.left * 10f;
 		Vector3 start = Car.position;
 		Assert.NotNull(Go().GetComponent<GoAMain>());
 		Assert.Equal(2, Config.MissionStep);
@@ -129,8 +130,20 @@ public class MissionTests
 		Assert.Equal(250, Config.RANK);
 		Assert.Equal(250, PlayerPrefs.GetInt("rank"));
 
+		// lost in the lake: the mission's own failure, out of the lake; RETRY from the start, CONTINUE on the road
+		for (int retry = 1; retry >= 0; retry--)
+		{
+			Lost.OnClickRetryMission();
+			Assert.Equal(start, Car.position);
+			GoAMain goa = Go().GetComponent<GoAMain>();
+			DriveTo(new Vector3(-319f, 41f, -900f));
+			LostFor("Your car fell into the <color=orange>water</color>", 2f);
+			Assert.False(goa.GoaUI.activeSelf || Config.MyPlayer.myGyro.isActive);
+			Assert.Equal(-985f, PlayerPrefs.GetFloat("lastposZ"));
+		}
 		Manager.onClickEndMission();
 		Engine.Frame();
+		Assert.Equal(new Vector3(-319f, 41f, -985f), Car.position);
 		Assert.Null(GameObject.Find("Mission"));
 		Assert.Equal(0, Config.MissionStep);
 		Assert.Equal(5, Config.Step);

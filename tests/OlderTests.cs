@@ -35,6 +35,10 @@ public class OlderTests
 		Assert.False(Drawn("Wrong Way"));
 		Harness.Seconds(0.7f);
 		Assert.True(Drawn("\"!! Wrong Way !!\""));
+		// aborted from the pause screen: free driving without the mission's labels
+		Harness.Find<PauseGui>().onClick_Retry();
+		Engine.Frame();
+		Assert.False(Drawn("Wrong Way") || Drawn("checkpoints"));
 	}
 
 	[Fact]

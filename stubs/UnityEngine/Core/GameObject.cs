@@ -83,9 +83,11 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		public void SendMessage(string methodName)
+		public void SendMessage(string methodName) { SendMessage(methodName, null); }
+
+		public void SendMessage(string methodName, object value)
 		{
-			if (!Engine.Send(this, methodName, null))
+			if (!Engine.Send(this, methodName, value))
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 
