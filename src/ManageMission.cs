@@ -51,8 +51,9 @@ public class ManageMission : MonoBehaviour
 	// the older game's missions end on Write's mission label (with its failed explication)
 	private void WriteEnd(string msg, int color)
 	{
-		if (CameraWrite())
-			CameraWrite().ecrireMission(msg, color);
+		Write write = CameraWrite();
+		if (write)
+			write.ecrireMission(msg, color);
 	}
 
 	// the accepted call: loading screen of Config.currentRMISSION
@@ -160,8 +161,9 @@ public class ManageMission : MonoBehaviour
 		{
 			StopPlayer();
 			EndMission();
-			if (CameraWrite())
-				CameraWrite().Clear();
+			Write write = CameraWrite();
+			if (write)
+				write.Clear();
 		}
 		else
 			SpawnCarMission(RespawnPoint);
