@@ -35,7 +35,7 @@ public class AITargetAllContainer : MonoBehaviour {
 			if( targetNumber+2 < c.nbConnections ){
 				nextTarget = c.allConnections[targetNumber+2].transform;
 			}else if( c.nbConnections >= 2 ){
-				nextTarget = c.allConnections[1].transform;
+				nextTarget = c.allConnections[(targetNumber+2) % c.nbConnections].transform;
 			}
 		}
 

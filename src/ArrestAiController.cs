@@ -150,6 +150,8 @@ public class ArrestAiController : MonoBehaviour {
 			if( transform.InverseTransformDirection( rigid.velocity ).z < 1 ){
 				resetTime += Time.deltaTime;
 			}
+		}else if( gasDirection == 1 ){
+			resetTime = 0;
 		}
 		
 		if( resetTime >= 1 && gasDirection == 1 ){
@@ -273,7 +275,6 @@ public class ArrestAiController : MonoBehaviour {
 			rccGas =0;
 		}
 		
-		rccGas = gasDirection*gasInput;
 		if( ForceTurn > 0 ){
 			ForceTurn -= Time.deltaTime;
 			rccSteer = ForceTurnSens*0.5f;

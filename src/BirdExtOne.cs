@@ -174,7 +174,8 @@ public class BirdExtOne : MonoBehaviour
 					tmpAngle.y =thisTransform.eulerAngles.y + RotateY* Time.fixedDeltaTime;
                     if (Mathf.Abs(tmpAngle.z + myParam2Point.angleXZ) > 10)
                         tmpAngle.z -= 70 * Time.fixedDeltaTime;
-                    tmpAngle.z = Mathf.Clamp(-myParam2Point.angleXZ, -30, 0);
+                    else
+                        tmpAngle.z = Mathf.Clamp(-myParam2Point.angleXZ, -30, 0);
                 }
 
                 thisTransform.eulerAngles =tmpAngle;

@@ -287,8 +287,11 @@ public class CamGarage : MonoBehaviour {
 		if(CalculUnlockTime){
 			tmpCountSec+= Time.deltaTime;
 			if(tmpCountSec >= 1){
-				tmpCountSec = 1 - tmpCountSec;
+				tmpCountSec -= 1;
 				TimeLeft--;
+				if(TimeLeft <= 0){
+					updateCarInfo();
+				}
 			}
 
 			TimeSpan t = TimeSpan.FromSeconds( TimeLeft );

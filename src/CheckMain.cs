@@ -89,11 +89,9 @@ public class CheckMain : MonoBehaviour
 						RadarGoal = currentCheck.transform.position;
 
 				} else {
-						// With no next checkpoint, the end marker becomes the radar goal, and
-						// isFinnished stops the radar updates.
+						// With no next checkpoint, the end marker becomes the radar goal.
 						myEndWarn.setWarning (true);
 						RadarGoal = myEndWarn.transform.position;
-						isFinnished = true;
 						GetComponent<AudioSource>().Play (); 
 			RefreshCheckObjectif(MessageEnd, Color.white);
 				}

@@ -55,7 +55,7 @@ public class GoAMain : MonoBehaviour
 			}
 			RefreshGoaTimeleft(mytime,false);
 
-            if (EndWithDistance && myParam2Point.distanceXZ < EndDistance)
+            if (!isFinnished && EndWithDistance && myParam2Point.distanceXZ < EndDistance)
             {
                 MissionOK();
             }
@@ -67,6 +67,7 @@ public class GoAMain : MonoBehaviour
 
 	void missionFailed(string msg)
 	{
+		isFinnished = true;
         if (audioAlarm && audioAlarm.isPlaying)
         {
             audioAlarm.Stop();

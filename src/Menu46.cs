@@ -326,8 +326,8 @@ public class Menu46 : MonoBehaviour {
             {
                 // Get Version Ready
                 string[] versionText = www.text.Split('\n');
-                int pubprovider = int.Parse (versionText [0]);
-                if (pubprovider != Config.PubProvider)
+                int pubprovider;
+                if (int.TryParse (versionText [0], out pubprovider) && pubprovider != Config.PubProvider)
                 {
                     Config.PubProvider = pubprovider;
                     PlayerPrefs.SetInt("pubprovider", pubprovider);
@@ -335,7 +335,8 @@ public class Menu46 : MonoBehaviour {
                 }
                 if (versionText.Length>=2)
                 {
-                    int pubhz = int.Parse (versionText [1]);
+                    int pubhz;
+                    int.TryParse (versionText [1], out pubhz);
                     if (pubhz>0 && pubhz<5)
                     {
                         Config.PubHz = pubhz;
@@ -429,7 +430,8 @@ public class Menu46 : MonoBehaviour {
 
     public void onClickPlayAbort()
     {
-        loadingLevel.allowSceneActivation = true;
+        if (loadingLevel != null)
+            loadingLevel.allowSceneActivation = true;
         loadingLevel = null;
         hideAdmob();
         SceneManager.LoadScene("Menu");

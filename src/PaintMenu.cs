@@ -76,9 +76,6 @@ public class PaintMenu : MonoBehaviour
         selectTool = 0;
         SwitchTool();
 
-        flecheRight.SetActive(true);
-        flecheLeft.SetActive(true);
-
 
         myTexturePainter.gameObject.SetActive(true);
         myTexturePainter.Init();

@@ -49,10 +49,12 @@ public class ReachSpeed : MonoBehaviour {
         if (Config.Step == 1 && !isFinnished)
         {
 
-            mytime -= Time.deltaTime;
+            if (!isReach240)
+                mytime -= Time.deltaTime;
             if (mytime < 0)
             {
                 missionFailed("You didn't reach " + GOALSPEED.ToString("F0") + " km/h");
+                return;
             }
 
 
@@ -86,6 +88,8 @@ public class ReachSpeed : MonoBehaviour {
 
     void missionFailed(string msg)
     {
+        isFinnished = true;
+        CancelInvoke("MissionOK");
         Config.failedExplication = msg;
         Config.myMissionManager.LostMission();
         ReachSpeedUI.SetActive(false);

@@ -571,6 +571,7 @@ public class Write : MonoBehaviour
 
 							GUI.Label(labelRectLeft,sB, "GameLabelLeft2");
 						}
+						GUI.color=Color.white;
 					}
 						
 				}

@@ -168,6 +168,15 @@ public class MissionTests
 		Vector3 from = suspect.transform.position;
 		Harness.Seconds(1f);
 		Assert.True(Vector3.Distance(from, suspect.transform.position) > 10f);
+		// brief stops on the way do not add up to a reverse
+		for (int stop = 0; stop < 2; stop++)
+		{
+			suspect.SetPause(true, false);
+			Harness.Seconds(0.6f);
+			Assert.True(suspect.arrestAI.rccGas >= 0f);
+			suspect.SetPause(false, false);
+			Harness.Seconds(0.5f);
+		}
 		Until(() => Win.txtEarn.gameObject.activeInHierarchy, 9f, () => Car.position = suspect.transform.position - suspect.transform.forward * 2f);
 		Assert.Equal("+" + call.EarnCoin, Win.txtEarn.text);
 		Assert.Equal(0f, suspect.GetComponent<Rigidbody>().velocity.magnitude);
@@ -203,6 +212,12 @@ public class MissionTests
 			DriveTo(check.transform.Find(mark).position);
 		Assert.Equal(2f, Config.currentScore);
 		Assert.True(end.isWarning);
+		// past the last ring the needle turns to the end marker
+		Car.rotation = Quaternion.Euler(0f, Car.eulerAngles.y + 90f, 0f);
+		Harness.Seconds(1f);
+		var toEnd = new Param2Point();
+		toEnd.calculParam(Car.position, end.transform.position, Car.eulerAngles.y);
+		Assert.InRange(Mathf.DeltaAngle(check.CheckRadar.localEulerAngles.z, -toEnd.angleXZ), -10f, 10f);
 		Vector3 parking = check.SpawnEnd.position;
 		DriveTo(end.transform.position);
 		Won(600);
@@ -228,8 +243,18 @@ public class MissionTests
 		Go(1f);
 		LostFor("You didn't reach 250 km/h", 2.5f);
 
-		// retried, then aborted from the pause screen: free driving
+		// reached with a second left: won, and not lost meanwhile
 		Lost.OnClickRetryMission();
+		Go();
+		Engine.TakeLog();
+		Config.MyPlayer.carPhysics.Speed = 260f / Config.SpeedAdjust;
+		Engine.Frame();
+		Config.MyPlayer.carPhysics.Speed = 0f;
+		Until(() => Win.txtEarn.gameObject.activeInHierarchy, 5f);
+		Assert.DoesNotContain(Engine.TakeLog(), l => l.Contains("Mission Failed"));
+
+		// retried, then aborted from the pause screen: free driving
+		Win.OnClickRetryMission();
 		Go();
 		Pause().onClick_Retry();
 		Engine.Frame();

@@ -190,6 +190,10 @@ public class OlderTests
 	{
 		Harness.Start("Birds");
 		Go();
+		// one bird off: the mission goes on
+		Put(-10f, 40f);
+		Assert.Equal(1, Object.FindObjectsOfType<BirdExtOne>().Count(b => b.isOut));
+		Assert.False(Harness.Find<BirdExt>().isFinished);
 		Put(0f, 35f);
 		Harness.Seconds(1f);
 		var birds = Object.FindObjectsOfType<BirdExtOne>();

@@ -74,7 +74,9 @@ public class TSSimpleCar : MonoBehaviour
 		if (paused || crashed || arrestStatus != Config.ArrestStatusType.Run)
 			return;
 		transform.Rotate(0f, Mathf.Clamp(aiSteer, -1f, 1f) * ArrestTurnSpeed * Time.fixedDeltaTime, 0f);
-		rigid.velocity = aiBrake > 0f ? Vector3.zero : transform.forward * (aiGas * ArrestTopSpeed);
+		// with no gas the car rolls on at its speed
+		float speed = aiGas != 0f ? aiGas * ArrestTopSpeed : Vector3.Dot(rigid.velocity, transform.forward);
+		rigid.velocity = aiBrake > 0f ? Vector3.zero : transform.forward * speed;
 	}
 
 	void OnCollisionStay(Collision check)

@@ -42,6 +42,7 @@ namespace UnityEngine
 	{
 		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time); }
 		public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.owner == this); }
+		public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName); }
 
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
