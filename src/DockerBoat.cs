@@ -23,7 +23,8 @@ public class DockerBoat : MonoBehaviour
 			holding = true;
 		}
 		// carried, it rides with the helicopter; set down, it falls
-		if (Container.GetComponent<Rigidbody>())
-			Container.GetComponent<Rigidbody>().isKinematic = holding;
+		Rigidbody body = Container.GetComponent<Rigidbody>();
+		if (body)
+			body.isKinematic = holding;
 	}
 }

@@ -336,8 +336,7 @@ public class Menu46 : MonoBehaviour {
                 if (versionText.Length>=2)
                 {
                     int pubhz;
-                    int.TryParse (versionText [1], out pubhz);
-                    if (pubhz>0 && pubhz<5)
+                    if (int.TryParse (versionText [1], out pubhz) && pubhz>0 && pubhz<5)
                     {
                         Config.PubHz = pubhz;
                     }
