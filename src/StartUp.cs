@@ -39,7 +39,7 @@ public class StartUp : MonoBehaviour
 			// Large screens reporting 0 dpi and screens from 700 to 1279 pixels set no flag.
 			if (maxSide >= 1280 && Config.screenDPI != 0f)
 			{
-				float widthInches = (float)maxSide / Config.screenDPI;
+				float widthInches = maxSide / Config.screenDPI;
 				if (widthInches > 5.5f)
 				{
 					Config.Tablette = true;
@@ -57,9 +57,9 @@ public class StartUp : MonoBehaviour
 			{
 				Utils.Log("Mini : " + Config.Mini + " - Tablette : " + Config.Tablette + " - MiniTablette : " + Config.MiniTablette + " - DPI : " + Screen.dpi + "(" + Screen.width + ")");
 			}
-			float aspectRatio = (float)maxSide / (float)minSide;
+			float aspectRatio = (float)maxSide / minSide;
 			// WidthRealRatio uses FictifWidth before the aspect step below can change it.
-			Config.WidthRealRatio = (float)maxSide / Config.FictifWidth;
+			Config.WidthRealRatio = maxSide / Config.FictifWidth;
 			// Wide screens keep the virtual height and stretch the virtual width; 2340 x 1080 has
 			// ratio about 2.17, so FictifWidth becomes FictifHeight * 2340 / 1080. Other screens
 			// keep the width and adjust the height.
@@ -71,9 +71,9 @@ public class StartUp : MonoBehaviour
 			{
 				Config.FictifHeight = Config.FictifWidth * minSide / maxSide;
 			}
-			Config.WidthRatio = (float)maxSide / Config.FictifWidth;
-			Config.HeightRatio = (float)minSide / Config.FictifHeight;
-			Config.HeightRealRatio = (float)minSide / 480f;
+			Config.WidthRatio = maxSide / Config.FictifWidth;
+			Config.HeightRatio = minSide / Config.FictifHeight;
+			Config.HeightRealRatio = minSide / 480f;
 			Config.nbMissionFinished = PlayerPrefs.GetInt("missionfinished", 0);
 			Config.COINS = PlayerPrefs.GetInt("coins", 0);
 			Config.RANK = PlayerPrefs.GetInt("rank", -1);
@@ -106,10 +106,8 @@ public class StartUp : MonoBehaviour
 			{
 				Config.NOADS = false;
 			}
-			int pad = PlayerPrefs.GetInt("pad", 1);
-			Config.PadMode = pad;
-			int quality = PlayerPrefs.GetInt("quality", 0);
-			Config.Quality = quality;
+			Config.PadMode = PlayerPrefs.GetInt("pad", 1);
+			Config.Quality = PlayerPrefs.GetInt("quality", 0);
 			// Muting everything also pauses the AudioListener so no sound plays.
 			int muteAll = PlayerPrefs.GetInt("muteall", 0);
 			if (muteAll == 0)
