@@ -154,7 +154,7 @@ public class CamGarage : MonoBehaviour {
 		lastrotateView = rotateView;
 
 		distance = DistanceDefault;
-		backwardUp = new Vector3(0, Mathf.Sin((float)AngleDefault * Mathf.PI/180), -1);
+		backwardUp = new Vector3(0, Mathf.Sin(AngleDefault * Mathf.PI/180), -1);
 		backwardUp.Normalize();
 		
 		normalCam = Target + backwardUp * distance;
@@ -178,11 +178,10 @@ public class CamGarage : MonoBehaviour {
 		RefreshCoinUI();
 
 		// Choix initial du Model
-		currentCar = (int)(Config.CAR - 1);
+		currentCar = Config.CAR - 1;
 
 		if (allCars [currentCar] == null) {
-			GameObject tmpCar = Instantiate(Resources.Load("carModel/Car" + (currentCar + 1).ToString())) as GameObject;
-			allCars [currentCar] = tmpCar;
+			allCars [currentCar] = Instantiate(Resources.Load("carModel/Car" + (currentCar + 1).ToString())) as GameObject;
 			allPoints [currentCar].sprite = pointOn;
 		}
 		updateCarInfo();
@@ -693,24 +692,24 @@ public class CamGarage : MonoBehaviour {
 	}
 	public void ChangeSmokeColor(Color smokecolor) {
 		for (int i = 0; i < SmokeParticles.Length; i++) {
-			var tmpMain = SmokeParticles[i].main;
-			tmpMain.startColor = Utils.RandomFrom2Color(smokecolor, Utils.DarkFromColor(smokecolor,0.35f));
+			var main = SmokeParticles[i].main;
+			main.startColor = Utils.RandomFrom2Color(smokecolor, Utils.DarkFromColor(smokecolor,0.35f));
 		}
 	}
 	public void ChangeTire(int tire){
 
 		CarInfo tmpInfo = allCars [currentCar].GetComponent<CarInfo>();
-		foreach (Transform t in tmpInfo.wheels) {
-			if(t.childCount > 0){
-				for(int i= 0; i < t.childCount; i++){
-					Destroy(t.GetChild(i).gameObject);
+		foreach (Transform wheel in tmpInfo.wheels) {
+			if(wheel.childCount > 0){
+				for(int i= 0; i < wheel.childCount; i++){
+					Destroy(wheel.GetChild(i).gameObject);
 				}
 			}
-			GameObject tmpTire = Instantiate(Resources.Load("tire/Tire"+ tire.ToString()), t) as GameObject;
+			GameObject tireModel = Instantiate(Resources.Load("tire/Tire"+ tire.ToString()), wheel) as GameObject;
 
 			// front right
-			if(t.localPosition.x > 0){
-				tmpTire.transform.localScale = new Vector3(tmpTire.transform.localScale.x* -1,tmpTire.transform.localScale.y,tmpTire.transform.localScale.z);
+			if(wheel.localPosition.x > 0){
+				tireModel.transform.localScale = new Vector3(tireModel.transform.localScale.x* -1,tireModel.transform.localScale.y,tireModel.transform.localScale.z);
 			}
 		}
 	}
@@ -724,16 +723,14 @@ public class CamGarage : MonoBehaviour {
 			myLoadedPaint.LoadImage (fileData);
 			myLoadedPaint.Compress(false);
 			myLoadedPaint.Apply ();
-			tmpInfo.BodyRenderer.materials[tmpInfo.matIndex].mainTexture = (Texture)myLoadedPaint;
+			tmpInfo.BodyRenderer.materials[tmpInfo.matIndex].mainTexture = myLoadedPaint;
 			if(Config.DEBUG) Debug.Log ("Load texture from Disk");
 		} else {
 			tmpInfo.BodyRenderer.materials[tmpInfo.matIndex].mainTexture = tmpInfo.MainTexture.mainTexture;
 		}
 
 
-		int renderer = PlayerPrefs.GetInt ("renderer-" + tmpInfo.ID, 0);
-
-		Config.RENDERER = renderer;
+		Config.RENDERER = PlayerPrefs.GetInt ("renderer-" + tmpInfo.ID, 0);
 
 		PlayerPrefs.SetInt("renderer", Config.RENDERER);
 		PlayerPrefs.Save();
