@@ -68,7 +68,7 @@ public class Menu46 : MonoBehaviour {
         Speedtext.text = "Max Speed : " + (Config.MaxSpeed * Config.SpeedAdjust).ToString("F0") + " km/h";
         Startext.text = "Bonus <color=orange>$</color> found : " + PlayerPrefs.GetInt("findstars", 0) + " / 10";
         StarNbLabel.text = Utils.FormatSpaceNumber(Config.COINS);
-        int nbRank = Mathf.FloorToInt((float)Config.RANK / 2000f);
+        int nbRank = Mathf.FloorToInt(Config.RANK / 2000f);
         Rank.sprite = Resources.Load<Sprite>("rank/" + (nbRank + 1));
 
         //------------------------------------------ Option
@@ -104,8 +104,7 @@ public class Menu46 : MonoBehaviour {
             GUITexture myGUITex = (GUITexture)IASi6.GetComponent(typeof(GUITexture));
 
             AdSizeI6 = 175f * Config.WidthRatio;
-            float A = AdSizeI6 * 1.6f;
-            myGUITex.pixelInset = new Rect(0, 0, AdSizeI6, A);
+            myGUITex.pixelInset = new Rect(0, 0, AdSizeI6, AdSizeI6 * 1.6f);
 
             // Stat
             if (!Config.StatOnce)
