@@ -102,33 +102,33 @@ public class AdmobController : MonoBehaviour
     }
     public bool isInterstitielLoaded()
     {
-    	bool b=false;
+    	bool loaded=false;
     	if (Application.platform==RuntimePlatform.Android)
         {
-        	b=jo.Call<bool>("isInterstitialLoaded");
+        	loaded=jo.Call<bool>("isInterstitialLoaded");
         }
         else
         {
-        	b=true;
+        	loaded=true;
         }
     	if(Config.DEBUG)
         {
-        	Debug.Log("isInterstitielLoaded - "+b);
+        	Debug.Log("isInterstitielLoaded - "+loaded);
         }
-        return b;
+        return loaded;
     }
 	public bool isAdMini()
     {
-    	bool b=false;
+    	bool mini=false;
     	if (Application.platform==RuntimePlatform.Android)
         {
-        	b=jo.Call<bool>("isAdMini");
+        	mini=jo.Call<bool>("isAdMini");
         }
     	if(Config.DEBUG)
         {
-        	Debug.Log("isAdMini - "+b);
+        	Debug.Log("isAdMini - "+mini);
         }
-        return b;
+        return mini;
     }
     public void showInterstitial()
     {
