@@ -61,8 +61,8 @@ public class CarMenu : MonoBehaviour
 	{
 		for(int i=0;i<this.SmokeParticles.Length;i++)
 		{
-			var sp=this.SmokeParticles[i].main;
-			sp.startColor=Utils.RandomFrom2Color(smokecolor,Utils.DarkFromColor(smokecolor,0.35f));
+			var main=this.SmokeParticles[i].main;
+			main.startColor=Utils.RandomFrom2Color(smokecolor,Utils.DarkFromColor(smokecolor,0.35f));
 		}
 	}
 	
@@ -74,13 +74,11 @@ public class CarMenu : MonoBehaviour
 			{
 				Destroy(wheel.GetChild(0).gameObject);
 			}
-			GameObject tiretemp=Instantiate(Resources.Load("tire/Tire"+tire), wheel) as GameObject;
+			GameObject tireModel=Instantiate(Resources.Load("tire/Tire"+tire), wheel) as GameObject;
 			
-			Vector3 localPos=wheel.localPosition;
-			
-			if(localPos.x>0)
+			if(wheel.localPosition.x>0)
 			{
-				tiretemp.transform.localScale=new Vector3(tiretemp.transform.localScale.x*-1,tiretemp.transform.localScale.y,tiretemp.transform.localScale.z);
+				tireModel.transform.localScale=new Vector3(tireModel.transform.localScale.x*-1,tireModel.transform.localScale.y,tireModel.transform.localScale.z);
 			}
 		}
 	}
