@@ -41,8 +41,7 @@ public class SmokeMenu : MonoBehaviour
             UnlockBT.SetActive(true);
             BuyBT.SetActive(true);
             Vector3 pos = UnlockBT.GetComponent<RectTransform>().position;
-            Vector3 pos2 = allColors[i].GetComponent<RectTransform>().position;
-            pos.y = pos2.y;
+            pos.y = allColors[i].GetComponent<RectTransform>().position.y;
             UnlockBT.GetComponent<RectTransform>().position = pos;
 
             pos = BuyBT.GetComponent<RectTransform>().position;

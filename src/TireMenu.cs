@@ -41,8 +41,7 @@ public class TireMenu : MonoBehaviour
             UnlockBT.SetActive(true);
             BuyBT.SetActive(true);
             Vector3 pos = UnlockBT.GetComponent<RectTransform>().position;
-            Vector3 pos2 = allTires[i].GetComponent<RectTransform>().position;
-            pos.y = pos2.y;
+            pos.y = allTires[i].GetComponent<RectTransform>().position.y;
             UnlockBT.GetComponent<RectTransform>().position = pos;
 
             pos = BuyBT.GetComponent<RectTransform>().position;
