@@ -56,9 +56,9 @@ public class PaintMenu : MonoBehaviour
 
     public void Awake()
     {
-        Vector2 v = ScrollContentSize.sizeDelta;
-        v.y = 100 * allDecals.Length / 2f;
-        ScrollContentSize.sizeDelta = v;
+        Vector2 size = ScrollContentSize.sizeDelta;
+        size.y = 100 * allDecals.Length / 2f;
+        ScrollContentSize.sizeDelta = size;
         ScrollContentSize.position = Vector3.zero;
 
         for (int i = 0; i < allDecals.Length; i++)
