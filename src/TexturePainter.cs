@@ -28,7 +28,7 @@ public class TexturePainter : MonoBehaviour
 	private float brushSize = 0.35f, decalRotation, decalSize = 0.2f;
 	private Sprite decalSprite;
 	private List<Brush> brushes = new List<Brush>();
-	private Color[] px;
+	private Color[] pixels;
 	private Texture drawnBase;
 
 	public void Init()
@@ -65,7 +65,7 @@ public class TexturePainter : MonoBehaviour
 			return;
 		Refresh();
 		Texture2D baked = new Texture2D(CanvasSize, CanvasSize, TextureFormat.RGB24, false);
-		baked.SetPixels(px);
+		baked.SetPixels(pixels);
 		baseMaterial.mainTexture = drawnBase = baked;
 		brushes.Clear();
 	}
@@ -96,7 +96,7 @@ public class TexturePainter : MonoBehaviour
 			return;
 		b.points.Add(uv);
 		Draw(b, b.points.Count - 1);
-		canvasTexture.SetPixels(px);
+		canvasTexture.SetPixels(pixels);
 		canvasTexture.Apply();
 	}
 
@@ -119,13 +119,13 @@ public class TexturePainter : MonoBehaviour
 		int n = CanvasSize;
 		drawnBase = baseMaterial.mainTexture;
 		Texture2D src = drawnBase as Texture2D;
-		Color[] sp = src != null ? src.GetPixels() : null;
-		px = new Color[n * n];
-		for (int i = 0; i < px.Length; i++)
-			px[i] = sp != null ? sp[(i / n) * src.height / n * src.width + (i % n) * src.width / n] : Color.white;
+		Color[] basePixels = src != null ? src.GetPixels() : null;
+		pixels = new Color[n * n];
+		for (int i = 0; i < pixels.Length; i++)
+			pixels[i] = basePixels != null ? basePixels[(i / n) * src.height / n * src.width + (i % n) * src.width / n] : Color.white;
 		foreach (Brush b in brushes)
 			Draw(b, 0);
-		canvasTexture.SetPixels(px);
+		canvasTexture.SetPixels(pixels);
 		canvasTexture.Apply();
 	}
 
@@ -134,8 +134,8 @@ public class TexturePainter : MonoBehaviour
 		int n = CanvasSize;
 		if (b.mode == Painter_BrushMode.REPAINT)
 		{
-			for (int i = 0; i < px.Length; i++)
-				px[i] = b.color;
+			for (int i = 0; i < pixels.Length; i++)
+				pixels[i] = b.color;
 			return;
 		}
 		if (b.mode == Painter_BrushMode.DECAL)
@@ -167,15 +167,15 @@ public class TexturePainter : MonoBehaviour
 				if (!decal)
 				{
 					if (dx * dx + dy * dy <= r * r)
-						px[y * n + x] = b.color;
+						pixels[y * n + x] = b.color;
 					continue;
 				}
 				float u = (cs * dx + sn * dy) / side + 0.5f, v = (cs * dy - sn * dx) / side + 0.5f;
 				if (u < 0f || u >= 1f || v < 0f || v >= 1f)
 					continue;
 				Rect sr = b.sprite.rect;
-				Color d = b.sprite.texture.GetPixel((int)(sr.x + u * sr.width), (int)(sr.y + v * sr.height)), o = px[y * n + x];
-				px[y * n + x] = new Color(o.r + (d.r - o.r) * d.a, o.g + (d.g - o.g) * d.a, o.b + (d.b - o.b) * d.a);
+				Color d = b.sprite.texture.GetPixel((int)(sr.x + u * sr.width), (int)(sr.y + v * sr.height)), o = pixels[y * n + x];
+				pixels[y * n + x] = new Color(o.r + (d.r - o.r) * d.a, o.g + (d.g - o.g) * d.a, o.b + (d.b - o.b) * d.a);
 			}
 	}
 }
