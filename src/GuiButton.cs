@@ -21,8 +21,8 @@ public class GuiButton : MonoBehaviour
 		isActive = true;
 		myGui = (GUITexture)GetComponent(typeof(GUITexture));
 		touchZone = myGui.pixelInset;
-		touchZone.x += base.transform.position.x * (float)Screen.width;
-		touchZone.y += base.transform.position.y * (float)Screen.height;
+		touchZone.x += transform.position.x * Screen.width;
+		touchZone.y += transform.position.y * Screen.height;
 	}
 
 	public void ResetButton()
@@ -41,8 +41,7 @@ public class GuiButton : MonoBehaviour
 		{
 			status = 1;
 			lastFingerId = touch.fingerId;
-			Vector2 position = touch.position;
-			left = (position.x - touchZone.x < touchZone.width / 2f);
+			left = (touch.position.x - touchZone.x < touchZone.width / 2f);
 			up = (touch.position.y - touchZone.y < touchZone.height / 2f);
 		}
 		else

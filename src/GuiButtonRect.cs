@@ -38,8 +38,7 @@ public class GuiButtonRect : MonoBehaviour
 		{
 			status = 1;
 			lastFingerId = touch.fingerId;
-			Vector2 position = touch.position;
-			left = (position.x - touchZone.x < touchZone.width / 2f);
+			left = (touch.position.x - touchZone.x < touchZone.width / 2f);
 			up = (touch.position.y - touchZone.y < touchZone.height / 2f);
 		}
 		else
