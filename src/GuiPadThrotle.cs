@@ -46,7 +46,7 @@ public class GuiPadThrotle : MonoBehaviour
 		isActive = true;
 		position = Vector2.zero;
 		targetPosition = Vector2.zero;
-		guiMobilePad = (GUITexture)base.transform.Find("MobilePad").GetComponent(typeof(GUITexture));
+		guiMobilePad = (GUITexture)transform.Find("MobilePad").GetComponent(typeof(GUITexture));
 		mobilePadHeight = myGui.pixelInset.height * 0.086f;
 		mobilePadHeightDIV2 = mobilePadHeight / 2f;
 		mobilePadYcenter = PositionY0 - mobilePadHeightDIV2;

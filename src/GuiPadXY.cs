@@ -52,7 +52,7 @@ public class GuiPadXY : MonoBehaviour
 		touchZoneWDiv2 = touchZone.width * 0.5f;
 		touchZoneHDiv2 = touchZone.height * 0.5f;
 		guiCenter = new Vector2(touchZone.x + touchZoneWDiv2, touchZone.y + touchZoneHDiv2);
-		guiMobilePad = (GUITexture)base.transform.Find("MobilePad").GetComponent(typeof(GUITexture));
+		guiMobilePad = (GUITexture)transform.Find("MobilePad").GetComponent(typeof(GUITexture));
 		cercleMobilePad = default(Vector2);
 		mobilePadWidth = sizePad / 4f;
 		mobilePadWidthDIV2 = mobilePadWidth / 2f;

@@ -44,7 +44,7 @@ public class PlayerMoveCopter : MonoBehaviour
 				}
 				
 				thisAudio = GetComponent<AudioSource> ();
-				copterPhysique = (CopterPhysique)base.gameObject.GetComponent (typeof(CopterPhysique));
+				copterPhysique = (CopterPhysique)gameObject.GetComponent (typeof(CopterPhysique));
 				rotatePale1 = (RotationModel)GameObject.Find ("modele_pale1").GetComponent (typeof(RotationModel));
 				rotatePale2 = (RotationModel)GameObject.Find ("modele_pale2").GetComponent (typeof(RotationModel));
 				rotateOmbre = (RotationModel)GameObject.Find ("OmbrePlane").GetComponent (typeof(RotationModel));
