@@ -96,18 +96,18 @@ public class GuiPadHorizontale : MonoBehaviour
 		{
 			return;
 		}
-		float num = 8f * Time.deltaTime;
-		if (Mathf.Abs(num) > Mathf.Abs(position.x))
+		float returnStep = 8f * Time.deltaTime;
+		if (Mathf.Abs(returnStep) > Mathf.Abs(position.x))
 		{
 			position.x = 0f;
 		}
 		else if (position.x > 0f)
 		{
-			position.x -= num;
+			position.x -= returnStep;
 		}
 		else
 		{
-			position.x += num;
+			position.x += returnStep;
 		}
 	}
 
