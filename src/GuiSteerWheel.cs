@@ -81,7 +81,7 @@ public class GuiSteerWheel : MonoBehaviour
 			if(touch.phase==TouchPhase.Moved || touch.phase==TouchPhase.Stationary)
 			{
 				this.status=2;
-				this.isMoving(touch.position);
+				this.turnWheel(touch.position);
 			}
 			else
 			{
@@ -119,7 +119,7 @@ public class GuiSteerWheel : MonoBehaviour
 		}
 	}
 	
-	private void isMoving(Vector2 touchPosition)
+	private void turnWheel(Vector2 touchPosition)
 	{
 		float touchAngle=Vector2.Angle(Vector2.up,touchPosition-this.guiCenter);
 		
