@@ -4,7 +4,7 @@ public class ToolSpeed : MonoBehaviour
 {
 	private ManageGUI myGui;
 
-	private CarPhysics myAircraft;
+	private CarPhysics myCar;
 
 	private bool initFont;
 
@@ -14,7 +14,7 @@ public class ToolSpeed : MonoBehaviour
 
 	private void Awake()
 	{
-		myAircraft = (CarPhysics)GameObject.Find("Player").GetComponent(typeof(CarPhysics));
+		myCar = (CarPhysics)GameObject.Find("Player").GetComponent(typeof(CarPhysics));
 		myGui = (ManageGUI)GameObject.Find("GuiControl").GetComponent(typeof(ManageGUI));
 		initFont = false;
 	}
@@ -22,8 +22,8 @@ public class ToolSpeed : MonoBehaviour
 	private void Start()
 	{
 		tailleTexte = Mathf.RoundToInt(20f * Config.WidthRatio);
-		float num = tailleTexte * 10;
-		rectLabel = new Rect((float)Screen.width / 2f - num / 2f, (float)Screen.height - (float)tailleTexte - myGui.pad_32 / 4f, num, tailleTexte);
+		float labelWidth = tailleTexte * 10;
+		rectLabel = new Rect(Screen.width / 2f - labelWidth / 2f, Screen.height - tailleTexte - myGui.pad_32 / 4f, labelWidth, tailleTexte);
 	}
 
 	private void OnGUI()
@@ -34,6 +34,6 @@ public class ToolSpeed : MonoBehaviour
 			initFont = true;
 			GUI.skin.GetStyle("GameLabelSpeed").fontSize = tailleTexte;
 		}
-		GUI.Label(rectLabel, (myAircraft.Speed * Config.SpeedAdjust).ToString("F1"), "GameLabelSpeed");
+		GUI.Label(rectLabel, (myCar.Speed * Config.SpeedAdjust).ToString("F1"), "GameLabelSpeed");
 	}
 }
