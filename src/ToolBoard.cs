@@ -18,11 +18,11 @@ public class ToolBoard : MonoBehaviour {
 	
 	Rect rectTexture;
 	Rect rectTextureFill;
-	float fillwaterMax;
-	float fillwaterMin;
+	float fillFuelMax;
+	float fillFuelMin;
 	public float FillFuelCL;
 	
-	CarPhysics myAircraft;
+	CarPhysics myCar;
 	bool initFont;
 			
 	int tailleTexte;
@@ -45,7 +45,7 @@ public class ToolBoard : MonoBehaviour {
 	{
 		initFont = false;
 		myGui = (ManageGUI)GameObject.Find("GuiControl").GetComponent(typeof(ManageGUI));
-		myAircraft = (CarPhysics)GameObject.Find("Player").GetComponent(typeof(CarPhysics));
+		myCar = (CarPhysics)GameObject.Find("Player").GetComponent(typeof(CarPhysics));
 		
 		FillFuelCL = PlayerPrefs.GetFloat("fuel", 1f);
         if (FillFuelCL <= 0)
@@ -61,22 +61,22 @@ public class ToolBoard : MonoBehaviour {
 	void Start()
 	{
 		// SpeedBox
-		float yDiv4 = myGui.rectPause.y + myGui.rectPause.height - 2 * Config.WidthRatio;
+		float speedBoxY = myGui.rectPause.y + myGui.rectPause.height - 2 * Config.WidthRatio;
 		
 		float dimX = 256 * Config.WidthRatio * 0.45f;
 		float dimY = 50 * Config.WidthRatio * 0.45f;		
-		rectImgSpeed = new Rect(0, yDiv4, dimX, dimY);
+		rectImgSpeed = new Rect(0, speedBoxY, dimX, dimY);
 				
 		tailleTexte = Mathf.RoundToInt(16 * Config.WidthRatio);
-		float dimButton = tailleTexte * 6;
-		rectLabelSpeed = new Rect(dimX * 0.296875f, rectImgSpeed.y, dimButton, dimY);
+		float labelWidth = tailleTexte * 6;
+		rectLabelSpeed = new Rect(dimX * 0.296875f, rectImgSpeed.y, labelWidth, dimY);
 		
 		// fuel
-		fillwaterMax =  dimX * .95703125f;
-		fillwaterMin  = dimX * .2265625f;
+		fillFuelMax =  dimX * .95703125f;
+		fillFuelMin  = dimX * .2265625f;
 				
 		rectTexture = new Rect(0, rectImgSpeed.y + rectImgSpeed.height + 4 * Config.WidthRatio, dimX , dimY);
-		rectTextureFill = new Rect(rectTexture.x + fillwaterMin, rectTexture.y, 0, dimY);
+		rectTextureFill = new Rect(rectTexture.x + fillFuelMin, rectTexture.y, 0, dimY);
 		
 		// Mission Bt
 		rectMissions = new Rect(0, rectTexture.y + rectTexture.height + 4 * Config.WidthRatio, dimX, dimX * 0.5f);
@@ -93,7 +93,7 @@ public class ToolBoard : MonoBehaviour {
 
 	void Update()
 	{
-		curPalierRank = Mathf.FloorToInt((float)Config.RANK / (float)Config.myMissionManager.PALIER_RANK);
+		curPalierRank = Mathf.FloorToInt((float)Config.RANK / Config.myMissionManager.PALIER_RANK);
 
 		if(warnMission){
 			if (Mathf.FloorToInt(countM) % 2 == 0){
@@ -111,12 +111,12 @@ public class ToolBoard : MonoBehaviour {
         if (Config.Step != 1)
             return;
 			
-        Config.DistanceKM += Mathf.Abs(myAircraft.Speed) * Time.deltaTime * 0.003f;
+        Config.DistanceKM += Mathf.Abs(myCar.Speed) * Time.deltaTime * 0.003f;
 
         if (Config.MissionStep != 0)
             return;
 			
-		FillFuelCL -= Mathf.Abs(myAircraft.Speed) * Time.deltaTime * 0.00015f;
+		FillFuelCL -= Mathf.Abs(myCar.Speed) * Time.deltaTime * 0.00015f;
 		if (FillFuelCL <= 0)
         {
             FillFuelCL = 1f;
@@ -157,12 +157,12 @@ public class ToolBoard : MonoBehaviour {
 		
 		// Speed box
 		GUI.DrawTexture(rectImgSpeed, SpeedTxt);
-		GUI.Label(rectLabelSpeed, (myAircraft.Speed*Config.SpeedAdjust).ToString("F0") + " km/h", "GameLabelSpeed");
+		GUI.Label(rectLabelSpeed, (myCar.Speed*Config.SpeedAdjust).ToString("F0") + " km/h", "GameLabelSpeed");
 	
 		//fuel
 		if(Config.MissionStep == 0)
 		{
-			rectTextureFill.width = (fillwaterMax - fillwaterMin) * FillFuelCL;
+			rectTextureFill.width = (fillFuelMax - fillFuelMin) * FillFuelCL;
 			GUI.DrawTexture(rectTextureFill, JaugeFill);
 			GUI.DrawTexture(rectTexture, JaugeFuel);
 			
