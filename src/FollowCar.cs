@@ -8,8 +8,8 @@ public class FollowCar : MonoBehaviour {
 	public AICarController aiCar;
 	private float distance;
 	private float maxDistance;
-	private Vector2 v2Heli;
-	private Vector2 v2Car;
+	private Vector2 v2Player;
+	private Vector2 v2AiCar;
 	private bool isFinnish;
 	
 	
@@ -33,12 +33,12 @@ public class FollowCar : MonoBehaviour {
 		distance = 0;
 		maxDistance = 0;
 		myCar = Config.MyPlayer.transform ;
-		v2Heli.x = myCar.position.x ;
-		v2Heli.y = myCar.position.z ;
-		v2Car.x = aiCar.transform.position.x ;
-		v2Car.y = aiCar.transform.position.z ;
+		v2Player.x = myCar.position.x ;
+		v2Player.y = myCar.position.z ;
+		v2AiCar.x = aiCar.transform.position.x ;
+		v2AiCar.y = aiCar.transform.position.z ;
 		
-		distance =Mathf.Floor(Vector2.Distance (v2Heli, v2Car))/1.5f;
+		distance =Mathf.Floor(Vector2.Distance (v2Player, v2AiCar))/1.5f;
 		
 		RefreshEscortObjectif(Config.currentRMISSION.DefaultObjectif );
 		RefreshEscortDistance(distance);
@@ -56,12 +56,12 @@ public class FollowCar : MonoBehaviour {
 		if( Config.Step != 1 )
 			return ;
 		
-		v2Heli.x = myCar.position.x ;
-		v2Heli.y = myCar.position.z ;
-		v2Car.x = aiCar.transform.position.x ;
-		v2Car.y = aiCar.transform.position.z ;
+		v2Player.x = myCar.position.x ;
+		v2Player.y = myCar.position.z ;
+		v2AiCar.x = aiCar.transform.position.x ;
+		v2AiCar.y = aiCar.transform.position.z ;
 		
-		distance = Vector2.Distance (v2Heli, v2Car)/1.5f;
+		distance = Vector2.Distance (v2Player, v2AiCar)/1.5f;
 		float dis = Mathf.Floor(distance);
 		
 		RefreshEscortIndicateur( Mathf.Clamp01(  distance/DistanceFailed ) );
@@ -72,7 +72,7 @@ public class FollowCar : MonoBehaviour {
 			return ;
 		}else if( aiCar.IsFinnished || aiCar.IsCrashed  ){
 			isFinnish = true;
-			Invoke("missionOK", (float)0.8);
+			Invoke("missionOK", 0.8f);
 			return ;
 		}
 		
@@ -118,10 +118,10 @@ public class FollowCar : MonoBehaviour {
 	
 	public void RefreshEscortIndicateur( float v ){
 		
-		Vector3 vv = EscortIndicateur.position ;
+		Vector3 indicateurPos = EscortIndicateur.position ;
 		
-		vv.x = EscortClampIndicateur.position.x - ( EscortClampIndicateur.rect.width )  * ( v - 0.5f );
-		EscortIndicateur.position = vv ;
+		indicateurPos.x = EscortClampIndicateur.position.x - ( EscortClampIndicateur.rect.width )  * ( v - 0.5f );
+		EscortIndicateur.position = indicateurPos ;
 	}
 	
 	
