@@ -27,8 +27,8 @@ public class Fps : MonoBehaviour {
 				countLowFps++ ;
 				if(countLowFps > 10 ){
 					Config.checkLowFps = false ;
-					int nb = PlayerPrefs.GetInt("checklowfps", 0);
-					PlayerPrefs.SetInt("checklowfps", nb+1);
+					int timesShown = PlayerPrefs.GetInt("checklowfps", 0);
+					PlayerPrefs.SetInt("checklowfps", timesShown+1);
 					PlayerPrefs.Save();
 					ShowCheckFpsDialog();
 				}	
