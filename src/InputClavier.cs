@@ -23,11 +23,11 @@ public class InputClavier : MonoBehaviour
 	
 	public void UpdateMe(PlayerMove playerMove)
 	{
-		float GoLeft = Input.GetAxis("Horizontal");
-		float GoForward = Input.GetAxis("Vertical");
+		float turn = Input.GetAxis("Horizontal");
+		float forward = Input.GetAxis("Vertical");
 		
-		playerMove.Forward(GoForward);
-		playerMove.Turn(GoLeft);
+		playerMove.Forward(forward);
+		playerMove.Turn(turn);
 		
 		if(Input.GetMouseButtonDown(0) && this.goingMap)
 		{
