@@ -30,9 +30,9 @@ public class PlayerMove : MonoBehaviour
 				myGui = (ManageGUI)GameObject.Find ("GuiControl").GetComponent (typeof(ManageGUI));
 				myMap = GameObject.Find ("MapButton").GetComponent<MapGui>();
 				myDialogs = (ManageDialog)GameObject.Find ("GuiManager").GetComponent (typeof(ManageDialog));
-		ControlSettings OneControlSettings = (ControlSettings)GameObject.Find ("Main Camera").GetComponent (typeof(ControlSettings));
-		this.TURN_CURVE_WHEEL = OneControlSettings.TURN_CURVE_WHEEL;
-		this.TURN_CURVE_TILT = OneControlSettings.TURN_CURVE_TILT;
+		ControlSettings controlSettings = (ControlSettings)GameObject.Find ("Main Camera").GetComponent (typeof(ControlSettings));
+		this.TURN_CURVE_WHEEL = controlSettings.TURN_CURVE_WHEEL;
+		this.TURN_CURVE_TILT = controlSettings.TURN_CURVE_TILT;
 				isBreaking = true;
 				
 
@@ -151,8 +151,8 @@ public class PlayerMove : MonoBehaviour
 	return;
 	}
 	// The brake texture follows the state that SetGyro returns, not a flag stored here.
-	bool myReturn = myGyrophare.SetGyro ();
-	myGui.RefreshBreakTexture (!myReturn);
+	bool gyroOn = myGyrophare.SetGyro ();
+	myGui.RefreshBreakTexture (!gyroOn);
 	}
 
 //TO RESET THE CAR
