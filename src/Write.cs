@@ -532,15 +532,15 @@ public class Write : MonoBehaviour
 						Vector2 labelSize;
 						if(sB.Length>0)
 						{
-							Vector2 labelSize2 = GUI.skin.GetStyle("GameLabelLeft").CalcSize(new GUIContent(sA));
-							Vector2 labelSize3 = GUI.skin.GetStyle("GameLabelLeft2").CalcSize(new GUIContent(sB));
-							if(labelSize2.x < labelSize3.x)
+							Vector2 sizeA = GUI.skin.GetStyle("GameLabelLeft").CalcSize(new GUIContent(sA));
+							Vector2 sizeB = GUI.skin.GetStyle("GameLabelLeft2").CalcSize(new GUIContent(sB));
+							if(sizeA.x < sizeB.x)
 							{
-								labelSize=labelSize3;
+								labelSize=sizeB;
 							}
 							else
 							{
-								labelSize=labelSize2;
+								labelSize=sizeA;
 							}
 
 						}
