@@ -103,11 +103,11 @@ public class ManageGUI : MonoBehaviour
 
         pauseMenu = (PauseGui)GameObject.Find("PauseBox").GetComponent(typeof(PauseGui));
 		
-		Color myC = new Color(0.5f, 0.5f, 0.5f, 100.0f/255.0f);
-		guiLeftPad.color = myC;
-		guiRightPad.color = myC;
-		guiSteerPad.color = myC;
-		guiBreak.color = myC;
+		Color padColor = new Color(0.5f, 0.5f, 0.5f, 100.0f/255.0f);
+		guiLeftPad.color = padColor;
+		guiRightPad.color = padColor;
+		guiSteerPad.color = padColor;
+		guiBreak.color = padColor;
 		SetControlRect();
 	}
 	
