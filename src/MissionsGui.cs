@@ -21,7 +21,7 @@ public class MissionsGui : MonoBehaviour {
 		
 		if (isShow)
 		{	
-			curPalierRank = Mathf.FloorToInt((float)Config.RANK / (float)Config.myMissionManager.PALIER_RANK);
+			curPalierRank = Mathf.FloorToInt((float)Config.RANK / Config.myMissionManager.PALIER_RANK);
 
 			float diff = (curPalierRank+1)*Config.myMissionManager.PALIER_RANK - Config.RANK;
 
