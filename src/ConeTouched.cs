@@ -15,7 +15,7 @@ public class ConeTouched : MonoBehaviour
 
 		void OnTriggerEnter (Collider check)
 		{
-				if (Config.Step != 1) {
+				if (Config.Step != stepRun.missionPause) {
 						return;
 				}
 				if (check.gameObject.layer == 8) {

@@ -13,7 +13,7 @@ public class RadarCollide : MonoBehaviour
 
 	void OnCollisionStay(Collision check)
 	{
-		if (Config.Step != 1 && Config.Step != 5)
+		if (Config.Step != stepRun.missionPause && Config.Step != stepRun.missionStop)
 			return;
 
 		if (check.gameObject.layer == 8)

@@ -90,7 +90,7 @@ public class RadarMain : MonoBehaviour {
 			if (Config.Step == stepRun.missionPause)
 				Config.Step = stepRun.missionStop;
 		}
-		if (!isFinnished && Config.Step == 1 && myAICar.IsFinnished)
+		if (!isFinnished && Config.Step == stepRun.missionPause && myAICar.IsFinnished)
 			MissionFailed();
 
 	}

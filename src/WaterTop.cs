@@ -22,7 +22,7 @@ public class WaterTop : MonoBehaviour
 
 	private void OnTriggerEnter(Collider check)
 	{
-		if (Config.Step != 1 && Config.Step != 5)
+		if (Config.Step != stepRun.missionPause && Config.Step != stepRun.missionStop)
 		{
 			return;
 		}
