@@ -6,18 +6,18 @@ using UnityEngine;
 
 public class ParcoursStar : MonoBehaviour
 {
-		private ParcoursMain myWaterLand;
+		private ParcoursMain myMission;
 
 		void Start ()
 		{
-				myWaterLand = (ParcoursMain)transform.parent.GetComponent (typeof(ParcoursMain));
+				myMission = (ParcoursMain)transform.parent.GetComponent (typeof(ParcoursMain));
 		}
 
 		void OnTriggerEnter (Collider check)
 		{
 				if (check.gameObject.layer == 8) {
 						gameObject.SetActive (false);
-						myWaterLand.getStar ();
+						myMission.getStar ();
 				}
 		}
 }
