@@ -129,12 +129,12 @@ public class WolfOne : MonoBehaviour
         thisRigidbody.constraints = RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationZ;
     }
 
-    void OnCollisionEnter(Collision check)
+    void OnCollisionEnter(Collision collision)
     {
         if (Config.Step != stepRun.missionPause || isOut)
             return;
 
-        if (check.gameObject.layer == 8)
+        if (collision.gameObject.layer == 8)
         {
             myMission.TouchObject();
             Death();
