@@ -44,16 +44,16 @@ public class BirdExt : MonoBehaviour
         {
             if (Config.currentMISSION.opt1 == 2)
             {
-                int num = Utils.nbRandom(3);
-                if (num == 0)
+                int clipIndex = Utils.nbRandom(3);
+                if (clipIndex == 0)
                     GetComponent<AudioSource>().clip = clip1;
-                else if (num == 1)
+                else if (clipIndex == 1)
                     GetComponent<AudioSource>().clip = clip2;
                 else
                     GetComponent<AudioSource>().clip = clip3;
             }
             GetComponent<AudioSource>().Play();
-            Invoke("PlayWolf", 7 + (float)Utils.nbRandom(5));
+            Invoke("PlayWolf", 7 + Utils.nbRandom(5));
 
         }
     }
@@ -157,34 +157,34 @@ public class BirdExt : MonoBehaviour
 
             isFinished = true;
             Config.currentScore2 = -1;
-            float mynb;
+            float score;
             if (Config.currentMISSION.opt1 == 1)
             {
                 myWrite.ecrireTopLeft("Good !! The Wolfs have left the property", 2, false);
-                mynb = Mathf.Round(mytime * 10) / 10;
+                score = Mathf.Round(mytime * 10) / 10;
 
-                if (mynb <= Config.currentMISSION.star2 && Config.currentScore == 0)
+                if (score <= Config.currentMISSION.star2 && Config.currentScore == 0)
                 {
                     Config.winNbStar = 3;
                 }
-                else if (mynb <= Config.currentMISSION.star2)
+                else if (score <= Config.currentMISSION.star2)
                 {
                     Config.winNbStar = 2;
                 }
                 else
                     Config.winNbStar = 1;
-                Config.winScore = mynb.ToString("F1");
+                Config.winScore = score.ToString("F1");
             }
             else
             {
                 myWrite.ecrireTopLeft("Good !! The Sheep are in the farm", 2, false);
-                mynb = Config.currentScore;
+                score = Config.currentScore;
 
-                if (mynb <= Config.currentMISSION.star3)
+                if (score <= Config.currentMISSION.star3)
                 {
                     Config.winNbStar = 3;
                 }
-                else if (mynb <= Config.currentMISSION.star2)
+                else if (score <= Config.currentMISSION.star2)
                 {
                     Config.winNbStar = 2;
                 }
@@ -192,7 +192,7 @@ public class BirdExt : MonoBehaviour
                 {
                     Config.winNbStar = 1;
                 }
-                Config.winScore = mynb.ToString();
+                Config.winScore = score.ToString();
             }
             Invoke("missionEnd", 3.5f);
         }
