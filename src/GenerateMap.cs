@@ -10,7 +10,7 @@ public class GenerateMap : MonoBehaviour {
 
 	void Awake() {
 		allLevelPositions = GameObject.Find("Missions").GetComponentsInChildren<StartMission>();
-		ratioMap2D3D = sizePNG / (float) 3400.0 ;
+		ratioMap2D3D = sizePNG / 3400f ;
 
 		myMiniMap = new Texture2D(sizePNG, sizePNG, TextureFormat.ARGB32, false);
 		for (int x = 0; x < sizePNG; x++)
@@ -40,7 +40,7 @@ public class GenerateMap : MonoBehaviour {
 	}
 
 	int ProjectionMap( float v ){
-		return Mathf.RoundToInt( (v*ratioMap2D3D+(sizePNG/(float)2)) );
+		return Mathf.RoundToInt( (v*ratioMap2D3D+(sizePNG/2f)) );
 	}
 
 	void  DrawCross( int x, int y ){
