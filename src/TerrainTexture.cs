@@ -42,8 +42,8 @@ public class TerrainTexture
 		// The position is made relative to the terrain corner and scaled to alphamap cells, so it
 		// must lie over the terrain to index the array; x 250 on a 1000 wide terrain with a 512
 		// map lands in column 128.
-		TerrainCord.x = (playerPos.x - terPosition.x) / mTerrainData.size.x * (float)alphamapWidth;
-		TerrainCord.z = (playerPos.z - terPosition.z) / mTerrainData.size.z * (float)alphamapHeight;
+		TerrainCord.x = (playerPos.x - terPosition.x) / mTerrainData.size.x * alphamapWidth;
+		TerrainCord.z = (playerPos.z - terPosition.z) / mTerrainData.size.z * alphamapHeight;
 		int result = 0;
 		// The first layer weighted above 0.5 wins, and a blended spot with no such layer reports
 		// 0.
