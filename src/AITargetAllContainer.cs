@@ -17,25 +17,25 @@ public class AITargetAllContainer : MonoBehaviour {
 		return closestTargetContainer.GetCloseCheckpoint( carFrom );
 	}
 	public Transform GetNextCheckpoint( Transform t, Transform carFrom){
-		AITargetOne c = t.GetComponent<AITargetOne>();
-		int targetNumber = Random.Range(0, c.nbConnections );
-		Transform nextTarget = c.allConnections[targetNumber].transform;
-		Vector3 LP = (nextTarget.position - carFrom.position);
-		float Angle = Vector3.Angle( LP , carFrom.forward );
-		if( Mathf.Abs( Angle ) > 100 ){
-			if( targetNumber+1 < c.nbConnections ){
-				nextTarget = c.allConnections[targetNumber+1].transform;
+		AITargetOne currentTarget = t.GetComponent<AITargetOne>();
+		int targetNumber = Random.Range(0, currentTarget.nbConnections );
+		Transform nextTarget = currentTarget.allConnections[targetNumber].transform;
+		Vector3 toNext = (nextTarget.position - carFrom.position);
+		float angle = Vector3.Angle( toNext , carFrom.forward );
+		if( Mathf.Abs( angle ) > 100 ){
+			if( targetNumber+1 < currentTarget.nbConnections ){
+				nextTarget = currentTarget.allConnections[targetNumber+1].transform;
 			}else{
-				nextTarget = c.allConnections[0].transform;
+				nextTarget = currentTarget.allConnections[0].transform;
 			}
 		}
-		LP = (nextTarget.position - carFrom.position);
-		Angle = Vector3.Angle( LP , carFrom.forward );
-		if( Mathf.Abs( Angle ) > 100 ){
-			if( targetNumber+2 < c.nbConnections ){
-				nextTarget = c.allConnections[targetNumber+2].transform;
-			}else if( c.nbConnections >= 2 ){
-				nextTarget = c.allConnections[(targetNumber+2) % c.nbConnections].transform;
+		toNext = (nextTarget.position - carFrom.position);
+		angle = Vector3.Angle( toNext , carFrom.forward );
+		if( Mathf.Abs( angle ) > 100 ){
+			if( targetNumber+2 < currentTarget.nbConnections ){
+				nextTarget = currentTarget.allConnections[targetNumber+2].transform;
+			}else if( currentTarget.nbConnections >= 2 ){
+				nextTarget = currentTarget.allConnections[(targetNumber+2) % currentTarget.nbConnections].transform;
 			}
 		}
 

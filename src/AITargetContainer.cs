@@ -10,9 +10,9 @@ public class AITargetContainer : MonoBehaviour {
 		float closestDistance = -1;
 		Transform closestWaypoint = waypoints[0];
 		foreach( Transform w in waypoints ){
-			Vector3 LP = (w.position - carFrom.position);
-			float Angle = Vector3.Angle( LP , carFrom.forward );
-			if( Mathf.Abs( Angle ) > 50 ){
+			Vector3 toWaypoint = (w.position - carFrom.position);
+			float angle = Vector3.Angle( toWaypoint , carFrom.forward );
+			if( Mathf.Abs( angle ) > 50 ){
 				continue;
 			}
 			float newDistance = Vector3.Distance( carFrom.position, w.position );
