@@ -40,7 +40,7 @@ public class BirdExt : MonoBehaviour
 
     void PlayWolf()
     {
-        if ((Config.Step == stepRun.missionPause || Config.Step == stepRun.missionStop) && !isFinished)
+        if ((Config.Step == stepRun.missionRun || Config.Step == stepRun.missionStop) && !isFinished)
         {
             if (Config.currentMISSION.opt1 == 2)
             {
@@ -60,7 +60,7 @@ public class BirdExt : MonoBehaviour
 
     void Update()
     {
-        if ((Config.Step == stepRun.missionPause || Config.Step == stepRun.missionStop) && !isFinished)
+        if ((Config.Step == stepRun.missionRun || Config.Step == stepRun.missionStop) && !isFinished)
         {
             bool order = false;
             refreshDist += Time.deltaTime;
@@ -110,7 +110,7 @@ public class BirdExt : MonoBehaviour
 
     public void TouchObject()
     {
-        if (Config.Step == stepRun.missionPause && !isFinished)
+        if (Config.Step == stepRun.missionRun && !isFinished)
         {
             if (Config.currentMISSION.opt1 == 1)
             {
@@ -204,7 +204,7 @@ public class BirdExt : MonoBehaviour
 
     void missionEnd()
     {
-        if (Config.Step != stepRun.missionPause)
+        if (Config.Step != stepRun.missionRun)
             return;
 
         manageMission.WinMission();

@@ -55,7 +55,7 @@ public class BirdExtOne : MonoBehaviour
             case 0:
                 myCounter += Time.fixedDeltaTime;
                 myCount += Time.fixedDeltaTime;
-                if (Config.Step == stepRun.missionPause || Config.Step == stepRun.missionStop)
+                if (Config.Step == stepRun.missionRun || Config.Step == stepRun.missionStop)
                 {
                     if (myCounter > 6)
                     {

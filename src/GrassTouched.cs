@@ -15,7 +15,7 @@ public class GrassTouched : MonoBehaviour
 
 		void OnTriggerEnter (Collider check)
 		{
-				if (Config.Step != stepRun.missionPause) {
+				if (Config.Step != stepRun.missionRun) {
 						return;
 				}
 				if (check.gameObject.layer == 8) {

@@ -42,7 +42,7 @@ public class RaceCheckpoint : MonoBehaviour
 	// Update is called once per frame
 	void Update()
 	{
-		if (Config.Step != stepRun.missionPause)
+		if (Config.Step != stepRun.missionRun)
 			return;
 
 		if (!destroyOnce)
@@ -96,7 +96,7 @@ public class RaceCheckpoint : MonoBehaviour
 	}
 	public void validCheckPoint()
 	{
-		if (Config.Step != stepRun.missionPause)
+		if (Config.Step != stepRun.missionRun)
 			return;
 		currentCheck.stopClignote(false);
 

@@ -13,7 +13,7 @@ public class RadarCollide : MonoBehaviour
 
 	void OnCollisionStay(Collision check)
 	{
-		if (Config.Step != stepRun.missionPause && Config.Step != stepRun.missionStop)
+		if (Config.Step != stepRun.missionRun && Config.Step != stepRun.missionStop)
 			return;
 
 		if (check.gameObject.layer == 8)

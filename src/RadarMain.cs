@@ -87,10 +87,10 @@ public class RadarMain : MonoBehaviour {
 			playerMove.Reset(false);
 			myCameraMove.setResetView(false);
 			// the car is held braked: it waits for a throttle once the wait is over
-			if (Config.Step == stepRun.missionPause)
+			if (Config.Step == stepRun.missionRun)
 				Config.Step = stepRun.missionStop;
 		}
-		if (!isFinnished && Config.Step == stepRun.missionPause && myAICar.IsFinnished)
+		if (!isFinnished && Config.Step == stepRun.missionRun && myAICar.IsFinnished)
 			MissionFailed();
 
 	}

@@ -22,7 +22,7 @@ public class WaterTop : MonoBehaviour
 
 	private void OnTriggerEnter(Collider check)
 	{
-		if (Config.Step != stepRun.missionPause && Config.Step != stepRun.missionStop)
+		if (Config.Step != stepRun.missionRun && Config.Step != stepRun.missionStop)
 		{
 			return;
 		}

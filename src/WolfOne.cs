@@ -38,7 +38,7 @@ public class WolfOne : MonoBehaviour
 
     void FixedUpdate()
     {
-        if (Config.Step != stepRun.missionPause || isOut)
+        if (Config.Step != stepRun.missionRun || isOut)
             return;
 
         if (stepAnim == 0)
@@ -131,7 +131,7 @@ public class WolfOne : MonoBehaviour
 
     void OnCollisionEnter(Collision collision)
     {
-        if (Config.Step != stepRun.missionPause || isOut)
+        if (Config.Step != stepRun.missionRun || isOut)
             return;
 
         if (collision.gameObject.layer == 8)

@@ -1,7 +1,7 @@
 public static class stepRun
 {
 	// Config.Step while the mission runs
-	public const int missionPause = 1;
+	public const int missionRun = 1;
 	// Config.Step while waiting for the first input (the clock does not run)
 	public const int missionStop = 5;
 }
