@@ -57,7 +57,7 @@ public class WinGui : MonoBehaviour
 
 	private void Start()
 	{
-		if ((bool)GameObject.Find("Admob"))
+		if (GameObject.Find("Admob"))
 		{
 			admobController = (AdmobController)GameObject.Find("Admob").GetComponent(typeof(AdmobController));
 		}
@@ -101,35 +101,31 @@ public class WinGui : MonoBehaviour
 	private void ShowWinDialog()
 	{
 		GetComponentInParent<ManageDialog>().showWin(true);
-		int num = Config.RANK;
-		if (num < 0)
+		int rank = Config.RANK;
+		if (rank < 0)
 		{
-			num = 0;
+			rank = 0;
 		}
-		int num2 = Mathf.FloorToInt((float)num / (float)Config.myMissionManager.PALIER_RANK);
-		int num3 = num + Mathf.RoundToInt((float)Config.currentRMISSION.EarnCoin);
-		num3 = Mathf.Clamp(num3, 0, Config.myMissionManager.NB_RANK * Config.myMissionManager.PALIER_RANK - 1);
-		int num4 = Mathf.FloorToInt((float)num3 / (float)Config.myMissionManager.PALIER_RANK);
-		imgYourRank.sprite = Config.myMissionManager.Ranks[num2 + 1];
-		bool flag = false;
-		if (num2 != num4)
-		{
-			flag = true;
-		}
-		Config.RANK = num3;
+		int previousPalier = Mathf.FloorToInt((float)rank / Config.myMissionManager.PALIER_RANK);
+		int newRank = rank + Mathf.RoundToInt(Config.currentRMISSION.EarnCoin);
+		newRank = Mathf.Clamp(newRank, 0, Config.myMissionManager.NB_RANK * Config.myMissionManager.PALIER_RANK - 1);
+		int newPalier = Mathf.FloorToInt((float)newRank / Config.myMissionManager.PALIER_RANK);
+		imgYourRank.sprite = Config.myMissionManager.Ranks[previousPalier + 1];
+		bool isNewPalier = previousPalier != newPalier;
+		Config.RANK = newRank;
 		if (Config.DEBUG)
 		{
 			Debug.Log("Rank " + Config.RANK);
 		}
 		txtType.text = Config.currentRMISSION.Titre911;
 		txtEarn.text = "+" + Utils.FormatSpaceNumber(Config.currentRMISSION.EarnCoin);
-		imgNewRank.sprite = Config.myMissionManager.Ranks[num4 + 1];
-		if (num4 + 1 < Config.myMissionManager.NB_RANK)
+		imgNewRank.sprite = Config.myMissionManager.Ranks[newPalier + 1];
+		if (newPalier + 1 < Config.myMissionManager.NB_RANK)
 		{
 			goNextRank.SetActive(true);
-			imgPreviousRank.sprite = Config.myMissionManager.Ranks[num4 + 1];
-			imgNextRank.sprite = Config.myMissionManager.Ranks[num4 + 2];
-			txtNextRank.text = "$" + ((num4 + 1) * Config.myMissionManager.PALIER_RANK - Config.RANK).ToString("F0");
+			imgPreviousRank.sprite = Config.myMissionManager.Ranks[newPalier + 1];
+			imgNextRank.sprite = Config.myMissionManager.Ranks[newPalier + 2];
+			txtNextRank.text = "$" + ((newPalier + 1) * Config.myMissionManager.PALIER_RANK - Config.RANK).ToString("F0");
 		}
 		else
 		{
@@ -137,12 +133,12 @@ public class WinGui : MonoBehaviour
 		}
 		lastCoinsCount = 0f;
 		lastCoins = Config.COINS;
-		Config.COINS += Mathf.RoundToInt((float)Config.currentRMISSION.EarnCoin);
+		Config.COINS += Mathf.RoundToInt(Config.currentRMISSION.EarnCoin);
 		Config.myPoliceDrift.myMissionUI.RefreshTotalCoin();
 		PlayerPrefs.SetInt("rank", Config.RANK);
 		PlayerPrefs.SetInt("coins", Config.COINS);
 		PlayerPrefs.Save();
-		if (flag)
+		if (isNewPalier)
 		{
 			animSameRank.GetComponent<Animator>().enabled = false;
 			animSameRank.SetActive(true);
@@ -156,39 +152,39 @@ public class WinGui : MonoBehaviour
 			Invoke("ShowAddCoins", 1.5f);
 		}
 		HaveToShowAchievement = false;
-		int num5 = PlayerPrefs.GetInt("achiev1", 0);
-		int num6 = PlayerPrefs.GetInt("achiev2", 0);
-		int num7 = PlayerPrefs.GetInt("achiev3", 0);
-		int num8 = PlayerPrefs.GetInt("achiev4", 0);
-		int num9 = PlayerPrefs.GetInt("achiev5", 0);
-		if (Config.COINS >= 1500 && num5 == 0)
+		int achiev1 = PlayerPrefs.GetInt("achiev1", 0);
+		int achiev2 = PlayerPrefs.GetInt("achiev2", 0);
+		int achiev3 = PlayerPrefs.GetInt("achiev3", 0);
+		int achiev4 = PlayerPrefs.GetInt("achiev4", 0);
+		int achiev5 = PlayerPrefs.GetInt("achiev5", 0);
+		if (Config.COINS >= 1500 && achiev1 == 0)
 		{
 			PlayerPrefs.SetInt("achiev1", 1);
 			HaveToShowAchievement = true;
 		}
-		else if (Config.COINS >= 4000 && num6 == 0)
+		else if (Config.COINS >= 4000 && achiev2 == 0)
 		{
 			PlayerPrefs.SetInt("achiev2", 1);
 			HaveToShowAchievement = true;
 		}
-		else if (Config.COINS >= 7000 && num7 == 0)
+		else if (Config.COINS >= 7000 && achiev3 == 0)
 		{
 			PlayerPrefs.SetInt("achiev3", 1);
 			HaveToShowAchievement = true;
 		}
-		else if (Config.COINS >= 8500 && num8 == 0)
+		else if (Config.COINS >= 8500 && achiev4 == 0)
 		{
 			PlayerPrefs.SetInt("achiev4", 1);
 			HaveToShowAchievement = true;
 		}
-		else if (Config.COINS >= 10000 && num9 == 0)
+		else if (Config.COINS >= 10000 && achiev5 == 0)
 		{
 			PlayerPrefs.SetInt("achiev5", 1);
 			HaveToShowAchievement = true;
 		}
 		i6Ads = (GUITexture)IASi6.GetComponent(typeof(GUITexture));
-		float num10 = 250f * Config.WidthRatio;
-		i6Ads.pixelInset = new Rect(10f * Config.WidthRatio, Config.WidthRatio * 22f, num10, num10);
+		float tailleXY = 250f * Config.WidthRatio;
+		i6Ads.pixelInset = new Rect(10f * Config.WidthRatio, Config.WidthRatio * 22f, tailleXY, tailleXY);
 		GoogleAnalytics.Instance.LogEvent("Mission Completed", Config.currentRMISSION.Type.ToString(), string.Empty, 0);
 		IASi6.SetActive(true);
 	}
@@ -228,22 +224,22 @@ public class WinGui : MonoBehaviour
 
 	public void Update()
 	{
-		if (StepDrawCoins == 1 && lastCoins < (float)Config.COINS)
+		if (StepDrawCoins == 1 && lastCoins < Config.COINS)
 		{
 			lastCoinsCount += Time.deltaTime * 0.55f;
-			float num = Mathf.Lerp(lastCoins, Config.COINS, lastCoinsCount);
+			float shownCoins = Mathf.Lerp(lastCoins, Config.COINS, lastCoinsCount);
 			if (lastCoinsCount >= 1f)
 			{
-				num = Config.COINS;
+				shownCoins = Config.COINS;
 				StepDrawCoins = 0;
 			}
-			totalCoins.text = Utils.FormatSpaceNumber(Mathf.RoundToInt(num));
+			totalCoins.text = Utils.FormatSpaceNumber(Mathf.RoundToInt(shownCoins));
 		}
 	}
 
 	private void ShowInt()
 	{
-		if (!(admobController != null))
+		if (admobController == null)
 		{
 			return;
 		}
