@@ -48,14 +48,14 @@ public class LostGui : MonoBehaviour
         {
 			GoogleAnalytics.Instance.LogEvent("Mission Failed", "Level " + Config.currentRMISSION.Type.ToString(), "");
 			
-            int round = Mathf.RoundToInt(Config.currentRMISSION.EarnCoin * Config.myMissionManager.COEF_LOST_RANK);
-            int rankR = Config.RANK - round;
+            int lostPoints = Mathf.RoundToInt(Config.currentRMISSION.EarnCoin * Config.myMissionManager.COEF_LOST_RANK);
+            int rankR = Config.RANK - lostPoints;
             rankR = Mathf.Clamp(rankR, -1, Config.myMissionManager.NB_RANK * Config.myMissionManager.PALIER_RANK - 1);
             Config.RANK = rankR;
             PlayerPrefs.SetInt("rank", Config.RANK);
             PlayerPrefs.Save();
 			
-            textLostPoint.text = "-" + round.ToString();
+            textLostPoint.text = "-" + lostPoints.ToString();
             if (Config.DEBUG)
                 Debug.Log("Rank " + Config.RANK);
         }
@@ -65,7 +65,7 @@ public class LostGui : MonoBehaviour
             GoogleAnalytics.Instance.LogEvent("Mission Failed", "FreeFlight", "");
         }
 
-        int curPalierRank = Mathf.FloorToInt((float)Config.RANK / (float)Config.myMissionManager.PALIER_RANK);
+        int curPalierRank = Mathf.FloorToInt((float)Config.RANK / Config.myMissionManager.PALIER_RANK);
         imgYourRank.sprite = Config.myMissionManager.Ranks[curPalierRank + 1];
 
         if (Config.failedExplication != string.Empty)
@@ -77,8 +77,7 @@ public class LostGui : MonoBehaviour
 
         i6Ads = (GUITexture)IASi6.GetComponent(typeof(GUITexture));
 
-        float ratioPositiontAd = 250.0f;
-        float tailleXY = ratioPositiontAd * Config.WidthRatio;
+        float tailleXY = 250.0f * Config.WidthRatio;
 
         i6Ads.pixelInset = new Rect(10 * Config.WidthRatio, Screen.height - tailleXY - (Config.WidthRatio * 12),
 							  tailleXY, tailleXY);
