@@ -8,7 +8,7 @@ public class ReachSpeed : MonoBehaviour {
     public GameObject kmh250;
     bool isFinnished;
     float mytime;
-    bool isReach240;
+    bool isGoalReached;
     float GOALSPEED = 250;
     float lastMaxRealSpeed;
     [Header("REACHSPEED")]
@@ -28,7 +28,7 @@ public class ReachSpeed : MonoBehaviour {
         Config.myMissionManager.SpawnCarMission(SpawnStart);
         mytime = Config.currentRMISSION.Timeleft;
         isFinnished = false;
-        isReach240 = false;
+        isGoalReached = false;
 
         lastMaxRealSpeed = Config.MyPlayer.carPhysics.GetRealMaxspeed();
         Config.MyPlayer.carPhysics.SetRealMaxspeed(300);
@@ -49,7 +49,7 @@ public class ReachSpeed : MonoBehaviour {
         if (Config.Step == 1 && !isFinnished)
         {
 
-            if (!isReach240)
+            if (!isGoalReached)
                 mytime -= Time.deltaTime;
             if (mytime < 0)
             {
@@ -60,7 +60,7 @@ public class ReachSpeed : MonoBehaviour {
 
             float speed = Config.MyPlayer.carPhysics.Speed * Config.SpeedAdjust;
 
-            if (!isReach240)
+            if (!isGoalReached)
             {
                 if(speed >= GOALSPEED)
                 {
@@ -78,7 +78,7 @@ public class ReachSpeed : MonoBehaviour {
 
     void ReachSpeedOK()
     {
-        isReach240 = true;
+        isGoalReached = true;
         Invoke("MissionOK", 3);
         GetComponent<AudioSource>().Play();
         kmh250.SetActive(true);
