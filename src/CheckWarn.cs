@@ -9,8 +9,8 @@ using System.Collections.Generic;
 
 public class CheckWarn : MonoBehaviour
 {
-		private Material thisRenderer;
-		private Material childRenderer;
+		private Material thisMaterial;
+		private Material childMaterial;
 		private CheckMain myCheckmain;
 		private RaceCheckpoint myRace;
 		public CheckWarn nextCheck;
@@ -25,14 +25,14 @@ public class CheckWarn : MonoBehaviour
 		{
 				// Renderer.material gives this ring its own material instance, so recoloring it
 				// leaves other objects that share the material unchanged.
-				thisRenderer = GetComponent<Renderer>().material;
+				thisMaterial = GetComponent<Renderer>().material;
 				
 				if (transform.Find ("torusgrand")) {
-						childRenderer = transform.Find ("torusgrand").GetComponent<Renderer>().material;
+						childMaterial = transform.Find ("torusgrand").GetComponent<Renderer>().material;
 				}
-				thisRenderer.color = color2;
-				if (childRenderer) {
-						childRenderer.color = color2;
+				thisMaterial.color = color2;
+				if (childMaterial) {
+						childMaterial.color = color2;
 				}
 				// stopClignote(false) leaves the ring visible but inactive until the mission
 				// lights it.
@@ -48,9 +48,9 @@ public class CheckWarn : MonoBehaviour
 		public void stopClignote (bool desactive)
 		{
 				isActive = false;
-				thisRenderer.color = color2;
-				if (childRenderer) {
-						childRenderer.color = color2;
+				thisMaterial.color = color2;
+				if (childMaterial) {
+						childMaterial.color = color2;
 				}
 				gameObject.SetActive (!desactive);
 		}
@@ -60,9 +60,9 @@ public class CheckWarn : MonoBehaviour
 		public void startClignote ()
 		{
 				isActive = true;
-				thisRenderer.color = color1;
-				if (childRenderer) {
-						childRenderer.color = color1;
+				thisMaterial.color = color1;
+				if (childMaterial) {
+						childMaterial.color = color1;
 				}
 		}
 
@@ -77,8 +77,8 @@ public class CheckWarn : MonoBehaviour
 				} else if (check.gameObject.layer == 11) {
 						// The Contains check keeps each AI car in the list once, however often it
 						// re-enters.
-						AICarController AIccontroller = check.transform.GetComponentInParent<AICarController>();
-						if(!AIPassCheckByTour.Contains(AIccontroller)) {AIPassCheckByTour.Add(AIccontroller);}
+						AICarController aiCar = check.transform.GetComponentInParent<AICarController>();
+						if(!AIPassCheckByTour.Contains(aiCar)) {AIPassCheckByTour.Add(aiCar);}
 				}
 		}
 }
