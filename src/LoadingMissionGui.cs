@@ -25,7 +25,7 @@ public class LoadingMissionGui : MonoBehaviour {
     public Text Startext;
 
     private float countLoading;
-    private float countLoading2;
+    private float countDotTime;
     private int StepLoading;
     private int typeLoading;
     private AdmobController admobController;
@@ -44,11 +44,11 @@ public class LoadingMissionGui : MonoBehaviour {
 	void Update () 
     {
         countLoading +=Time.deltaTime;
-        countLoading2 += Time.deltaTime;
+        countDotTime += Time.deltaTime;
 
-        if (countLoading2 > 0.2f)
+        if (countDotTime > 0.2f)
         {
-            countLoading2 = 0;
+            countDotTime = 0;
             if (StepLoading ==0)
             {
                 if (typeLoading == 0)
@@ -176,7 +176,7 @@ public class LoadingMissionGui : MonoBehaviour {
                 {
                     countLoading = 999;
                 }
-                countLoading2 = 0;
+                countDotTime = 0;
                 StepLoading = 0;
                 BtGo.SetActive(false);
                 BtLoading.SetActive(true);
@@ -191,7 +191,7 @@ public class LoadingMissionGui : MonoBehaviour {
                 Startext.text = "Bonus <color=orange>$</color> found :"+PlayerPrefs.GetInt("findstars",0)+" / 10";
 
                 countLoading = 0;
-                countLoading2 = 0;
+                countDotTime = 0;
                 StepLoading = 0;
                 BtGoFUEL.SetActive(false);
                 BtLoadingFUEL.SetActive(true);
