@@ -61,12 +61,12 @@ public class WinGui : MonoBehaviour
 		{
 			admobController = (AdmobController)GameObject.Find("Admob").GetComponent(typeof(AdmobController));
 		}
-		base.enabled = false;
+		enabled = false;
 	}
 
 	public void showWin(bool yes)
 	{
-		base.enabled = yes;
+		enabled = yes;
 		StepDrawCoins = 0;
 		animSameRank.SetActive(false);
 		animNewRank.SetActive(false);
